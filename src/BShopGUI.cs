@@ -1,0 +1,79 @@
+using SmartLocalization;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shop screen controller. The static instance is reassigned in Awake, so the most recently
+/// awakened copy is the one other scripts reach.
+/// </summary>
+public class BShopGUI : MonoBehaviour
+{
+    public static BShopGUI instance;
+    public Text selectedItemText;
+    public Text selectedItemPriceText;
+    public GameObject unlockButton;
+    public GameObject ShopVideoBtn;
+    public GameObject playButton;
+    void Awake()
+    {
+        instance = this;
+    }
+    void Start()
+    {
+        if(GlobalValue.VideoAppear == 1)
+            ShopVideoBtn.SetActive(true);
+        else
+             ShopVideoBtn.SetActive(false);
+        unlockButton.SetActive(false);
+        playButton.SetActive(false);
+    }
+    void Update()
+    {
+        // Refreshed every frame, so the price always shows whatever item BShopHandler currently
+        // has selected.
+        selectedItemPriceText.text = string.Empty + BShopHandler.instance.selectedItem.price;
+        // Exactly one of the unlock and play buttons is shown. The activeSelf checks skip
+        // SetActive calls when the state already matches.
+        if (BShopHandler.instance.selectedItem.unlocked)
+        {
+            if (unlockButton.activeSelf)
+            {
+                unlockButton.SetActive(false);
+            }
+            if (!playButton.activeSelf)
+            {
+                playButton.SetActive(true);
+            }
+        }
+        else if (!BShopHandler.instance.selectedItem.unlocked)
+        {
+            if (playButton.activeSelf)
+            {
+                playButton.SetActive(false);
+            }
+            if (!unlockButton.activeSelf)
+            {
+                unlockButton.SetActive(true);
+            }
+        }
+    }
+    public void OnBackButtonClick()
+    {
+        BGUIManager.instance.ShowMainMenuGUI();
+        BShopHandler.instance.Deactivate();
+    }
+    public void onUnlockButtonClick()
+    {
+        // A price equal to the current special points is enough to buy.
+        if (BShopHandler.instance.selectedItem.price <= ScoreHandler.instance.specialPoints)
+        {
+            BShopHandler.instance.selectedItem.Buy();
+        }
+    }
+    public void onPlayButtonClick()
+    {
+        BGUIManager.instance.ShowMainMenuGUI();
+        BShopHandler.instance.Deactivate();
+        BShopHandler.instance.SetShopItemToUse(BShopHandler.instance.selectedItem);
+    }
+}
