@@ -31,10 +31,10 @@ public class BShopGUI : MonoBehaviour
     {
         // Refreshed every frame, so the price always shows whatever item BShopHandler currently
         // has selected.
-        selectedItemPriceText.text = string.Empty + BShopHandler.instance.selectedItem.price;
+        selectedItemPriceText.text = string.Empty + BShopHandler.instance.shopItemToUse.price;
         // Exactly one of the unlock and play buttons is shown. The activeSelf checks skip
         // SetActive calls when the state already matches.
-        if (BShopHandler.instance.selectedItem.unlocked)
+        if (BShopHandler.instance.shopItemToUse.unlocked)
         {
             if (unlockButton.activeSelf)
             {
@@ -45,7 +45,7 @@ public class BShopGUI : MonoBehaviour
                 playButton.SetActive(true);
             }
         }
-        else if (!BShopHandler.instance.selectedItem.unlocked)
+        else if (!BShopHandler.instance.shopItemToUse.unlocked)
         {
             if (playButton.activeSelf)
             {
@@ -65,15 +65,15 @@ public class BShopGUI : MonoBehaviour
     public void onUnlockButtonClick()
     {
         // A price equal to the current special points is enough to buy.
-        if (BShopHandler.instance.selectedItem.price <= ScoreHandler.instance.specialPoints)
+        if (BShopHandler.instance.shopItemToUse.price <= ScoreHandler.instance.specialPoints)
         {
-            BShopHandler.instance.selectedItem.Buy();
+            BShopHandler.instance.shopItemToUse.Buy();
         }
     }
     public void onPlayButtonClick()
     {
         BGUIManager.instance.ShowMainMenuGUI();
         BShopHandler.instance.Deactivate();
-        BShopHandler.instance.SetShopItemToUse(BShopHandler.instance.selectedItem);
+        BShopHandler.instance.selcetCurrentShopBall();
     }
 }

@@ -165,7 +165,7 @@ public class BShopHandler : MonoBehaviour
 
     public List<string> GetBoughtItemsNames()
     {
-        List<string> boughtItems = PlayerPrefsX.GetStringArray("BoughtShopItems").ToList();
+        List<string> boughtItems = PlayerPrefsExtend.GetStringArray("BoughtShopItems").ToList();
 
         return boughtItems;
     }
@@ -174,16 +174,26 @@ public class BShopHandler : MonoBehaviour
     {
         List<string> boughtItems = new List<string>();
         if (PlayerPrefs.HasKey("BoughtShopItems"))
-            boughtItems = PlayerPrefsX.GetStringArray("BoughtShopItems").ToList();
+            boughtItems = PlayerPrefsExtend.GetStringArray("BoughtShopItems").ToList();
 
         // Names are appended without a check, so a repeat buy stores a duplicate. BShopItem's
         // Contains check is unaffected.
         boughtItems.Add(shopItem.gameObject.name);
-        PlayerPrefsX.SetStringArray("BoughtShopItems", boughtItems.ToArray());
+        PlayerPrefsExtend.SetStringArray("BoughtShopItems", boughtItems.ToArray());
     }
 
     public void OnApplyBought(int shopItemId)
     {
         this.selcetCurrentShopBall();
+    }
+
+    /// <summary>
+    /// Hides the shop: its camera stops rendering and the shop balls are hidden.
+    /// BGUIManager.ShowShopGUI shows them again.
+    /// </summary>
+    public void Deactivate()
+    {
+        BShopCamera.instance.CameraActive(false);
+        ShopBallsContainer.instance.gameObject.SetActive(false);
     }
 }

@@ -364,6 +364,28 @@ public static class PlayerPrefsExtend
 
 
     /// <summary>
+    /// Save bool to PlayerPrefs
+    /// </summary>
+    /// <param name="key">PlayerPrefs key</param>
+    /// <param name="value">Save data</param>
+    /// <returns>True if the data was stored</returns>
+    public static bool SetBool(string key, bool value)
+    {
+        // Stored as a one-element bool array: "True" or "False".
+        return SetBoolArray(key, value);
+    }
+
+    /// <summary>
+    /// Load bool from PlayerPrefs
+    /// </summary>
+    /// <param name="key">PlayerPrefs key</param>
+    /// <returns>False if the key does not exist</returns>
+    public static bool GetBool(string key)
+    {
+        return GetBoolArray(key, false, 1)[0];
+    }
+
+    /// <summary>
     /// Save int to PlayerPrefs
     /// </summary>
     /// <param name="key">PlayerPrefs key</param>

@@ -482,7 +482,7 @@ public class PlayerMovment : MonoBehaviour
         _SelectedBtm[_BuyId].SetActive(true);
         _SelectedPicture(_BuyId);
         PlayerPrefs.SetInt("Coin", _Coin);
-        PlayerPrefsX1.SetIntArray("_UnlockSave", _UnlockItem);
+        PlayerPrefsExtend.SetIntArray("_UnlockSave", _UnlockItem);
         _PlaythisSound(2);
         _UpdateCoin();
     }
@@ -501,7 +501,7 @@ public class PlayerMovment : MonoBehaviour
     }
     public void _LoadData()
     {
-        _UnlockItem = PlayerPrefsX1.GetIntArray("_UnlockSave", 0, 6);
+        _UnlockItem = PlayerPrefsExtend.GetIntArray("_UnlockSave", 0, 6);
         // The first skin is always unlocked, so the default SelectedID of 0 is always valid.
         _UnlockItem[0] = 1;
         // Clearing the revive flag at load gives every session a fresh revive.

@@ -115,7 +115,7 @@ public class RowsManager : MonoBehaviour
 		{
 			foreach (var rowObject in row.rowObjects)
 			{
-				if (rowObject.objectType == RowObjectType.BRICK)
+				if (rowObject.objectType == RowObject.ObjectType.BRICK)
 				{
 					rowObject.brickComponent.SetColorBasedOnLife();
 				}

@@ -39,7 +39,7 @@ public class VerticalBonus : MonoBehaviour {
 		{
 			foreach (RowObject rowObject in row.rowObjects)
 			{
-				if (rowObject.objectType == RowObjectType.BRICK)
+				if (rowObject.objectType == RowObject.ObjectType.BRICK)
 				{
 					// A column match needs exactly equal x positions, so bricks and the bonus must
 					// share the same generated x values.

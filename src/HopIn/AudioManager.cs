@@ -45,7 +45,7 @@ namespace HopIn
 
             // Only the player source is muted here. The camera source keeps its scene volume until
             // SoundCtrl toggles it.
-            if (PlayerPrefsX.GetBool(gameManager.strIsSoundOn))
+            if (PlayerPrefsExtend.GetBool(gameManager.strIsSoundOn))
             {
                 playerAudio.volume = 1;
             }
@@ -66,15 +66,15 @@ namespace HopIn
         /// </summary>
         public void SoundCtrl()
         {
-            if (PlayerPrefsX.GetBool(gameManager.strIsSoundOn))
+            if (PlayerPrefsExtend.GetBool(gameManager.strIsSoundOn))
             {
-                PlayerPrefsX.SetBool(gameManager.strIsSoundOn, false);
+                PlayerPrefsExtend.SetBool(gameManager.strIsSoundOn, false);
                 playerAudio.volume = 0;
                 mainCameraAudio.volume = 0;
             }
             else
             {
-                PlayerPrefsX.SetBool(gameManager.strIsSoundOn, true);
+                PlayerPrefsExtend.SetBool(gameManager.strIsSoundOn, true);
                 playerAudio.volume = 1;
                 mainCameraAudio.volume = 1;
             }

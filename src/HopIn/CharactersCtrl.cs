@@ -55,7 +55,7 @@ namespace HopIn
                 // On first launch, when no choice is saved, "MovedEye" is stored and marked as
                 // earned. The flag key is built from the key name, not from the character name.
                 PlayerPrefs.SetString(gameManager.strSelectedCharacter, "MovedEye");
-                PlayerPrefsX.SetBool(gameManager.strIsEarned + gameManager.strSelectedCharacter, true);
+                PlayerPrefsExtend.SetBool(gameManager.strIsEarned + gameManager.strSelectedCharacter, true);
             }
             SetCharacter(PlayerPrefs.GetString(gameManager.strSelectedCharacter));
         }
@@ -122,7 +122,7 @@ namespace HopIn
                 if (characters[i].name.Contains(name))
                 {
                     PlayerPrefs.SetString(gameManager.strSelectedCharacter, name);
-                    PlayerPrefsX.SetBool(gameManager.strIsEarned + name, true);
+                    PlayerPrefsExtend.SetBool(gameManager.strIsEarned + name, true);
                 }
             }
 

@@ -50,7 +50,7 @@ namespace HopIn
             if (PlayerPrefs.GetInt(strSessionCount) == 0)
             {
                 PlayerPrefs.SetInt(strSessionCount, PlayerPrefs.GetInt(strSessionCount) + 1);
-                PlayerPrefsX.SetBool(strIsSoundOn, true);
+                PlayerPrefsExtend.SetBool(strIsSoundOn, true);
             }
         }
 

@@ -61,6 +61,7 @@ namespace HopIn
             txtBestScoreEnd = bestScoreEnd.GetComponent<Text>();
             txtBestScoreGame = bestScoreGame.GetComponent<Text>();
             txtAddedAcorns = addedAcorns.GetComponent<Text>();
+            imgSound = iconSound.GetComponent<Image>();
 
             animBestScoreEnd = bestScoreEnd.GetComponent<Animator>();
 
@@ -161,7 +162,7 @@ namespace HopIn
 
         public void BtnSound()
         {
-            if (PlayerPrefsX.GetBool(gameManager.strIsSoundOn))
+            if (PlayerPrefsExtend.GetBool(gameManager.strIsSoundOn))
             {
                 imgSound.sprite = iconSoundOff;
             }
@@ -205,7 +206,7 @@ namespace HopIn
 
             for (int i = 0; i < chidPanelChar.Count; i++)
             {
-                if (PlayerPrefsX.GetBool(gameManager.strIsEarned + characterSprites[i].name))
+                if (PlayerPrefsExtend.GetBool(gameManager.strIsEarned + characterSprites[i].name))
                 {
                     chidPanelChar[i].transform.GetChild(0).gameObject.SetActive(false);
                     Image imgChar = chidPanelChar[i].GetComponent<Image>();
@@ -342,10 +343,10 @@ namespace HopIn
             for (int i = 1; i < characterSprites.Count; i++)
             {
                 if (PlayerPrefs.GetInt(gameManager.strAcorn) >= priceForOneCharacter
-                && !PlayerPrefsX.GetBool(gameManager.strIsEarned + characterSprites[i].name))
+                && !PlayerPrefsExtend.GetBool(gameManager.strIsEarned + characterSprites[i].name))
                 {
                     newCharacterCount++;
-                    PlayerPrefsX.SetBool(gameManager.strIsEarned + characterSprites[i].name, true);
+                    PlayerPrefsExtend.SetBool(gameManager.strIsEarned + characterSprites[i].name, true);
                     btnNewCharacter.SetActive(true);
                     imgNewCharacter.sprite = characterSprites[i];
                     PlayerPrefs.SetInt(gameManager.strAcorn, PlayerPrefs.GetInt(gameManager.strAcorn) - 100);

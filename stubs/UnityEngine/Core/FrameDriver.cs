@@ -181,7 +181,11 @@ namespace UnityEngine
         // Clears the world between runs: every object, time, input, PlayerPrefs stays (the host clears those itself).
         public static void Reset()
         {
-            foreach (GameObject go in GameObject.Live()) go.destroyed = true;
+            foreach (GameObject go in GameObject.Live())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             GameObject.ClearAll();
             behaviours.Clear();
             destroys.Clear();
@@ -191,6 +195,7 @@ namespace UnityEngine
             building = buildingAssets = 0;
             fixedAccumulator = 0f;
             Time.ResetClock();
+            Application.isQuitting = false;
             Input.ResetAll();
             Resources.Clear();
             SceneManager.ResetScenes();

@@ -119,7 +119,7 @@ namespace UnityEngine
             return c;
         }
 
-        internal Component AddComponentAsleep(Type type)
+        internal Component AddComponentAsleep(Type type, bool requirements = true)
         {
             if (type == typeof(RectTransform))
             {
@@ -132,6 +132,7 @@ namespace UnityEngine
                 return rt;
             }
             if (type == typeof(Transform)) return transformValue;
+            if (requirements)
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type need in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (need != null && GetComponent(need) == null) AddComponentAsleep(need);

@@ -128,6 +128,7 @@ namespace UnityEngine
             copy.layer = source.layer;
             copy.activeSelfValue = source.activeSelf;
             map[source] = copy;
+            if (source.transform is RectTransform) copy.AddComponentAsleep(typeof(RectTransform));
             map[source.transform] = copy.transform;
             Transform st = source.transform, ct = copy.transform;
             ct.localPositionValue = st.localPosition;
@@ -137,7 +138,7 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform) continue;
-                Component n = copy.AddComponentAsleep(c.GetType());
+                Component n = copy.AddComponentAsleep(c.GetType(), false);
                 map[c] = n;
             }
             foreach (Transform child in st.children)

@@ -76,6 +76,20 @@ namespace UnityEngine
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
         }
 
+        // The shortest rotation that turns fromDirection into toDirection (Transform.right's setter uses it).
+        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+        {
+            Vector3 axis = Vector3.Cross(fromDirection, toDirection);
+            float angle = Vector3.Angle(fromDirection, toDirection);
+            if (axis.sqrMagnitude < 1e-12f)
+            {
+                if (angle < 90f) return identity;
+                axis = Vector3.Cross(fromDirection, Vector3.up);
+                if (axis.sqrMagnitude < 1e-12f) axis = Vector3.Cross(fromDirection, Vector3.forward);
+            }
+            return AngleAxis(angle, axis.normalized);
+        }
+
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
         /// <summary>Angle in degrees between two rotations.</summary>

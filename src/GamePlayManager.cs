@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Found as "GamePlayManager" by Service: after a watched video (video 16) the run goes on from its
+/// game over.
+/// </summary>
+public class GamePlayManager : MonoBehaviour
+{
+    public GameObject gameOverPanel;
+    public GameObject gamePlayPanel;
+
+    /// <summary>
+    /// Closes the game over panel, brings back the in-game panel and lets time run again.
+    /// </summary>
+    public void ContinuePlay()
+    {
+        gameOverPanel.SetActive(false);
+        gamePlayPanel.SetActive(true);
+        Time.timeScale = 1f;
+    }
+}

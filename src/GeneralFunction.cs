@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// TGame3's apple counter label; GlobalValue.Apple's setter and Service's apple reward refresh it.
+/// </summary>
+public class GeneralFunction : MonoBehaviour
+{
+    public static GeneralFunction intance;
+
+    public UILabel appleLbl;
+
+    void Awake()
+    {
+        intance = this;
+    }
+
+    void Start()
+    {
+        UpdateApple();
+    }
+
+    public void UpdateApple()
+    {
+        appleLbl.text = GlobalValue.Apple + string.Empty;
+    }
+}
