@@ -485,7 +485,8 @@ public class Service : MonoBehaviour
 			}
 			else if (order_num2 == 2)
 			{
-				gameObject.GetComponent<MainUI>().Game5Lock.SetActive(false);
+				// The picture menu (MainScene) asks for the same review without a MainUI on its camera.
+				if (gameObject.GetComponent<MainUI>() != null) gameObject.GetComponent<MainUI>().Game5Lock.SetActive(false);
 				GlobalValue.TheRecordNumber[6] = 1;
 				PlayerPrefsExtend.SetIntArray("TheRecordNumber", GlobalValue.TheRecordNumber);
 			}
