@@ -37,6 +37,7 @@ public class ButtonCanvas : MonoBehaviour
 
 	public void SoundOnandOff()
 	{
+		soundOn = FindObjectOfType<AdMobManager>().audioManager.volume > 0;
 		if (soundOn)
 		{
 			FindObjectOfType<AdMobManager>().audioManager.volume = 0;

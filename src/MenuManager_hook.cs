@@ -247,6 +247,7 @@ public class MenuManager_hook : MonoBehaviour
         menuStep = 0;
         SkinMenu.active = false;
         MainMenu.active = true;
+        PlayerPrefs.SetInt("CurSkin", skinNum);
     }
 
     /// <summary>

@@ -281,4 +281,200 @@ public class ShellTests : World
         FrameDriver.Step();
         Assert.Equal("LXZZ", Scene());
     }
+
+    [Fact]
+    public void S5_AndroidCallbacksRewardAndSetTheFlags()
+    {
+        SceneManager.Open("Mainmenu");
+        MainUI hub = null;
+        Service service = null;
+        FrameDriver.Build(() =>
+        {
+            hub = Hub();
+            service = hub.GetComponent<Service>();
+            Make("Information", GameObject.Find("Canvas").transform).SetActive(false);
+        });
+        AndroidShell.ShowVideoButton = "0";
+        AndroidShell.ShowAdLevel = "3";
+        AndroidShell.NoTestPercent = "0";
+        service.CallVideoAppeared();
+        service.CallShowAdsLevel();
+        service.CallGetNoTest_BL();
+        service.CallVideo(1);
+        FrameDriver.Steps(2);
+        Assert.Equal(0, GlobalValue.VideoAppear);
+        Assert.Equal(3, GlobalValue.GetShowAdsLevel);
+        Assert.Equal(0, GlobalValue.GetNoTest_BL);
+        Assert.Equal(500, PlayerPrefs.GetInt("Coin"));
+
+        service.CallComment(1);
+        FrameDriver.Step();
+        Assert.Equal(5500, PlayerPrefs.GetInt("Coin"));
+
+        service.GetBudanCallback("3");
+        Assert.Equal(10500, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal("10500", hub.CoinShowText.text);
+
+        service.GetEx_ID("4");
+        Assert.Equal(12500, PlayerPrefs.GetInt("Coin"));
+
+        service.CallShowToast("hello");
+        Assert.Equal("hello", AndroidShell.Calls.Last(c => c.Method == "showToast").Args[0]);
+        service.OpenInfo();
+        Assert.True(GameObject.Find("Canvas/Information") != null);
+    }
+
+    [Fact]
+    public void VideoRewardsReachTheGameOfTheirOrderNumber()
+    {
+        SceneManager.Open("Home2");
+        Service service = null;
+        GamePlayManager play = null;
+        UILabel apples = null;
+        FrameDriver.Build(() =>
+        {
+            service = MainCamera();
+            Make<OnefallGames.CoinManager>("CoinManager");
+            Make<OnefallGames.CoinManagerN>("CoinManagerN");
+            Make<ScoreHandler>("ScoreHandler");
+            play = Make<GamePlayManager>("GamePlayManager");
+            play.gameOverPanel = Make("GameOver");
+            play.gamePlayPanel = Make("GamePlay");
+            play.gamePlayPanel.SetActive(false);
+            GeneralFunction general = Make<GeneralFunction>("GeneralFunction");
+            general.appleLbl = apples = Make<UILabel>("AppleLabel");
+        });
+        int apple = GlobalValue.Apple;
+        int coins = EndlessManager.Game_Controller.COINS;
+        foreach (int order in new[] { 3, 5, 14, 16, 20, 22, 23 })
+        {
+            service.CallVideo(order);
+            FrameDriver.Step();
+        }
+        Assert.Equal(30, PlayerPrefs.GetInt("ONEFALL_COINS"));
+        Assert.Equal(10, PlayerPrefs.GetInt("ONEFALL_COINS_N"));
+        Assert.Equal(coins + 20, EndlessManager.Game_Controller.COINS);
+        Assert.Equal(32, ScoreHandler.instance.specialPoints);
+        Assert.True(play.gamePlayPanel.activeSelf && !play.gameOverPanel.activeSelf);
+        Assert.Equal(apple + 50, GlobalValue.Apple);
+        Assert.Equal((apple + 50).ToString(), apples.text);
+
+        service.CallVideo(17);
+        FrameDriver.Step();
+        FrameDriver.Step();
+        Assert.True(HomePanelView.isReliveClicked);
+        Assert.Equal("TGame3", Scene());
+        HomePanelView.isReliveClicked = false;
+    }
+
+    [Fact]
+    public void BillingAnswersUnpaidAndAPaidOrderIsRewardedOnce()
+    {
+        SceneManager.Open("Mainmenu");
+        MainUI hub = null;
+        FrameDriver.Build(() => hub = Hub());
+        Service service = hub.GetComponent<Service>();
+        service.CallPay5(1);
+        FrameDriver.Steps(2);
+        Assert.Equal(0, PlayerPrefs.GetInt("Coin", 0));
+        service.GetPayCallback("true");
+        Assert.Equal(20000, PlayerPrefs.GetInt("Coin"));
+        service.GetPayCallback("true");
+        Assert.Equal(20000, PlayerPrefs.GetInt("Coin"));
+    }
+
+    static void Back() { GameObject.Find("Main Camera").SendMessage("GameExit"); }
+
+    [Fact]
+    public void S6_BackKeyLeavesTheHubForTheFirstSceneWithoutTheSoundHub()
+    {
+        SceneManager.Open("Mainmenu");
+        FrameDriver.Build(() => { SoundHub(); Hub(); });
+        FrameDriver.Step();
+        Back();
+        FrameDriver.Step();
+        Assert.Equal("firstScene", Scene());
+        Assert.Null(GameObject.Find("AudioController"));
+    }
+
+    [Theory]
+    [InlineData("Gameplay", "RestartBtn", "Gameplay")]
+    [InlineData("Gameplay", "backBtn", "Mainmenu1")]
+    [InlineData("Main", "backbtn", "Mainmenu")]
+    [InlineData("Main", "B_Replay", "Main")]
+    [InlineData("LevelMenu", null, "game1MainMenu")]
+    [InlineData("150", null, "LevelMenu")]
+    [InlineData("game1MainMenu", null, "Mainmenu")]
+    public void BackKeyFollowsEachScreensRule(string scene, string shownButton, string next)
+    {
+        GlobalValue.UITpyeAppear = 2;
+        GameManager1.isRestart = true;
+        SceneManager.Open(scene);
+        EndlessManager.Game_Controller controller = null;
+        FrameDriver.Build(() =>
+        {
+            MainCamera();
+            Make<bgm>("BGM");
+            Transform canvas = Make("Canvas").transform;
+            Transform over = Make("GameOverUI", canvas).transform;
+            Make("backBtn", over).SetActive(shownButton == "backBtn");
+            Make("RestartBtn", over).SetActive(shownButton == "RestartBtn");
+            controller = Make<EndlessManager.Game_Controller>("Game Controller _ Canvas");
+            controller.MENU = Make("[MENU]", controller.transform);
+            controller.GAMEOVER = Make("[GAMEOVER]", controller.transform);
+            Make("backbtn", controller.MENU.transform).SetActive(shownButton == "backbtn");
+            Make("B_Replay", controller.GAMEOVER.transform).SetActive(shownButton == "B_Replay");
+        });
+        FrameDriver.Step();
+        Back();
+        FrameDriver.Step();
+        Assert.Equal(next, Scene());
+        if (scene == "Gameplay") Assert.Equal(shownButton == "RestartBtn", !GameManager1.isRestart);
+        if (shownButton == "B_Replay") Assert.True(controller.MENU.activeSelf && !controller.GAMEOVER.activeSelf);
+        if (scene == "game1MainMenu") Assert.Null(GameObject.Find("BGM"));
+    }
+
+    [Fact]
+    public void S7_SoundHubSurvivesSceneLoadsAndAppliesTheMuteEveryFrame()
+    {
+        SceneManager.sceneLoaded += (scene, mode) => FrameDriver.Build(() =>
+        {
+            Make("Main Camera").AddComponent<AudioSource>();
+            SoundHub();
+            Make<BGMusic>("BGMusic").gameObject.AddComponent<AudioSource>();
+            Make<bgm>("bgm");
+            Make<GameBGM>("GameBGM").gameObject.AddComponent<AudioSource>();
+        });
+        SceneManager.Open("TGame3");
+        AudioController first = GameObject.Find("AudioController").GetComponent<AudioController>();
+        FrameDriver.Step();
+        first.menuMusic.Play();
+        first.game5Bgm.Play();
+        FrameDriver.Step();
+        Assert.True(first.menuMusic.isPlaying);
+        Assert.False(first.game5Bgm.isPlaying);
+
+        GameObject.FindObjectOfType<GameBGM>().Music();
+        Assert.Equal(0f, GameObject.Find("GameBGM").GetComponent<AudioSource>().volume);
+
+        SceneManager.LoadScene("BuddyMainMenu");
+        FrameDriver.Steps(2);
+        Assert.Same(first, AudioController.instance);
+        Assert.Single(GameObject.FindObjectsOfType<AudioController>());
+        Assert.Single(GameObject.FindObjectsOfType<BGMusic>());
+        Assert.Single(GameObject.FindObjectsOfType<bgm>());
+        Assert.Single(GameObject.FindObjectsOfType<GameBGM>());
+        Assert.False(first.menuMusic.isPlaying);
+        GameObject.FindObjectOfType<GameBGM>().Music();
+        Assert.Equal(1f, GameObject.Find("GameBGM").GetComponent<AudioSource>().volume);
+
+        GlobalValue.AllSoundPlay = false;
+        FrameDriver.Step();
+        Assert.Equal(0f, GameObject.Find("Main Camera").GetComponent<AudioSource>().volume);
+        Assert.Equal(0f, first.GetComponent<AudioSource>().volume);
+        Assert.Equal(0f, first.menuMusic.volume);
+        first.menuMusic.volume = 1f;
+        FrameDriver.Step();
+        Assert.Equal(0f, first.menuMusic.volume);
+    }
 }

@@ -41,6 +41,7 @@ namespace HopIn
                 // The body is held still until the first tap starts the run.
                 body.isKinematic = false;
                 body.velocity = new Vector2(speed, hopVelocity);
+                MenuManager.instance.tapToJump.SetActive(false);
                 if (OnHop != null)
                     OnHop();
                 AudioManager.instance.PlayHop();

@@ -1,0 +1,215 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// W1-W2: the bounce-pad game (scene game2), laid out as the scene and its prefabs hold it.
+public class BouncePadTests : World
+{
+    GameObject cam, ball, mainMenu, gameMenu, gameOverMenu, backgame;
+    playerScript player;
+    UI ui;
+    choseLevel levels;
+    Text gameName, score, lastScore, bestScore;
+    Button lamp, turnback, retry, video, comment;
+    Image[] tiles;
+    Sprite[] lampSprites, turnbackSprites, tileSprites;
+    Material gameMat, textureMat, splashMat;
+    readonly List<string> loads = new List<string>();
+
+    public BouncePadTests()
+    {
+        Service.UnityEditor = false;
+        SceneManager.sceneLoaded += (scene, mode) => loads.Add(scene.name);
+    }
+
+    static Sprite[] Sprites(string name) { return new[] { Sprite.Create(name + "0", 1, 1), Sprite.Create(name + "1", 1, 1) }; }
+
+    static GameObject Pad(string name, Vector3 position)
+    {
+        GameObject pad = Make(name);
+        pad.tag = "splash";
+        pad.transform.position = position;
+        pad.AddComponent<BoxCollider>();
+        pad.AddComponent<Animator>().enabled = false;
+        return pad;
+    }
+
+    static Button Btn(string name, Transform parent) { return Make<Image>(name, parent).gameObject.AddComponent<Button>(); }
+
+    // The scene game2: camera (Service, tapToPlay, followCamera, gameOver, choseLevel, UI), the ball on three pads, the canvas.
+    void Game2()
+    {
+        GlobalValue.VideoAppear = GlobalValue.CommentAppear = 0;
+        // The project's gravity setting: a bounce (12 up, 3.5 along) then spans the 1.7-2.3 gap between pads.
+        Physics.gravity = new Vector3(0, -42, 0);
+        SceneManager.Open("game2");
+        GameObject splash = FrameDriver.Asset(() => Pad("Splash", Vector3.zero));
+        GameObject splashTexture = FrameDriver.Asset(() => { GameObject t = Make("splashTexture"); Make<MeshRenderer>("mesh", t.transform); return t; });
+        GameObject gameTexture = FrameDriver.Asset(() => Make("gameTexture"));
+        GameObject coin = FrameDriver.Asset(() => { SphereCollider c = Make<SphereCollider>("coin"); c.isTrigger = true; return c.gameObject; });
+        lampSprites = Sprites("lamp"); turnbackSprites = Sprites("turnback"); tileSprites = Sprites("tile");
+        gameMat = Material.Create("game"); textureMat = Material.Create("texture"); splashMat = Material.Create("splash");
+        FrameDriver.Build(() =>
+        {
+            Make<EventSystem>("EventSystem");
+            GameObject canvas = Make("Canvas");
+            mainMenu = Make("mainMenu", canvas.transform);
+            gameMenu = Make("gameMenu", canvas.transform);
+            gameOverMenu = Make("gameOverMenu", canvas.transform);
+            backgame = Btn("backgame", canvas.transform).gameObject;
+            gameName = Make<Text>("gameName", mainMenu.transform);
+            lamp = Btn("lamp", mainMenu.transform);
+            turnback = Btn("turnback", mainMenu.transform);
+            video = Btn("video", mainMenu.transform);
+            comment = Btn("comment", mainMenu.transform);
+            tiles = new Image[4];
+            for (int i = 0; i < 4; i++) { tiles[i] = Make<Image>("level" + i, mainMenu.transform); Make("lock", tiles[i].transform); }
+            score = Make<Text>("score", gameMenu.transform);
+            lastScore = Make<Text>("score", gameOverMenu.transform);
+            bestScore = Make<Text>("best", gameOverMenu.transform);
+            retry = Btn("retry", gameOverMenu.transform);
+
+            ball = Make("gameObje");
+            ball.AddComponent<Rigidbody>();
+            ball.AddComponent<SphereCollider>();
+            player = ball.AddComponent<playerScript>();
+            player.enabled = false;
+            player.Splash = splash; player.splashTexture = splashTexture; player.gameTexture = gameTexture; player.coin = coin;
+            player.gameOverMenu = gameOverMenu; player.gameMenu = gameMenu; player.score = score;
+            player.sounds = new[] { AudioClip.Create("splash", 1), AudioClip.Create("down", 1) };
+            for (int i = 0; i < 3; i++) player.spawnedObje.Add(Pad("forward", new Vector3(0, -1, 2 * i)));
+
+            cam = Make("Main Camera");
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
+            cam.AddComponent<AudioSource>();
+            cam.AddComponent<Service>();
+            tapToPlay tap = cam.AddComponent<tapToPlay>();
+            tap.randomState = true; tap.gameName = gameName; tap.backgame = backgame; tap.sound = AudioClip.Create("tap", 1);
+            followCamera follow = cam.AddComponent<followCamera>();
+            follow.gameObje = ball; follow.enabled = false;
+            gameOver over = cam.AddComponent<gameOver>();
+            over.scoreText = lastScore; over.bestScoreText = bestScore;
+            levels = cam.AddComponent<choseLevel>();
+            levels.level = new GameObject[4];
+            for (int i = 0; i < 4; i++) levels.level[i] = tiles[i].gameObject;
+            levels.level0 = levels.level1 = levels.level2 = levels.level3 = tileSprites;
+            levels.textureMaterial = textureMat; levels.splashMaterial = splashMat;
+            ui = cam.AddComponent<UI>();
+            ui.mainMenu = mainMenu; ui.backgame = backgame; ui.VideoBtn = video; ui.CommentBtn = comment;
+            ui.lampObjes = lamp.gameObject; ui.turnbackObjes = turnback.gameObject;
+            ui.gameObjeMate = gameMat; ui.trailMate = Material.Create("trail"); ui.shopMeta = Material.Create("shop"); ui.gameObjeTextureMate = Material.Create("gameTexture");
+            ui.splashText = Make<Text>("splashText", canvas.transform); ui.gameOverText = lastScore; ui.score = score;
+            ui.lampSprite = lampSprites; ui.soundSprite = Sprites("sound"); ui.turnbackSprite = turnbackSprites;
+            lamp.onClick.AddListener(ui.lamp); turnback.onClick.AddListener(ui.turnback); retry.onClick.AddListener(ui.retry);
+        });
+    }
+
+    static void Tap(Vector2 at)
+    {
+        FrameDriver.SetMousePosition(at);
+        FrameDriver.SetMouse(0, true);
+        FrameDriver.Step();
+        FrameDriver.SetMouse(0, false);
+    }
+
+    // Lays out the scene, lets the menu show, then taps outside the UI.
+    void Started()
+    {
+        Game2();
+        FrameDriver.Steps(2);
+        Tap(new Vector2(300, 500));
+        FrameDriver.Step();
+    }
+
+    Rigidbody Body { get { return ball.GetComponent<Rigidbody>(); } }
+
+    // The physics engine: runs frames until the falling ball reaches pad height, then reports the hit.
+    void Land(GameObject pad)
+    {
+        for (int i = 0; i < 300 && !(Body.velocity.y < 0 && ball.transform.position.y <= 0); i++) FrameDriver.Step();
+        ball.transform.position = new Vector3(ball.transform.position.x, 0, ball.transform.position.z);
+        ball.SendMessage("OnCollisionEnter", new Collision(pad));
+        FrameDriver.Step();
+    }
+
+    static float Flat(GameObject a, GameObject b)
+    {
+        Vector3 d = a.transform.position - b.transform.position;
+        return new Vector2(d.x, d.z).magnitude;
+    }
+
+    [Fact]
+    public void W1_TapStartsBouncesScoreSpawnAndTheFallEndsTheRun()
+    {
+        Game2();
+        FrameDriver.Steps(2);
+        Assert.True(backgame.activeSelf && mainMenu.activeSelf);
+        Assert.False(gameMenu.activeSelf || gameOverMenu.activeSelf);
+        Assert.Equal(gameManager.gameName, gameName.text);
+        GameObject pad0 = player.spawnedObje[0], pad1 = player.spawnedObje[1], pad2 = player.spawnedObje[2];
+        Assert.Equal(cam.transform.position.x < 0 ? "right" : "left", pad2.name);
+
+        EventSystem.MarkUI(lamp.gameObject, Vector2.zero, new Vector2(100, 100));
+        Tap(new Vector2(50, 50));
+        Assert.False(player.enabled);
+        Tap(new Vector2(300, 500));
+        FrameDriver.Step();
+        Assert.True(player.enabled && gameMenu.activeSelf);
+        Assert.False(mainMenu.activeSelf || backgame.activeSelf);
+
+        Land(pad0);
+        Assert.Equal("1", score.text);
+        Assert.Equal("splash", pad0.GetComponent<Animator>().playedState);
+        GameObject pad3 = player.spawnedObje[3];
+        Vector3 step = pad3.transform.position - pad2.transform.position;
+        Assert.InRange(pad2.name == "right" ? step.x : -step.x, 1.7f, 2.3f);
+        Assert.Equal(new Vector3(0.7f, 0.7f, 1.5f), pad3.transform.localScale);
+        Assert.Equal("splashDown", pad3.GetComponent<Animator>().playedState);
+
+        Land(pad1);
+        Assert.InRange(Flat(ball, pad1), 0f, 0.3f);
+        Assert.True(pad0 == null, "a splashed pad goes after 1 s");
+        Assert.Equal("2", score.text);
+        Assert.Equal(7f, cam.transform.position.y);
+
+        Tap(new Vector2(300, 500));
+        FrameDriver.Run(1);
+        Assert.True(ball == null);
+        Assert.True(gameOverMenu.activeSelf);
+        Assert.False(gameMenu.activeSelf);
+        Assert.Equal("2", lastScore.text);
+        Assert.Equal("2", bestScore.text);
+        Assert.Equal(2, PlayerPrefs.GetInt("bestScore"));
+
+        cam.SendMessage("GameExit");
+        FrameDriver.Step();
+        Assert.Equal(new[] { "game2", "game2" }, loads);
+    }
+
+    [Fact]
+    public void W2_LevelsScreenPaintsAPaletteAndUnlocksTilesByKeys()
+    {
+        Game2();
+        FrameDriver.Step();
+        Color first = levels.mainColor[0];
+        Assert.Contains((Color32)first, new[] { gameManager.color0[0], gameManager.color1[0], gameManager.color2[0], gameManager.color3[0] });
+        Assert.Equal(first, textureMat.color);
+        Assert.Equal(first, splashMat.color);
+        Assert.Equal(tileSprites[1], tiles[0].sprite);
+        Assert.False(tiles[0].transform.GetChild(0).gameObject.activeSelf);
+        for (int i = 1; i < 4; i++) Assert.True(tiles[i].sprite == null && tiles[i].transform.GetChild(0).gameObject.activeSelf);
+
+        PlayerPrefs.SetInt("level2", 1);
+        PlayerPrefs.SetInt("levelSelect", 2);
+        FrameDriver.Step();
+        Assert.Equal(tileSprites[0], tiles[0].sprite);
+        Assert.Equal(tileSprites[1], tiles[2].sprite);
+        Assert.Equal("level", tiles[2].tag);
+        Assert.False(tiles[2].transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(tiles[1].transform.GetChild(0).gameObject.activeSelf);
+    }
+}
