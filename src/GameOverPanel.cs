@@ -17,8 +17,8 @@ public class GameOverPanel : MonoBehaviour
     public void OnEnable()
     {
         score.text = DataManager.score.ToString();
-        highScore.text = DataManager.hscore.ToString();
         DataManager.hscore = DataManager.score;
+        highScore.text = DataManager.hscore.ToString();
 
         ScoreTittle.text = DataManager.scoreTittle;
         BestTittle.text = DataManager.best;

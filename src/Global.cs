@@ -94,13 +94,11 @@ public class Global : MonoBehaviour
             SceneImage.GetComponent<Image>().sprite = OurScene[PlayerPrefs.GetInt("CurrentScene", 1) - 1];
             PlayerOneImage.GetComponent<Image>().sprite = OurChar[PlayerPrefs.GetInt("CurrentPlayerOne", 1) - 1];
             PlayerTwoImage.GetComponent<Image>().sprite = OurChar[PlayerPrefs.GetInt("CurrentPlayerTwo", 1) - 1];
-            // Only one padlock is raised at a time: when player one is locked, player two's lock
-            // is not checked on entry.
             if (PlayerPrefs.GetInt("Char" + PlayerPrefs.GetInt("CurrentPlayerOne", 1).ToString(), 0) == 0)
             {
                 Camera.main.GetComponent<Global>().PadLock.SetActive(true);
             }
-            else if (PlayerPrefs.GetInt("Char" + PlayerPrefs.GetInt("CurrentPlayerTwo", 1).ToString(), 0) == 0)
+            if (PlayerPrefs.GetInt("Char" + PlayerPrefs.GetInt("CurrentPlayerTwo", 1).ToString(), 0) == 0)
             {
                 Camera.main.GetComponent<Global>().PadLockP2.SetActive(true);
             }

@@ -84,10 +84,12 @@ public class HeroSelectionView : MonoBehaviour
         if (currentPlayer == 0)
         {
             leftArrow.SetActive(false);
+            rightArrow.SetActive(true);
         }
         else if (currentPlayer == players.Length - 1)
         {
             rightArrow.SetActive(false);
+            leftArrow.SetActive(true);
         }
         else
         {

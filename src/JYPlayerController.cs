@@ -36,9 +36,7 @@ public class JYPlayerController : MonoBehaviour
 
         JointMotor2D motorlower = LowerLegJoint.motor;
         motorlower.motorSpeed = -100f;
-        // The lower joint receives the upper joint's motor struct. Both have a speed of -100 at
-        // this point.
-        LowerLegJoint.motor = motorUpper;
+        LowerLegJoint.motor = motorlower;
 
         JointAngleLimits2D JointLimitUpperLeg = UpperLegJoint.limits;
         // Setting min equal to max locks the hinge at exactly that angle, snapping the leg there.
@@ -68,7 +66,7 @@ public class JYPlayerController : MonoBehaviour
         UpperLegJoint.motor = motorUpper;
 
         motorlower.motorSpeed = -5;
-        LowerLegJoint.motor = motorUpper;
+        LowerLegJoint.motor = motorlower;
 
 
         JointLimitUpperLeg.max = 0;

@@ -577,7 +577,7 @@ public class PlayerMovment : MonoBehaviour
 
         showRelifeCoin.text = _Coin+"";
 
-        GlobalValue.TheRecordNumber[1] = 1;
+        GlobalValue.TheRecordNumber[4] = 1;
 
         PlayerPrefsExtend.SetIntArray("TheRecordNumber", GlobalValue.TheRecordNumber);
 

@@ -45,7 +45,7 @@ public class PlayerTwoController : MonoBehaviour
 
         JointMotor2D motorlower = LowerLegJoint.motor;
         motorlower.motorSpeed = -100f;
-        LowerLegJoint.motor = motorUpper;
+        LowerLegJoint.motor = motorlower;
 
         JointAngleLimits2D JointLimitUpperLeg = UpperLegJoint.limits;
         // Mirrors player one: +40 on the upper joint and -120 on the lower, so both legs kick
@@ -76,7 +76,7 @@ public class PlayerTwoController : MonoBehaviour
 
 
         motorlower.motorSpeed = -5;
-        LowerLegJoint.motor = motorUpper;
+        LowerLegJoint.motor = motorlower;
 
 
         JointLimitUpperLeg.max = 0;

@@ -419,7 +419,7 @@ public class Service : MonoBehaviour
 				else
 				{
 					PlayerPrefs.SetInt("Char" + 8, 1);
-					if (PlayerPrefs.GetInt("Char" + PlayerPrefs.GetInt("CurrentPlayerOne")).ToString() == "Char" + 8)
+					if ("Char" + PlayerPrefs.GetInt("CurrentPlayerOne").ToString() == "Char" + 8)
 					{
 						Global Gl = GetComponent<Global>();
 						Gl.PadLock.SetActive(false);

@@ -114,6 +114,7 @@ public class BouncePadTests : World
         FrameDriver.SetMouse(0, true);
         FrameDriver.Step();
         FrameDriver.SetMouse(0, false);
+        FrameDriver.Step();
     }
 
     // Lays out the scene, lets the menu show, then taps outside the UI.
@@ -122,7 +123,6 @@ public class BouncePadTests : World
         Game2();
         FrameDriver.Steps(2);
         Tap(new Vector2(300, 500));
-        FrameDriver.Step();
     }
 
     Rigidbody Body { get { return ball.GetComponent<Rigidbody>(); } }
@@ -157,7 +157,6 @@ public class BouncePadTests : World
         Tap(new Vector2(50, 50));
         Assert.False(player.enabled);
         Tap(new Vector2(300, 500));
-        FrameDriver.Step();
         Assert.True(player.enabled && gameMenu.activeSelf);
         Assert.False(mainMenu.activeSelf || backgame.activeSelf);
 
@@ -172,13 +171,12 @@ public class BouncePadTests : World
 
         Land(pad1);
         Assert.InRange(Flat(ball, pad1), 0f, 0.3f);
-        Assert.True(pad0 == null, "a splashed pad goes after 1 s");
         Assert.Equal("2", score.text);
         Assert.Equal(7f, cam.transform.position.y);
 
         Tap(new Vector2(300, 500));
         FrameDriver.Run(1);
-        Assert.True(ball == null);
+        Assert.True(ball == null && pad0 == null && pad1 == null, "the ball falls; splashed pads go after 1 s");
         Assert.True(gameOverMenu.activeSelf);
         Assert.False(gameMenu.activeSelf);
         Assert.Equal("2", lastScore.text);
@@ -211,5 +209,220 @@ public class BouncePadTests : World
         Assert.Equal("level", tiles[2].tag);
         Assert.False(tiles[2].transform.GetChild(0).gameObject.activeSelf);
         Assert.True(tiles[1].transform.GetChild(0).gameObject.activeSelf);
+    }
+
+    static string Opposite(string name)
+    {
+        return name == "forward" ? "back" : name == "back" ? "forward" : name == "left" ? "right" : "left";
+    }
+
+    static Vector3 Along(string name)
+    {
+        return name == "forward" ? Vector3.forward : name == "back" ? Vector3.back : name == "left" ? Vector3.left : Vector3.right;
+    }
+
+    [Fact]
+    public void NewPadsFollowTheLastNeverDoubleBackShrinkOnScheduleAndCarryCoins()
+    {
+        Started();
+        int coins = 0, shrinks = 0, sinceShrink = 0;
+        float scale = 0.7f;
+        List<int> intervals = new List<int>();
+        for (int n = 0; n < 40; n++)
+        {
+            GameObject last = player.spawnedObje[player.spawnedObje.Count - 1];
+            ball.SendMessage("OnCollisionEnter", new Collision(last));
+            FrameDriver.Step();
+            GameObject pad = player.spawnedObje[player.spawnedObje.Count - 1];
+            Assert.NotEqual(Opposite(last.name), pad.name);
+            sinceShrink++;
+            if (pad.transform.localScale.x < scale - 0.01f) { shrinks++; intervals.Add(sinceShrink); sinceShrink = 0; }
+            scale = 0.7f - 0.05f * shrinks;
+            Assert.Equal(scale, pad.transform.localScale.x, 3);
+            float gap = Vector3.Dot(pad.transform.position - last.transform.position, Along(last.name));
+            Assert.InRange(gap, 1.7f - 0.1f * shrinks, 2.3f - 0.1f * shrinks);
+            GameObject coin = GameObject.Find("coin");
+            if (coin != null)
+            {
+                coins++;
+                Assert.Equal(new Vector3(pad.transform.position.x, -0.4f, pad.transform.position.z), coin.transform.position);
+                ball.SendMessage("OnTriggerEnter", coin.GetComponent<Collider>());
+                FrameDriver.Step();
+                Assert.True(coin == null);
+                Assert.Equal(coins, PlayerPrefs.GetInt("totalCoins"));
+            }
+        }
+        Assert.Equal("40", score.text);
+        Assert.True(coins > 0 && shrinks >= 4, coins + " coins, " + shrinks + " shrinks");
+        Assert.InRange(intervals[0], 5, 8);
+        for (int i = 1; i < intervals.Count; i++) Assert.InRange(intervals[i], 6, 8);
+    }
+
+    [Fact]
+    public void PadNamesSetTheBounceOneTapPerBounceAndSpentOrUntaggedPadsDoNotScore()
+    {
+        Game2();
+        FrameDriver.Step();
+        GameObject pad = Make("right");
+        ball.SendMessage("OnCollisionEnter", new Collision(pad));
+        Assert.Equal(Vector3.zero, Body.velocity);
+        FrameDriver.Steps(2);
+        Tap(new Vector2(300, 500));
+        foreach (string name in new[] { "forward", "back", "left", "right" })
+        {
+            pad.name = name;
+            ball.SendMessage("OnCollisionEnter", new Collision(pad));
+            Vector3 along = 3.5f * Along(name);
+            Assert.Equal(new Vector3(along.x, 12, along.z), Body.velocity);
+            FrameDriver.SetMouse(0, true);
+            FrameDriver.Step();
+            Assert.Equal(new Vector3(along.x, -12, along.z), Body.velocity);
+            Assert.Equal(1.2f, Time.timeScale);
+            AudioSource audio = cam.GetComponent<AudioSource>();
+            Assert.Equal(player.sounds[1], audio.lastOneShot);
+            int sounds = audio.oneShotCount;
+            FrameDriver.SetMouse(0, false);
+            FrameDriver.Step();
+            Tap(new Vector2(300, 500));
+            Assert.Equal(sounds, audio.oneShotCount);
+            ball.transform.position = Vector3.zero;
+        }
+        pad.tag = "destroy";
+        ball.SendMessage("OnCollisionEnter", new Collision(pad));
+        FrameDriver.Step();
+        Assert.Equal("", score.text);
+        Assert.Equal(3, player.spawnedObje.Count);
+    }
+
+    [Fact]
+    public void GameOverShowsTheRunAndKeepsTheHigherBest()
+    {
+        PlayerPrefs.SetInt("bestScore", 5);
+        PlayerPrefs.SetInt("score", 9);
+        Started();
+        Assert.Equal(0, PlayerPrefs.GetInt("score"));
+        Land(player.spawnedObje[0]);
+        Tap(new Vector2(300, 500));
+        FrameDriver.Run(1);
+        Assert.True(gameOverMenu.activeSelf);
+        Assert.Equal("1", lastScore.text);
+        Assert.Equal("5", bestScore.text);
+        Assert.Equal(5, PlayerPrefs.GetInt("bestScore"));
+        Assert.False(cam.GetComponent<followCamera>().enabled);
+        Assert.NotNull(GameObject.Find("gameTexture(Clone)"));
+    }
+
+    [Fact]
+    public void BackKeyAndTurnbackLeaveFromTheMenuAndTheBackKeyWaitsDuringPlay()
+    {
+        Game2();
+        FrameDriver.Step();
+        cam.SendMessage("GameExit");
+        FrameDriver.Step();
+        Assert.Equal("Mainmenu", SceneManager.GetActiveScene().name);
+
+        Game2();
+        FrameDriver.Step();
+        turnback.onClick.Invoke();
+        FrameDriver.Step();
+        Assert.Equal("Mainmenu", SceneManager.GetActiveScene().name);
+
+        Started();
+        cam.SendMessage("GameExit");
+        FrameDriver.Step();
+        Assert.Equal(new[] { "game2", "Mainmenu", "game2", "Mainmenu", "game2" }, loads);
+        Assert.True(gameMenu.activeSelf);
+    }
+
+    [Fact]
+    public void ThemeAndSoundFollowTheirKeysEveryFrameAndLampSwitchesTheTheme()
+    {
+        Game2();
+        FrameDriver.Step();
+        Assert.Equal(Color.white, cam.GetComponent<Camera>().backgroundColor);
+        Assert.Equal(Color.black, gameMat.color);
+        Assert.Equal(Color.black, score.color);
+        Assert.Equal(lampSprites[0], lamp.GetComponent<Image>().sprite);
+        Assert.Equal(turnbackSprites[1], turnback.GetComponent<Image>().sprite);
+        Assert.False(cam.GetComponent<AudioSource>().mute);
+        PlayerPrefs.SetInt("sound", 1);
+        FrameDriver.Step();
+        Assert.True(cam.GetComponent<AudioSource>().mute);
+
+        lamp.onClick.Invoke();
+        FrameDriver.Step();
+        Assert.Equal(1, PlayerPrefs.GetInt("lamp"));
+        Assert.Equal(new[] { "game2", "game2" }, loads);
+        Game2();
+        FrameDriver.Step();
+        Assert.Equal(Color.black, cam.GetComponent<Camera>().backgroundColor);
+        Assert.Equal(Color.white, gameMat.color);
+        Assert.Equal(Color.white, lastScore.color);
+        Assert.Equal(lampSprites[1], lamp.GetComponent<Image>().sprite);
+        Assert.Equal(turnbackSprites[0], turnback.GetComponent<Image>().sprite);
+        lamp.onClick.Invoke();
+        Assert.Equal(0, PlayerPrefs.GetInt("lamp"));
+    }
+
+    [Fact]
+    public void RetryCountsTowardTheAdCycleAndReplays()
+    {
+        PlayerPrefs.SetInt("ads", gameManager.adShow - 2);
+        Game2();
+        FrameDriver.Step();
+        retry.onClick.Invoke();
+        FrameDriver.Step();
+        Assert.Equal(gameManager.adShow - 1, PlayerPrefs.GetInt("ads"));
+        Game2();
+        FrameDriver.Step();
+        retry.onClick.Invoke();
+        Assert.Equal(gameManager.adShow, PlayerPrefs.GetInt("ads"));
+        FrameDriver.Step();
+        Game2();
+        FrameDriver.Step();
+        Assert.Equal(0, PlayerPrefs.GetInt("ads"));
+        Assert.Equal(new[] { "game2", "game2", "game2", "game2", "game2" }, loads);
+    }
+
+    [Fact]
+    public void VideoAndCommentButtonsFollowTheShellFlagsAndReward()
+    {
+        Game2();
+        FrameDriver.Step();
+        Assert.True(video.gameObject.activeSelf && comment.gameObject.activeSelf);
+        video.onClick.Invoke();
+        FrameDriver.Step();
+        Assert.Equal(500, PlayerPrefs.GetInt("Coin"));
+        comment.onClick.Invoke();
+        FrameDriver.Step();
+        Assert.Equal(5500, PlayerPrefs.GetInt("Coin"));
+
+        AndroidShell.ShowVideoButton = "0";
+        AndroidShell.ShowCommentButton = "2";
+        Game2();
+        FrameDriver.Step();
+        Assert.False(video.gameObject.activeSelf || comment.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EachLoadPicksAPaletteAndSplashesArePaintedFromIt()
+    {
+        HashSet<Color> palettes = new HashSet<Color>();
+        for (int load = 0; load < 8; load++)
+        {
+            Game2();
+            FrameDriver.Step();
+            palettes.Add(levels.mainColor[0]);
+        }
+        Assert.True(palettes.Count > 1);
+        Assert.Equal("color0", PlayerPrefs.GetString("color"));
+
+        Tap(new Vector2(300, 500));
+        player.ColorRandom = 2;
+        Land(player.spawnedObje[0]);
+        GameObject splashed = GameObject.Find("splashTexture(Clone)");
+        Assert.Equal((Color)levels.mainColor[2], splashed.transform.GetChild(0).GetComponent<Renderer>().material.color);
+        Assert.Equal((Color)levels.mainColor[2], splashMat.color);
+        Assert.Equal(Color.white, player.splashTexture.transform.GetChild(0).GetComponent<Renderer>().sharedMaterial.color);
     }
 }

@@ -307,17 +307,20 @@ public class GlassLevelsTests : World
         });
         FrameDriver.Run(0.5f);
         Assert.InRange(shuttle.transform.position.x, -0.2f, 0f);
-        FrameDriver.Run(0.55f);
-        Assert.Equal(2f, shuttle.transform.position.x);
-        FrameDriver.Run(1f);
-        Assert.Equal(-2f, shuttle.transform.position.x);
-        FrameDriver.Run(1f);
-        Assert.Equal(2f, shuttle.transform.position.x);
-        Assert.Equal(1f, shuttle.transform.position.y);
-        FrameDriver.Run(0.95f);
-        Assert.InRange(spinner.transform.eulerAngles.z, 350f, 360f);
-        FrameDriver.Run(0.5f);
-        Assert.InRange(spinner.transform.eulerAngles.z, 80f, 100f);
+        Assert.InRange(spinner.transform.eulerAngles.z, 80f, 90f);
+        string ends = "";
+        int turns = 0;
+        for (int i = 0; i < 270; i++)
+        {
+            float z = spinner.transform.eulerAngles.z;
+            FrameDriver.Step();
+            if (spinner.transform.eulerAngles.z < z) turns++;
+            float x = shuttle.transform.position.x;
+            if (Mathf.Abs(x) == 2f && !ends.EndsWith(x > 0 ? "E" : "S")) ends += x > 0 ? "E" : "S";
+            Assert.Equal(1f, shuttle.transform.position.y);
+        }
+        Assert.Equal("ESES", ends);
+        Assert.Equal(2, turns);
     }
 
     // LevelSelection: camera with Service, an EventSystem, the kept music and one button per level

@@ -44,7 +44,8 @@ public class HookArenaTests : World
             s.AddComponent<Rigidbody>().useGravity = false; // the arena floor holds them
             s.AddComponent<SphereCollider>();
             Controll c = s.AddComponent<Controll>();
-            c.team = 1; c.speed = 10f; c.hookSpeed = 40f; c.hookAimSpeed = 5f; c.Hook = hookPrefab;
+            c.team = 1; // the player's team: spawning sets only the bots'
+            c.speed = 10f; c.hookSpeed = 40f; c.hookAimSpeed = 5f; c.Hook = hookPrefab;
             c.skinModel = Make("model", s.transform);
             c.skinModel.AddComponent<Animator>();
             c.nameText = Make("nameText", s.transform);
@@ -157,12 +158,11 @@ public class HookArenaTests : World
             Transform canvas = Make("Canvas").transform;
             Common(canvas);
             cam.AddComponent<CameraMovement>().offset = new Vector3(0, 30, -20);
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 8; i++)
             {
-                Make("p1_" + i).tag = "Pivot1";
-                GameObject.Find("p1_" + i).transform.position = new Vector3(-9 + 6 * i, 0, -18);
-                Make("p2_" + i).tag = "Pivot2";
-                GameObject.Find("p2_" + i).transform.position = new Vector3(-9 + 6 * i, 0, 40);
+                GameObject p = Make("pivot" + i);
+                p.tag = i < 4 ? "Pivot1" : "Pivot2";
+                p.transform.position = new Vector3(-9 + 6 * (i % 4), 0, i < 4 ? -18 : 40);
             }
             for (int i = 1; i < 10; i++) Make<AudioSource>("voice" + i);
             sm = Make<SceneManager_hook>("SceneManager");
@@ -172,9 +172,8 @@ public class HookArenaTests : World
             sm.bg1 = AudioClip.Create("bg1", 60f);
             sm.bg2 = AudioClip.Create("bg2", 60f);
             Make<Image>("circleResp", canvas);
-            foreach (string n in new[] { "t_respawn", "t_timer", "t_place", "t_gold", "t_goldEarn", "t_killsMax" }) Label(n, canvas);
-            Label("t_bestScore", canvas, "0");
-            Label("t_yourScore", canvas, "0");
+            foreach (string n in new[] { "t_respawn", "t_timer", "t_place", "t_gold", "t_goldEarn", "t_killsMax", "t_bestScore", "t_yourScore" })
+                Label(n, canvas, n.EndsWith("Score") ? "0" : "");
             Make("finishLevelUI", canvas);
             Make<textRespawn>("textRespawn", canvas);
             sm.finished2 = Make("inGameUI", canvas);
@@ -210,6 +209,8 @@ public class HookArenaTests : World
         Assert.True(done(), "timed out");
     }
 
+    static string Cell(GameObject row, string n) { return row.transform.Find(n).GetComponent<Text>().text; }
+
     static IEnumerable<string> AndroidCalls() { return AndroidShell.Calls.Select(c => c.Method); }
 
     [Fact]
@@ -240,8 +241,7 @@ public class HookArenaTests : World
         Click("BUY");
         Assert.Equal(400, PlayerPrefs.GetInt("Gold"));
         Assert.Equal("400", labels["t_gold"].text);
-        Assert.Equal(1, PlayerPrefs.GetInt("Skin1"));
-        Assert.Equal(1, PlayerPrefs.GetInt("CurSkin"));
+        Assert.True(PlayerPrefs.GetInt("Skin1") == 1 && PlayerPrefs.GetInt("CurSkin") == 1);
         Assert.Equal(new object[] { "hero", "1", "common", "specific_currency" }, metrica.events.Single().parameters);
 
         Click("Next"); Click("Back"); FrameDriver.Step();
@@ -260,5 +260,316 @@ public class HookArenaTests : World
         Click("No"); FrameDriver.Step();
         Assert.Equal("game", Application.loadedLevelName);
         Assert.Equal(0, PlayerPrefs.GetInt("RewardHook"));
+    }
+
+    [Fact]
+    public void K2_RoundSpawnsTeamsHooksScoresRespawnsAndFinishesWithPlaceGoldAndNextLevel()
+    {
+        PlayerPrefs.SetInt("CurSkin", 2);
+        PlayerPrefs.SetString("Nickname", "Me");
+        PlayerPrefs.SetInt("LevelIndex", 3);
+        PlayerPrefs.SetInt("Gold", 100);
+        Game(20f);
+        GameObject me = sm.players[0];
+        Assert.StartsWith("Skin2", me.name);
+        Assert.Equal("Me", Player(0).names);
+        Assert.Equal(-18f, me.transform.position.z);
+        Assert.Same(me, cam.GetComponent<CameraMovement>().hero);
+        Assert.All(Enumerable.Range(1, 9), i => Assert.True(Player(i).Bot && Player(i).team == (i < 5 ? 1 : 2)));
+        Assert.All(Enumerable.Range(5, 5), i => Assert.Equal(40f, sm.players[i].transform.position.z));
+        Assert.True(gm.levelObj[2].activeSelf);
+        Assert.Equal("第 3 关", labels["t_level"].text);
+        Assert.Equal("level_start", metrica.events.Single().name);
+
+        float x0 = me.transform.position.x;
+        Vector3 bot0 = sm.players[5].transform.position;
+        FrameDriver.SetMouse(0, true);
+        CnInputManager.SetAxis("Horizontal", 1f);
+        FrameDriver.Run(1.6f);
+        Assert.True(me.transform.position.x > x0 + 5f, "the joystick walks the hero right");
+        Assert.Equal(me.transform.position + new Vector3(0, 30, -20), cam.transform.position);
+        Assert.NotEqual(bot0, sm.players[5].transform.position);
+        FrameDriver.SetMouse(0, false);
+        CnInputManager.SetAxis("Horizontal", 0f);
+        FrameDriver.Step();
+        Assert.True(Hooking(me), "release throws the hook");
+        Assert.Equal(me.transform.position, Player(0).nameText.transform.position);
+        Assert.Equal("Me", Player(0).nameText.transform.Find("nam2").GetComponent<TextMesh>().text);
+
+        GameObject victim = sm.players[6];
+        HookTouches(victim, me);
+        Assert.Equal("Untagged", victim.tag);
+        RunUntil(() => sm.scores[0] == 1, 2f);
+        FrameDriver.Step();
+        Assert.True(victim == null);
+        Assert.Equal("1", labels["t_yourScore"].text);
+        Assert.Equal("1", labels["t_place"].text);
+        Assert.Equal(220, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(me.transform.position, GameObject.Find("Crown(Clone)").transform.position);
+        RunUntil(() => sm.players[6], 3.5f);
+        Assert.Equal(40f, sm.players[6].transform.position.z);
+        FrameDriver.Run(1.1f);
+        Assert.Equal(new Vector3(225, -3550, 0), inRows[0].transform.localPosition);
+        Assert.Equal("Me1", Cell(inRows[0], "t_playerName") + Cell(inRows[0], "t_playerKills"));
+
+        GameObject enemy = null;
+        RunUntil(() => (enemy = sm.players.Skip(5).FirstOrDefault(p => p && Hooking(p))) != null, 10f);
+        HookTouches(me, enemy);
+        FrameDriver.Step();
+        textRespawn respawnText = GameObject.Find("textRespawn").GetComponent<textRespawn>();
+        Assert.True(respawnText.show);
+        Assert.Equal("3", labels["t_respawn"].text);
+        RunUntil(() => sm.players[0] && sm.players[0] != me, 3.5f);
+        Assert.Same(sm.players[0], cam.GetComponent<CameraMovement>().hero);
+        Assert.Equal(-18f, sm.players[0].transform.position.z);
+        Assert.False(respawnText.show);
+
+        RunUntil(() => extraTime.activeSelf, 20f);
+        FrameDriver.Run(1.6f);
+        Click("Over");
+        Assert.Equal(Vector3.zero, finishPanel.transform.localPosition);
+        Assert.False(sm.finished2.activeSelf);
+        Assert.Equal("1", labels["t_place"].text);
+        Assert.Equal("120", labels["t_goldEarn"].text);
+        Assert.Equal(4, PlayerPrefs.GetInt("LevelIndex"));
+        Assert.Equal("win", PlayerPrefs.GetString("winlose"));
+        Assert.Contains("show_Inter_Ad", AndroidCalls());
+        FrameDriver.Run(1.1f);
+        Assert.True(extraTime == null);
+        Assert.All(sm.players, p => Assert.Null(p.GetComponent<Controll>()));
+        Assert.Equal(new Vector3(0, 240, 0), endRows[0].transform.localPosition);
+        Assert.Equal(Color.red, endRows[0].transform.Find("Image (1)").GetComponent<Image>().color);
+    }
+
+    [Fact]
+    public void K3_BridgeExtendsTheRoundPaysVideoRewardsAndKeepsBillingUnpaid()
+    {
+        PlayerPrefs.SetInt("Gold", 50);
+        PlayerPrefs.SetInt("LevelIndex", 1);
+        Game(1f);
+        RunUntil(() => extraTime.activeSelf, 1.5f);
+        Click("MoreTime");
+        FrameDriver.Step();
+        Assert.False(extraTime.activeSelf);
+        Assert.InRange(sm.gameTimer, 59f, 61f);
+        Assert.Equal(50, Service_hook.reviveCount);
+        FrameDriver.FrameTime = 0.1f; // the minute of extra time in coarser frames
+        try { RunUntil(() => sm.finished, 11f); }
+        finally { FrameDriver.FrameTime = 1f / 60f; }
+        Assert.False(extraTime.activeSelf, "the extra time is offered once");
+        int place = int.Parse(labels["t_place"].text), earned = int.Parse(labels["t_goldEarn"].text);
+        Assert.InRange(place, 2, 5);
+        Assert.Equal(120 - 10 * place, earned);
+        Assert.Equal(1, PlayerPrefs.GetInt("LevelIndex"));
+        Assert.Equal(50, PlayerPrefs.GetInt("Gold"));
+
+        Click("Restart");
+        FrameDriver.Step();
+        Assert.Equal(50 + 3 * earned, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(0, Service_hook.reviveCount);
+        Click("Reward");
+        FrameDriver.Step();
+        Assert.Equal(350 + 3 * earned, PlayerPrefs.GetInt("Gold"));
+        Service_hook.reviveCount = 7;
+        Click("ToMenu");
+        Assert.Equal(0, Service_hook.reviveCount);
+        Assert.Equal("level_finish", metrica.events.Last().name);
+        Assert.Equal(new object[] { 1, "01_summer", 1, "lose", 110 - 10 * place, 0 }, metrica.events.Last().parameters);
+        FrameDriver.Step();
+        Assert.Equal("menu", Application.loadedLevelName);
+
+        Menu();
+        Service_hook bridge = cam.GetComponent<Service_hook>();
+        AndroidShell.ClearCalls();
+        bridge.CallPay3(3);
+        FrameDriver.Step();
+        Assert.Equal("SDKPay", AndroidCalls().Single());
+        Assert.Equal(0, PlayerPrefs.GetInt("Coin"));
+        bridge.GetPayCallback("true");
+        Assert.Equal(5000, PlayerPrefs.GetInt("Coin"));
+        bridge.CallComment(2);
+        FrameDriver.Step();
+        Assert.Equal(1, PlayerPrefsExtend.GetIntArray("TheRecordNumber")[6]);
+        Assert.Equal("get_Show_Cm_Button", AndroidCalls().Last());
+        bridge.CallCdkey();
+        FrameDriver.Step();
+        Assert.Equal(5000, PlayerPrefs.GetInt("Coin"));
+        bridge.GetEx_ID("4");
+        Assert.Equal(7000, PlayerPrefs.GetInt("Coin"));
+
+        Click("Play");
+        FrameDriver.Step();
+        Click("Yes");
+        FrameDriver.Step();
+        Assert.Equal(120, PlayerPrefs.GetInt("RewardHook"));
+        Assert.Equal("game", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void MenuButtonsFollowTheFlagsAndPlayWithoutVideoStartsAtOnce()
+    {
+        PlayerPrefs.SetInt("uiTpyeAppear", 0);
+        PlayerPrefs.SetInt("RewardHook", 120);
+        AndroidShell.ShowVideoButton = "0";
+        Menu();
+        Assert.False(menu.goldBtn.activeSelf || menu.moreBtn.activeSelf);
+        Service_hook bridge = cam.GetComponent<Service_hook>();
+        bridge.GetValueOfVideoCallback("1");
+        FrameDriver.Step();
+        Assert.True(menu.goldBtn.activeSelf && !menu.moreBtn.activeSelf);
+        bridge.GetUIType("1");
+        FrameDriver.Step();
+        Assert.True(!menu.goldBtn.activeSelf && menu.moreBtn.activeSelf);
+
+        bridge.GetValueOfVideoCallback("0");
+        Click("Play");
+        Assert.False(rewardPanel.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("RewardHook"));
+        Assert.True(gm.GetComponent<AudioSource>().isPlaying);
+        FrameDriver.Step();
+        Assert.Equal("game", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void SkinBrowsingWrapsBothWaysAndBuyingNeeds300Gold()
+    {
+        Menu();
+        Click("Skins");
+        Click("Prev");
+        Assert.StartsWith("Skin2", skinPlace.transform.GetChild(skinPlace.transform.childCount - 1).name);
+        Click("BUY");
+        Assert.Equal(100, PlayerPrefs.GetInt("Gold"));
+        Assert.False(PlayerPrefs.HasKey("Skin2"));
+        Assert.Empty(metrica.events);
+        Click("Next");
+        Assert.True(buttons["SELECT"].gameObject.activeSelf, "skin 0 is owned from the first start");
+        FrameDriver.Step();
+        Assert.Equal(1, skinPlace.transform.childCount);
+    }
+
+    [Fact]
+    public void AdsObjectIsKeptOnceAcrossScenesAndMoreGamesDropsItForTheHub()
+    {
+        Menu();
+        GameObject ads = GameObject.Find("ADS");
+        Menu();
+        Assert.Same(ads, GameObject.Find("ADS"));
+        Assert.Single(Object.FindObjectsOfType<ads_go>());
+        cam.GetComponent<Service_hook>().GetOpenCallback("true");
+        Assert.Equal("600", labels["t_gold"].text);
+
+        Click("More");
+        FrameDriver.Step();
+        Assert.True(ads == null && metrica == null);
+        Assert.Equal("Mainmenu", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void LevelsAboveTenOpenOneRandomArenaFromTheThirdToTheTenth()
+    {
+        PlayerPrefs.SetInt("LevelIndex", 11);
+        Game();
+        int[] open = Enumerable.Range(0, 10).Where(i => gm.levelObj[i].activeSelf).ToArray();
+        Assert.Single(open);
+        Assert.InRange(open[0], 2, 9);
+    }
+
+    void Throw()
+    {
+        FrameDriver.SetMouse(0, true);
+        FrameDriver.Step();
+        FrameDriver.SetMouse(0, false);
+        FrameDriver.Step();
+    }
+
+    [Fact]
+    public void HooksSpareNewcomersAndTeammatesAndStopAtObstacles()
+    {
+        Game();
+        GameObject me = sm.players[0], mate = sm.players[1], foe = sm.players[7];
+        Throw();
+        HookTouches(foe, me);
+        Assert.NotNull(foe.GetComponent<Controll>());
+        RunUntil(() => !Hooking(me), 2f);
+        FrameDriver.Run(1.5f);
+        Throw();
+        HookTouches(mate, me);
+        Assert.Equal("Player", mate.tag);
+        GameObject rock = null;
+        FrameDriver.Build(() => rock = Make<Hooked>("rock").gameObject);
+        HookTouches(rock, me);
+        RunUntil(() => !Hooking(me), 1f);
+        Assert.Equal(0, sm.scores.Sum());
+        Assert.True(rock && mate && foe);
+        Assert.NotNull(GameObject.Find("dust(Clone)"));
+    }
+
+    [Fact]
+    public void RespawnTakesHalfASecondAfterTheVideoAndReviveNowSkipsTheCountdown()
+    {
+        PlayerPrefs.SetInt("RewardHook", 120);
+        Game();
+        GameObject enemy = null, me = sm.players[0];
+        RunUntil(() => (enemy = sm.players.Skip(5).FirstOrDefault(p => Hooking(p))) != null, 10f);
+        HookTouches(me, enemy);
+        FrameDriver.Step();
+        Assert.Equal("1", labels["t_respawn"].text);
+        FrameDriver.Run(0.5f);
+        Assert.True(sm.players[0] && sm.players[0] != me);
+
+        PlayerPrefs.SetInt("RewardHook", 0);
+        me = sm.players[0];
+        FrameDriver.Run(1.6f);
+        RunUntil(() => (enemy = sm.players.Skip(5).FirstOrDefault(p => Hooking(p))) != null, 10f);
+        HookTouches(me, enemy);
+        FrameDriver.Step();
+        Assert.Equal("3", labels["t_respawn"].text);
+        Click("ReviveNow");
+        FrameDriver.Step();
+        Assert.True(sm.players[0] && sm.players[0] != me);
+    }
+
+    [Fact]
+    public void ABotsCatchMovesTheCrownWithoutGoldAndATieGoesToThePlayer()
+    {
+        PlayerPrefs.SetInt("Gold", 10);
+        Game();
+        GameObject hunter = null, me = sm.players[0];
+        RunUntil(() => (hunter = sm.players.Skip(5).FirstOrDefault(p => Hooking(p))) != null && Time.time > 1.5f, 10f);
+        int slot = System.Array.IndexOf(sm.players, hunter);
+        HookTouches(sm.players[2], hunter);
+        RunUntil(() => sm.scores[slot] == 1, 2f);
+        FrameDriver.Step();
+        Assert.InRange(Vector3.Distance(hunter.transform.position, GameObject.Find("Crown(Clone)").transform.position), 0f, 0.5f);
+        Assert.Equal("1", labels["t_bestScore"].text);
+        Assert.Equal("0", labels["t_yourScore"].text);
+        Assert.Equal(10, PlayerPrefs.GetInt("Gold"));
+
+        Throw();
+        HookTouches(sm.players[8 - (slot == 8 ? 1 : 0)], me);
+        RunUntil(() => sm.scores[0] == 1, 2f);
+        FrameDriver.Step();
+        Assert.Equal(me.transform.position, GameObject.Find("Crown(Clone)").transform.position);
+        Assert.Equal(130, PlayerPrefs.GetInt("Gold"));
+    }
+
+    [Fact]
+    public void BridgeReplaysAnUnfinishedOrderPaysTheReviewAndLeavesOnlyFromTheMenu()
+    {
+        Game();
+        Service_hook bridge = cam.GetComponent<Service_hook>();
+        bridge.CallBudan();
+        FrameDriver.Step();
+        Assert.Equal(0, PlayerPrefs.GetInt("Coin"));
+        bridge.GetBudanCallback("4");
+        Assert.Equal(10000, PlayerPrefs.GetInt("Coin"));
+        bridge.CallComment(1);
+        FrameDriver.Step();
+        Assert.Equal(15000, PlayerPrefs.GetInt("Coin"));
+        bridge.GameExit();
+        Assert.DoesNotContain("gameExit", AndroidCalls());
+        Menu();
+        cam.GetComponent<Service_hook>().GameExit();
+        Assert.True(Application.isQuitting);
     }
 }

@@ -261,4 +261,260 @@ public class HopInTests : World
         Tap();
         Assert.True(body.isKinematic);
     }
+
+    [Fact]
+    public void H2_AcornsUnlockCharactersThePanelPicksOneVideoAddsAcornsSoundToggles()
+    {
+        PlayerPrefs.SetInt("acorns", 99);
+        Open();
+        Tap();
+        Trigger(ShownAcorn());
+        Hit(Line);
+        Assert.Equal("100/100", Text(Menu.acornQtyEnd));
+        Assert.Equal(0, PlayerPrefs.GetInt("acorns"));
+        Assert.True(PlayerPrefsExtend.GetBool("IsEarnedFrog"));
+        Assert.False(PlayerPrefsExtend.GetBool("IsEarnedCat"));
+        Assert.True(Menu.btnNewCharacter.activeSelf);
+        Menu.BtnNewCharacterSelect();
+        CharactersCtrl cc = Gm.GetComponent<CharactersCtrl>();
+        Assert.Same(cc.characters[1], Gm.Player);
+        Assert.Equal("Frog", PlayerPrefs.GetString("SelectedCharacter"));
+        Assert.False(cc.characters[0].activeSelf);
+
+        Menu.BtnCharacterChoose();
+        Transform panel = Menu.panelCharacters.transform;
+        Assert.True(Menu.panelCharacters.activeSelf);
+        Assert.False(Menu.panelEnd.activeSelf);
+        Assert.False(panel.GetChild(1).GetChild(0).gameObject.activeSelf);
+        Assert.Equal("Frog", panel.GetChild(1).GetComponent<Image>().sprite.name);
+        Assert.Equal("BtnLocked", panel.GetChild(2).GetComponent<Image>().sprite.name);
+        Menu.BtnInCharacterPanel(panel.GetChild(2).gameObject);
+        Assert.True(Menu.panelCharacters.activeSelf);
+
+        Assert.True(Menu.ShopVideoBtn.activeSelf);
+        Menu.ShopVideoBtn.GetComponent<Button>().onClick.Invoke();
+        FrameDriver.Step();
+        Assert.Equal("show_Inter_Video_Ad", AndroidShell.Calls[AndroidShell.Calls.Count - 1].Method);
+        Assert.True(PlayerPrefsExtend.GetBool("IsEarnedCat"));
+        Assert.Equal(0, PlayerPrefs.GetInt("acorns"));
+        Assert.Equal("Cat", panel.GetChild(2).GetComponent<Image>().sprite.name);
+
+        Menu.BtnInCharacterPanel(panel.GetChild(0).gameObject);
+        Assert.True(Menu.panelEnd.activeSelf);
+        Assert.Equal("MovedEye", PlayerPrefs.GetString("SelectedCharacter"));
+        Assert.Equal("Body", Gm.Player.name);
+
+        Menu.BtnSound();
+        Assert.False(PlayerPrefsExtend.GetBool("IsSoundOn"));
+        Assert.Same(SoundOff, Menu.iconSound.GetComponent<Image>().sprite);
+        Assert.Equal(0f, PlayerAudio.volume);
+        Assert.Equal(0f, Gm.mainCamera.GetComponent<AudioSource>().volume);
+        Menu.BtnSound();
+        Assert.True(PlayerPrefsExtend.GetBool("IsSoundOn"));
+        Assert.Same(SoundOn, Menu.iconSound.GetComponent<Image>().sprite);
+        Assert.Equal(1f, PlayerAudio.volume);
+    }
+
+    [Fact]
+    public void H3_RestartReloadsTheSceneWithTheChosenCharacterAndBackLeavesForTheHub()
+    {
+        PlayerPrefs.SetInt("acorns", 100);
+        Open();
+        Tap();
+        Trigger(Loop.ListCircles[0].gameObject);
+        FrameDriver.Run(0.5f);
+        Hit(Line);
+        Menu.BtnNewCharacterSelect();
+        Menu.OnReStartPlay();
+        FrameDriver.Steps(2);
+        Assert.Equal(2, loads);
+        Assert.Equal("Frog", Gm.Player.name);
+        Assert.Equal(0, Gm.Score);
+        Assert.False(Gm.IsGameOver);
+        Assert.True(Menu.panelGamePlay.activeSelf);
+        Assert.Equal("0", Text(Menu.score));
+        Assert.Equal("最高分: 1", Text(Menu.bestScoreGame));
+        // No handler of the unloaded scene is left on the static events.
+        foreach (string e in new[] { "OnGameOver", "OnEyeInCircle" })
+        {
+            Delegate handlers = (Delegate)typeof(MovePlayer).GetField(e, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            foreach (Delegate d in handlers == null ? new Delegate[0] : handlers.GetInvocationList())
+                Assert.True((UnityEngine.Object)d.Target != null, e + " keeps " + d.Method.Name + " of the old scene");
+        }
+
+        Tap();
+        Hit(Line);
+        Assert.True(Menu.panelEnd.activeSelf);
+        Gm.mainCamera.SendMessage("GameExit");
+        FrameDriver.Steps(2);
+        Assert.Equal(3, loads);
+        Assert.Equal("game3", SceneManager.GetActiveScene().name);
+        Gm.mainCamera.SendMessage("GameExit");
+        FrameDriver.Step();
+        Assert.Equal("Mainmenu", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void CirclePartsOnlyBounceAndNothingCountsOnceTheRunHasEnded()
+    {
+        Open();
+        Tap();
+        Transform circle = Loop.ListCircles[1];
+        Hit(circle.GetChild(0).gameObject);
+        Assert.False(Gm.IsGameOver);
+        Assert.Same(Bounce, Gm.mainCamera.GetComponent<AudioSource>().lastOneShot);
+        Assert.Same(Hop, PlayerAudio.lastOneShot);
+
+        Hit(Loop.lineVerticalSample.GetChild(0).gameObject);
+        Assert.True(Gm.IsGameOver);
+        Trigger(circle.gameObject);
+        Hit(Line);
+        Assert.Equal(0, Gm.Score);
+        Assert.Equal(2, PlayerAudio.oneShotCount); // the hop and the game over
+        Assert.True(circle.GetComponent<Animator>().GetBool("IsScaleDown"));
+    }
+
+    [Fact]
+    public void AScoredCircleFadesOpensItsGateReturnsAndItsOwnColourRepaintsAll()
+    {
+        Open();
+        Tap();
+        Transform circle = Loop.ListCircles[0], down = circle.GetChild(0);
+        Transform gateUp = circle.GetComponent<Circle>().LinkedLineVertical.transform.GetChild(0);
+        Transform eyeIn = Gm.Player.GetComponent<Eye>().eyeIn;
+        Trigger(circle.gameObject);
+        Assert.Equal(new Vector3(0, 0, -0.1f), eyeIn.localPosition);
+        FrameDriver.Run(0.2f);
+        Assert.False(down.gameObject.activeSelf);
+        Assert.False(circle.Find("AboveCircle").GetComponent<BoxCollider2D>().enabled);
+        Assert.True(gateUp.localPosition.y > 1f);
+        SpriteRenderer paint = down.GetComponent<SpriteRenderer>();
+        for (int i = 0; i < 20; i++)
+        {
+            FrameDriver.Run(2.5f);
+            if (paint.color != (Color)Gm.generalColor) break;
+            Trigger(circle.gameObject);
+        }
+        Assert.True(down.gameObject.activeSelf);
+        Assert.True(circle.Find("AboveCircle").GetComponent<BoxCollider2D>().enabled);
+        Color own = paint.color;
+        Assert.NotEqual((Color)Gm.generalColor, own);
+        FrameDriver.Run(2.5f);
+        Trigger(circle.gameObject);
+        Assert.Equal(own, (Color)Gm.generalColor);
+        Assert.Equal(own, gateUp.GetComponent<SpriteRenderer>().color);
+
+        FrameDriver.Run(0.2f);
+        Hit(Line);
+        FrameDriver.Run(2.5f);
+        Assert.False(circle.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LoopTriggerMovesTheLeftmostItemsAheadAndLinesBehindAreRecycled()
+    {
+        Open();
+        float loopX = Loop.loopColliderItems.position.x, lastCircle = Loop.ListCircles[2].position.x;
+        Transform first = Loop.ListCircles[0];
+        Trigger(Loop.loopColliderItems.gameObject);
+        Assert.Equal(loopX + 2.4f, Loop.loopColliderItems.position.x, 3);
+        Assert.Equal(lastCircle + 2.4f, first.position.x, 3);
+        Assert.InRange(first.position.y, -0.9f, 2f);
+
+        Transform firstLine = Loop.DefineLastFirst(Loop.ListLines)[0];
+        float front = Loop.DefineLastFirst(Loop.ListLines)[1].position.x;
+        Tap();
+        FrameDriver.Run(4.1f);
+        Assert.Equal(front + 2f, firstLine.position.x, 3);
+    }
+
+    [Fact]
+    public void OnlyTheFirstNewBestOfALoadPlaysItsSoundAndARunBelowTheBestShowsTheSavedOne()
+    {
+        PlayerPrefs.SetInt("BestScore", 1);
+        Open();
+        Tap();
+        Trigger(Loop.ListCircles[0].gameObject);
+        FrameDriver.Run(0.5f);
+        Assert.False(Menu.imgBestScore.activeSelf);
+        Trigger(Loop.ListCircles[1].gameObject);
+        FrameDriver.Run(0.5f);
+        Assert.Same(Record, PlayerAudio.lastOneShot);
+        Trigger(Loop.ListCircles[2].gameObject);
+        FrameDriver.Run(0.5f);
+        Assert.Equal(3, PlayerPrefs.GetInt("BestScore"));
+        Assert.Same(InCircle, PlayerAudio.lastOneShot);
+
+        Hit(Line);
+        Assert.Equal("最高分: 3", Text(Menu.bestScoreEnd));
+        Assert.True(Menu.bestScoreEnd.GetComponent<Animator>().GetBool("IsNewBest"));
+        Menu.OnReStartPlay();
+        FrameDriver.Steps(2);
+        Tap();
+        Hit(Line);
+        Animator best = Menu.bestScoreEnd.GetComponent<Animator>();
+        Assert.False(best.enabled);
+        Assert.Equal("最高分: 3", Text(Menu.bestScoreEnd));
+    }
+
+    [Fact]
+    public void OneGameOverUnlocksAsManyCharactersAsTheAcornsPayForElseHidesTheButton()
+    {
+        PlayerPrefs.SetInt("acorns", 250);
+        Open();
+        Hit(Line);
+        Assert.True(PlayerPrefsExtend.GetBool("IsEarnedFrog") && PlayerPrefsExtend.GetBool("IsEarnedCat"));
+        Assert.Equal(50, PlayerPrefs.GetInt("acorns"));
+        Assert.Equal("Cat", Menu.btnNewCharacter.transform.GetChild(0).GetComponent<Image>().sprite.name);
+        Menu.GetVideoAfter();
+        Assert.False(Menu.btnNewCharacter.activeSelf);
+        Assert.Equal(50, PlayerPrefs.GetInt("acorns"));
+    }
+
+    [Fact]
+    public void ASavedCharacterWithoutTheEyeHopsByItsAnimatorForOneFrame()
+    {
+        PlayerPrefs.SetString("SelectedCharacter", "Frog");
+        Open();
+        Assert.Equal("Frog", Gm.Player.name);
+        Assert.False(Gm.GetComponent<CharactersCtrl>().characters[0].activeSelf);
+        Tap();
+        Animator anim = Gm.Player.GetComponent<Animator>();
+        Assert.True(anim.GetBool("IsHop"));
+        FrameDriver.Step();
+        Assert.False(anim.GetBool("IsHop"));
+        Hit(Line);
+        Assert.True(Menu.panelEnd.activeSelf);
+    }
+
+    [Fact]
+    public void FirstLaunchTurnsSoundOnAndASavedMuteSilencesThePlayerAfterALoad()
+    {
+        Open();
+        Assert.True(PlayerPrefsExtend.GetBool("IsSoundOn"));
+        Assert.Equal(1, PlayerPrefs.GetInt("SessionCount"));
+        Assert.Equal("MovedEye", PlayerPrefs.GetString("SelectedCharacter"));
+        Assert.Equal(1f, PlayerAudio.volume);
+        Menu.BtnSound();
+        Menu.OnReStartPlay();
+        FrameDriver.Steps(2);
+        Assert.False(PlayerPrefsExtend.GetBool("IsSoundOn"));
+        Assert.Equal(0f, PlayerAudio.volume);
+    }
+
+    [Fact]
+    public void BackKeyInTheCharacterPanelAndTheBackButtonLeaveForTheHub()
+    {
+        Open();
+        Hit(Line);
+        Menu.BtnCharacterChoose();
+        Gm.mainCamera.SendMessage("GameExit");
+        FrameDriver.Step();
+        Assert.Equal("Mainmenu", SceneManager.GetActiveScene().name);
+        SceneManager.Open("game3");
+        FrameDriver.Step();
+        Menu.BackMain();
+        FrameDriver.Step();
+        Assert.Equal("Mainmenu", SceneManager.GetActiveScene().name);
+    }
 }

@@ -231,20 +231,24 @@ public class ShellTests : World
         Assert.Equal("StartJump", Scene());
     }
 
+    // "MainScene": the picture menu; its buttons are found by name under the canvas.
+    static MainScene PictureMenu()
+    {
+        MainScene menu = MainCamera(typeof(MainScene)).GetComponent<MainScene>();
+        Transform canvas = Make("Canvas").transform;
+        foreach (string b in new[] { "Jump_Img", "Sausage_Img", "Pen_Img", "Roer_Img", "Party_Img", "Snowball_Img" }) NewButton(b, canvas);
+        Make("Gold_txt", canvas).AddComponent<Text>();
+        menu.Game5Lock = Make("Game5Lock", canvas);
+        return menu;
+    }
+
     [Fact]
     public void S4_PictureMenuButtonsLoadTheirScenesAndShowTheGold()
     {
         PlayerPrefs.SetInt("Coin", 75);
         SceneManager.Open("MainScene");
         MainScene menu = null;
-        FrameDriver.Build(() =>
-        {
-            menu = MainCamera(typeof(MainScene)).GetComponent<MainScene>();
-            Transform canvas = Make("Canvas").transform;
-            foreach (string b in new[] { "Jump_Img", "Sausage_Img", "Pen_Img", "Roer_Img", "Party_Img", "Snowball_Img" }) NewButton(b, canvas);
-            Make("Gold_txt", canvas).AddComponent<Text>();
-            menu.Game5Lock = Make("Game5Lock", canvas);
-        });
+        FrameDriver.Build(() => menu = PictureMenu());
         FrameDriver.Steps(2);
         Assert.Equal("75", GameObject.Find("Gold_txt").GetComponent<Text>().text);
         Assert.True(menu.Game5Lock.activeSelf);
@@ -267,14 +271,7 @@ public class ShellTests : World
         PlayerPrefsExtend.SetIntArray("TheRecordNumber", 0, 0, 0, 0, 0, 0, 1, 0, 0, 0);
         SceneManager.Open("MainScene");
         MainScene menu = null;
-        FrameDriver.Build(() =>
-        {
-            menu = MainCamera(typeof(MainScene)).GetComponent<MainScene>();
-            Transform canvas = Make("Canvas").transform;
-            foreach (string b in new[] { "Jump_Img", "Sausage_Img", "Pen_Img", "Roer_Img", "Party_Img", "Snowball_Img" }) NewButton(b, canvas);
-            Make("Gold_txt", canvas).AddComponent<Text>();
-            menu.Game5Lock = Make("Game5Lock", canvas);
-        });
+        FrameDriver.Build(() => menu = PictureMenu());
         FrameDriver.Steps(2);
         Assert.False(menu.Game5Lock.activeSelf);
         menu.IsLock();

@@ -56,13 +56,10 @@ namespace HopIn
             MenuManager.OnRestart -= looper.GameObjInitPos;
             MenuManager.OnRestart -= audioManager.ReloadPlayerAudio;
 
-            // This must match the condition in OnEnable, or the Eye handlers stay subscribed.
-            if (PlayerPrefs.GetString(gameManager.strSelectedCharacter).Contains("MovedEye"))
-            {
-                MovePlayer.OnGameOver -= charCtrl.EyeDeactive;
-                MovePlayer.OnEyeInCircle -= charCtrl.EyeInCenter;
-                MenuManager.OnRestart -= charCtrl.EyeSetUpInitProperties;
-            }
+            // Removed whatever the character is now: it may have changed since OnEnable.
+            MovePlayer.OnGameOver -= charCtrl.EyeDeactive;
+            MovePlayer.OnEyeInCircle -= charCtrl.EyeInCenter;
+            MenuManager.OnRestart -= charCtrl.EyeSetUpInitProperties;
         }
     }
 }

@@ -95,14 +95,21 @@ namespace UnityEngine
             foreach (Action a in Drain(nextFrame)) a();
 
             fixedAccumulator += Time.deltaTime;
+            float frameDelta = Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && Time.fixedDeltaTime > 0f)
             {
+                // As in Unity, deltaTime inside the fixed step is the fixed timestep.
+                Time.deltaTime = Time.fixedDeltaTime;
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.fixedTime += Time.fixedDeltaTime;
+                // As in Unity, a behaviour enabled since the last frame is started before its first FixedUpdate.
+                foreach (MonoBehaviour mb in Running())
+                    if (!mb.started && Running(mb)) { mb.started = true; Messages.Send(mb, "Start", null); }
                 foreach (MonoBehaviour mb in Running()) Messages.Send(mb, "FixedUpdate", null);
                 PhysicsStep?.Invoke();
                 ResumeCoroutines(FramePhase.Fixed);
             }
+            Time.deltaTime = frameDelta;
 
             Time.time += Time.deltaTime;
 
@@ -194,6 +201,7 @@ namespace UnityEngine
             built.Clear();
             building = buildingAssets = 0;
             fixedAccumulator = 0f;
+            FrameTime = 1f / 60f;
             Time.ResetClock();
             Application.isQuitting = false;
             Input.ResetAll();

@@ -155,6 +155,7 @@ namespace UnityEngine
         internal bool done;
         internal object waitingFor;
         internal float resumeAt;
+        int yieldFrame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -167,6 +168,7 @@ namespace UnityEngine
         internal void Step()
         {
             waitingFor = null;
+            yieldFrame = Time.frameCount;
             while (!done)
             {
                 IEnumerator top = stack.Peek();
@@ -205,7 +207,8 @@ namespace UnityEngine
                 case FramePhase.Fixed: return w is WaitForFixedUpdate;
                 case FramePhase.EndOfFrame: return w is WaitForEndOfFrame;
                 default:
-                    if (w == null) return true;
+                    // As in Unity, a yield null resumes on a later frame than the one it was made in.
+                    if (w == null) return Time.frameCount > yieldFrame;
                     if (w is WaitForSeconds) return Time.time >= resumeAt - 1e-5f;
                     if (w is Coroutine c) return c.done;
                     if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= resumeAt - 1e-5f;
