@@ -64,9 +64,10 @@ public class BShopGUI : MonoBehaviour
     }
     public void onUnlockButtonClick()
     {
-        // A price equal to the current special points is enough to buy.
+        // The price is paid in special points; a price equal to them is enough to buy.
         if (BShopHandler.instance.shopItemToUse.price <= ScoreHandler.instance.specialPoints)
         {
+            ScoreHandler.instance.increaseSpecialPoints(-BShopHandler.instance.shopItemToUse.price);
             BShopHandler.instance.shopItemToUse.Buy();
         }
     }

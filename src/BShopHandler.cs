@@ -111,8 +111,8 @@ public class BShopHandler : MonoBehaviour
     private void UpdatePriceText()
     {
         // "APPLIED" is compared with the saved index, not with shopItemToUse. With no saved key,
-        // item 0 reads as applied. A locked item shows the missing coins, so price 100 with 60
-        // coins shows "40".
+        // item 0 reads as applied. A locked item shows the missing special points, so price 100
+        // with 60 points shows "40".
         if (this.shopItemToUse.unlocked && GetSelectedBallIndex() != selectedItemIndex)
         {
             priceText.text = "APPLY";
@@ -124,14 +124,14 @@ public class BShopHandler : MonoBehaviour
             neededCoins = 0;
         }
         else {
-            if (GlobalValue.Coin >=this.shopItemToUse.price)
+            if (ScoreHandler.instance.specialPoints >=this.shopItemToUse.price)
             {
                 priceText.text = "BUY";
                 neededCoins = 0;
             }
             else
             {
-                this.neededCoins = this.shopItemToUse.price - GlobalValue.Coin;
+                this.neededCoins = this.shopItemToUse.price - ScoreHandler.instance.specialPoints;
                 this.priceText.text = neededCoins.ToString();
             }
         }

@@ -109,14 +109,14 @@ public class Ball : MonoBehaviour
 
     public void SetBallSpriteFromShop()
     {
-        // The old skin is replaced by a copy of the shop item at the same position, using the
-        // scale recorded in BShopItem.Awake.
+        // The old skin is replaced by a copy of the shop item under the same parent (the moving
+        // body) and at the same position, using the scale recorded in BShopItem.Awake.
         GameObject currentBallSprite = transform.GetComponentInChildren<BallSprite>().gameObject;
         Vector3 currentBallSpritePosition = currentBallSprite.transform.position;
         Destroy(currentBallSprite);
 
         GameObject shopObjectInstance = Instantiate(BShopHandler.instance.shopItemToUse.gameObject);
-        shopObjectInstance.transform.SetParent(this.gameObject.transform);
+        shopObjectInstance.transform.SetParent(currentBallSprite.transform.parent);
         shopObjectInstance.transform.position = currentBallSpritePosition;
         shopObjectInstance.transform.localScale = BShopHandler.instance.shopItemToUse.originalScale;
         shopObjectInstance.name = BShopHandler.instance.shopItemToUse.name;

@@ -156,4 +156,61 @@ public class EffectsTests : World
         go.GetComponent<EventTriggerListener>().OnPointerClick(new PointerEventData(EventSystem.current));
         Assert.Same(go, clicked);
     }
+
+    [Fact]
+    public void ButtonEffectAnswersTheMouseAndPulsesByItsTag()
+    {
+        ButtonEffect pulse = null, plain = null;
+        FrameDriver.Build(() =>
+        {
+            pulse = Make<ButtonEffect>("Play");
+            pulse.gameObject.tag = "ButtonScale1";
+            plain = Make<ButtonEffect>("Shop");
+        });
+        FrameDriver.Run(0.45f);
+        Assert.InRange(pulse.transform.localScale.x, 1.1f, 1.15f);
+        Assert.Equal(1f, pulse.transform.localScale.y);
+        FrameDriver.Run(1f);
+        Assert.Equal(1f, pulse.transform.localScale.x);
+        Assert.InRange(pulse.transform.localScale.y, 1.05f, 1.15f);
+        Assert.Equal(Vector3.one, plain.transform.localScale);
+
+        plain.SendMessage("OnMouseDown");
+        Assert.Equal(new Vector3(0.8f, 0.8f, 0.8f), plain.transform.localScale);
+        plain.SendMessage("OnMouseUp");
+        Assert.Equal(new Vector3(1.2f, 1.2f, 1.2f), plain.transform.localScale);
+        plain.SendMessage("OnMouseExit");
+        Assert.Equal(Vector3.one, plain.transform.localScale);
+    }
+
+    [Fact]
+    public void ColorCSweepsColourAndPositionAndCameraFollowEasesToItsTarget()
+    {
+        UnityEngine.UI.Text label = null;
+        GameObject player = null;
+        CameraFollow follow = null;
+        FrameDriver.Build(() =>
+        {
+            label = Make("Title").AddComponent<UnityEngine.UI.Text>();
+            label.gameObject.AddComponent<ColorC>();
+            player = Make("Player");
+            GameObject cam = Make("Main Camera");
+            cam.tag = "MainCamera";
+            cam.transform.position = new Vector3(0, 3, -10);
+            cam.AddComponent<Camera>();
+            follow = cam.AddComponent<CameraFollow>();
+            follow.FollowedObject = player.transform;
+            follow.FollowSmoothness = 1f;
+            follow.CameraSize = 8f;
+        });
+        FrameDriver.Run(0.5f);
+        float t = Mathf.PingPong(Time.time, 1f);
+        Assert.Equal(Color.Lerp(Color.red, Color.green, t), label.color);
+        Assert.Equal(Mathf.Lerp(-100f, 100f, t), label.transform.localPosition.x, 3);
+
+        player.transform.position = new Vector3(4, 1, 0);
+        FrameDriver.Run(1f);
+        Assert.Equal(new Vector3(4, 4, -10), follow.transform.position);
+        Assert.InRange(Camera.main.orthographicSize, 7.9f, 8f);
+    }
 }
