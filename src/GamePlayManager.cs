@@ -10,12 +10,11 @@ public class GamePlayManager : MonoBehaviour
     public GameObject gamePlayPanel;
 
     /// <summary>
-    /// Closes the game over panel, brings back the in-game panel and lets time run again.
+    /// Closes the game over panel and brings back the in-game panel.
     /// </summary>
     public void ContinuePlay()
     {
         gameOverPanel.SetActive(false);
         gamePlayPanel.SetActive(true);
-        Time.timeScale = 1f;
     }
 }
