@@ -29,7 +29,7 @@ namespace UnityEngine
         {
             public MonoBehaviour target;
             public string method;
-            public float at, repeat;
+            public float at;
         }
 
         internal static void Register(MonoBehaviour mb) { behaviours.Add(mb); }
@@ -159,19 +159,14 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float delay)
         {
-            invokes.Add(new InvokeCall { target = target, method = method, at = Time.time + delay, repeat = repeat });
+            invokes.Add(new InvokeCall { target = target, method = method, at = Time.time + delay });
         }
 
-        internal static void CancelInvokes(MonoBehaviour target, string method)
+        internal static void CancelInvokes(MonoBehaviour target)
         {
-            invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Exists(i => i.target == (object)target && (method == null || i.method == method));
+            invokes.RemoveAll(i => i.target == (object)target);
         }
 
         static void RunInvokes()
@@ -179,8 +174,8 @@ namespace UnityEngine
             foreach (InvokeCall call in invokes.ToArray())
             {
                 if (call.at > Time.time + 1e-5f || !invokes.Contains(call)) continue;
-                if (call.repeat > 0f) call.at += call.repeat; else invokes.Remove(call);
-                if (call.target.destroyed) { invokes.Remove(call); continue; }
+                invokes.Remove(call);
+                if (call.target.destroyed) continue;
                 if (call.target.gameObject.activeInHierarchy) Messages.Send(call.target, call.method, null);
             }
         }
@@ -220,16 +215,13 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        internal static float levelLoadTime;
 
         internal static void ResetClock()
         {
-            deltaTime = unscaledDeltaTime = smoothDeltaTime = time = fixedTime = unscaledTime = realtimeSinceStartup = levelLoadTime = 0f;
+            deltaTime = unscaledDeltaTime = smoothDeltaTime = time = fixedTime = unscaledTime = realtimeSinceStartup = 0f;
             frameCount = 0;
             fixedDeltaTime = 0.02f;
             timeScale = 1f;

@@ -11,8 +11,6 @@ namespace UnityEngine
         internal bool awoken, started;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
-
         internal override void Activate()
         {
             if (destroyed) return;
@@ -71,18 +69,6 @@ namespace UnityEngine
             coroutines.Remove(routine);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines.ToArray())
-                if (c.Root == routine) StopCoroutine(c);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in coroutines.ToArray())
-                if (c.Root != null && c.Root.GetType().Name.Contains("<" + methodName + ">")) StopCoroutine(c);
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines) c.done = true;
@@ -90,17 +76,9 @@ namespace UnityEngine
         }
 
         // ---- Invoke ----
-        public void Invoke(string methodName, float time) { FrameDriver.AddInvoke(this, methodName, time, -1f); }
+        public void Invoke(string methodName, float time) { FrameDriver.AddInvoke(this, methodName, time); }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { FrameDriver.AddInvoke(this, methodName, time, repeatRate); }
-
-        public void CancelInvoke() { FrameDriver.CancelInvokes(this, null); }
-
-        public void CancelInvoke(string methodName) { FrameDriver.CancelInvokes(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return FrameDriver.IsInvoking(this, methodName); }
-
-        public bool IsInvoking() { return FrameDriver.IsInvoking(this, null); }
+        public void CancelInvoke() { FrameDriver.CancelInvokes(this); }
     }
 
     // Finds and calls a script's message methods by name, private ones and those of base classes included.
@@ -121,8 +99,6 @@ namespace UnityEngine
             cache[(type, name)] = result;
             return result;
         }
-
-        internal static bool Has(MonoBehaviour mb, string name) { return Find(mb.GetType(), name) != null; }
 
         internal static bool Send(MonoBehaviour mb, string name, object value)
         {
@@ -151,7 +127,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal readonly IEnumerator Root;
         internal bool done;
         internal object waitingFor;
         internal float resumeAt;
@@ -160,7 +135,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            Root = routine;
             stack.Push(routine);
         }
 
@@ -244,19 +218,5 @@ namespace UnityEngine
         public object Current { get { return null; } }
         public bool MoveNext() { return keepWaiting; }
         public void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
     }
 }

@@ -158,7 +158,6 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly && f.FieldType.IsValueType && !f.FieldType.IsPrimitive) { }
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             }

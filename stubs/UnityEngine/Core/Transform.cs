@@ -14,8 +14,6 @@ namespace UnityEngine
         Transform parentValue;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public bool hasChanged { get; set; }
-
         public Transform parent { get { return parentValue; } set { SetParent(value, true); } }
 
         public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
@@ -64,11 +62,6 @@ namespace UnityEngine
             if (p != null) p.children.Add(this);
         }
 
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray()) c.SetParent(null, true);
-        }
-
         public bool IsChildOf(Transform p)
         {
             for (Transform t = this; t != null; t = t.parentValue) if (t == p) return true;
@@ -84,10 +77,6 @@ namespace UnityEngine
             list.Remove(this);
             list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         // Finds a child by name or by a path of names ("a/b"), inactive children included.
         public Transform Find(string path)
@@ -105,14 +94,12 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform FindChild(string path) { return Find(path); }
-
         // ---- local values ----
-        public Vector3 localPosition { get { return localPositionValue; } set { localPositionValue = value; hasChanged = true; } }
+        public Vector3 localPosition { get { return localPositionValue; } set { localPositionValue = value; } }
 
-        public Quaternion localRotation { get { return localRotationValue; } set { localRotationValue = Quaternion.Normalize(value); hasChanged = true; } }
+        public Quaternion localRotation { get { return localRotationValue; } set { localRotationValue = Quaternion.Normalize(value); } }
 
-        public Vector3 localScale { get { return localScaleValue; } set { localScaleValue = value; hasChanged = true; } }
+        public Vector3 localScale { get { return localScaleValue; } set { localScaleValue = value; } }
 
         public Vector3 localEulerAngles { get { return localRotationValue.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
@@ -148,8 +135,6 @@ namespace UnityEngine
             return parentValue == null ? v : parentValue.TransformPoint(v);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
-
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 l = parentValue == null ? p : parentValue.InverseTransformPoint(p);
@@ -160,10 +145,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
         public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-        public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
-
-        public Vector3 InverseTransformVector(Vector3 v) { return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero); }
 
         // ---- moves ----
         public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
@@ -211,7 +192,6 @@ namespace UnityEngine
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
 
         internal void CopyRect(RectTransform other)
         {

@@ -45,7 +45,6 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject go in GameObject.Live())
                 if (go.transform.parent == null && !go.dontDestroyOnLoad && go) go.DestroyNow();
             active = new Scene(name, ++loads);
-            Time.levelLoadTime = Time.time;
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
 
