@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Switches the Ball game's panels: each Show method shows one panel, hides the others and sets
-/// the game state that goes with it. The in-game GUI underneath is not touched.
+/// the game state that goes with it. The in-game GUI underneath is not touched. Time stands
+/// still while the pause panel is shown and runs at 1 otherwise.
 /// </summary>
 public class BGUIManager : MonoBehaviour
 {
@@ -22,6 +23,7 @@ public class BGUIManager : MonoBehaviour
 
     void ShowOnly(GameObject panel)
     {
+        Time.timeScale = panel == pauseGUI ? 0 : 1;
         mainMenuGUI.SetActive(panel == mainMenuGUI);
         gameOverGUI.SetActive(panel == gameOverGUI);
         oneMoreChanceGUI.SetActive(panel == oneMoreChanceGUI);
@@ -70,5 +72,19 @@ public class BGUIManager : MonoBehaviour
     public void ShowPauseGUI()
     {
         ShowOnly(pauseGUI);
+    }
+
+    /// <summary>
+    /// The pause panel's resume button.
+    /// </summary>
+    public void ClosePauseGUI()
+    {
+        ShowOnly(null);
+    }
+
+    // Unity keeps timeScale across scene loads, so leaving the scene from the pause panel does not freeze the next one.
+    void OnDestroy()
+    {
+        Time.timeScale = 1;
     }
 }

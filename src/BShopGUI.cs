@@ -61,6 +61,9 @@ public class BShopGUI : MonoBehaviour
     {
         BGUIManager.instance.ShowMainMenuGUI();
         BShopHandler.instance.Deactivate();
+        // Back puts the applied skin back in place of the browsed one.
+        BShopHandler.instance.selectedItemIndex = BShopHandler.instance.GetSelectedBallIndex();
+        BShopHandler.instance.changeShopScale();
     }
     public void onUnlockButtonClick()
     {

@@ -80,7 +80,7 @@ public class BShopHandler : MonoBehaviour
 
     }
 
-    void changeShopScale()
+    public void changeShopScale()
     {
         // Any index out of range falls back to the first item.
         if (selectedItemIndex >= shopItems.Count)

@@ -197,6 +197,7 @@ public class ButtonCanvas : MonoBehaviour
 
 	void FirstStep()
     {
+		Time.timeScale = 1;
 		// The tutorial shows only for scenes below 1004.
 		if (int.Parse(SceneManager.GetActiveScene().name) < 1004)
 		{

@@ -162,7 +162,7 @@ public class HeroSelectionView : MonoBehaviour
 
     public void OnBuyPlyer()
     {
-        if (playersData[currentPlayer] == 1 && GlobalValue.Apple > playerPrice[currentPlayer])
+        if (playersData[currentPlayer] == 1 && GlobalValue.Apple >= playerPrice[currentPlayer])
         {
             GlobalValue.Apple -= playerPrice[currentPlayer];
             appleLabel.text = GlobalValue.Apple.ToString();

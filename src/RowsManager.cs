@@ -125,7 +125,7 @@ public class RowsManager : MonoBehaviour
 
 	public void DestroyFirstRow()
 	{
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < 3 && rows.Count > 0; i++)
 		{
 			rows[0].DestroyThisRow();
 		}

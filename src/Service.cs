@@ -583,6 +583,9 @@ public class Service : MonoBehaviour
 
 	public void CallBudan()
 	{
+		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		jo.Call("check_Budan_Now");
 	}
 
 	public void GetBudanCallback(string str)
@@ -618,7 +621,9 @@ public class Service : MonoBehaviour
 
 	public void CallCheckAgain()
 	{
-
+		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		jo.Call("checkSendFlag_Again");
 	}
 	public void CallShowToast(string str0)
 	{

@@ -205,6 +205,7 @@ public class BallGameTests : World
         shopGui.ShopVideoBtn = Button(shopGui, "ShopVideo", () => service.CallVideo(14));
         Button(shopGui, "ShopBack", shopGui.OnBackButtonClick);
         gui.pauseGUI = Panel("PauseGUI", guis.transform, false);
+        Button(gui.pauseGUI.transform, "Resume", gui.ClosePauseGUI);
 
         BGameManager gm = Make<BGameManager>("GameManager");
         gm.hideHelpLineAfterXScore = 10;
@@ -501,6 +502,9 @@ public class BallGameTests : World
         Click("ShopPlay");
         Assert.Equal(1, PlayerPrefs.GetInt("SelectedBallIndex"));
         Assert.Equal(("MainMenuGUI", false, false), (Showing(), ShopBallsContainer.instance.gameObject.activeSelf, BShopCamera.instance.currentCamera.enabled));
+        Click("Shop");
+        See("Right", "35"); // the locked skin, browsed and left by Back
+        Click("ShopBack");
         Click("Play");
         Step();
         Assert.Equal("Skin2", Skin(SceneBall).name);
@@ -525,12 +529,22 @@ public class BallGameTests : World
         Assert.Equal(("MainMenuGUI", GameState.menu, false, false), (Showing(), State, ShopBallsContainer.instance.gameObject.activeSelf, BShopCamera.instance.currentCamera.enabled));
         Click("Play");
         Assert.Equal(("", GameState.game), (Showing(), State));
+        Run(1);
+        Shoot(0);
+        Ball ball = Flying()[0];
         Click("Pause");
         Assert.Equal(("PauseGUI", GameState.game), (Showing(), State));
+        Vector2 at = At(ball);
+        Run(0.5f);
+        Assert.Equal(at, At(ball));
+        Click("Resume");
+        Step();
+        Assert.Equal(("", GameState.game, true), (Showing(), State, At(ball).y > at.y));
 
+        Click("Pause");
         Click("Back");
         Step();
-        Assert.Equal("Mainmenu", SceneManager.GetActiveScene().name);
+        Assert.Equal(("Mainmenu", 1f), (SceneManager.GetActiveScene().name, Time.timeScale));
         Open();
         Assert.Equal("Ball", SceneManager.GetActiveScene().name);
         SetKey(KeyCode.Escape, true);
@@ -583,7 +597,7 @@ public class BallGameTests : World
     {
         AndroidShell.ShowVideoButton = "0";
         PlayerPrefs.SetInt("HighScoreIndex", 7);
-        Start(2);
+        Start(1);
         Assert.True(Shown("CoinRelife") && !Shown("VideoRelife"));
         Row low = Rows()[0];
         Cross(SceneBall);

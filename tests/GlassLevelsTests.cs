@@ -283,11 +283,16 @@ public class GlassLevelsTests : World
         DropBall(l, 0);
         Assert.Equal(2, l.bm.balls.Count);
 
+        l.Click("Pause");
         l.Click("Restart");
         FrameDriver.Step();
         Assert.Equal("1004", SceneManager.GetActiveScene().name);
         Assert.Same(music, AdMobManager._AdMobInstance);
         Assert.Equal(0f, music.audioManager.volume);
+        l = OpenLevel("1004");
+        FrameDriver.Run(0.6f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(new Vector3(0, 3, 0), l.bm.balls[0].transform.position);
     }
 
     [Fact]

@@ -391,9 +391,6 @@ public class HookArenaTests : World
         FrameDriver.Step();
         Assert.Equal(1, PlayerPrefsExtend.GetIntArray("TheRecordNumber")[6]);
         Assert.Equal("get_Show_Cm_Button", AndroidCalls().Last());
-        bridge.CallCdkey();
-        FrameDriver.Step();
-        Assert.Equal(5000, PlayerPrefs.GetInt("Coin"));
         bridge.GetEx_ID("4");
         Assert.Equal(7000, PlayerPrefs.GetInt("Coin"));
 

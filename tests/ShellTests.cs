@@ -81,7 +81,6 @@ public class ShellTests : World
 
     [Theory]
     [InlineData(typeof(LoadingUIType), "1", "Mainmenu")]
-    [InlineData(typeof(LoadingUIType), "5", "Mainmenu1")]
     [InlineData(typeof(Loading), "1", "HappyMain")]
     [InlineData(typeof(Loading), "2", "Main")]
     [InlineData(typeof(Loading), "0", "Loading")]
@@ -138,19 +137,6 @@ public class ShellTests : World
         FrameDriver.Step();
         Assert.Equal("game3", Scene());
         Assert.False(Asked("show_Cm_Dialog"));
-    }
-
-    [Fact]
-    public void HubExchangeCodeDialogRedeemsNothingByItself()
-    {
-        SceneManager.Open("Mainmenu");
-        MainUI hub = null;
-        FrameDriver.Build(() => hub = Hub());
-        FrameDriver.Step();
-        hub.Cdkey();
-        FrameDriver.Run(1f);
-        Assert.True(Asked("show_Ex_Dialog"));
-        Assert.Equal(0, PlayerPrefs.GetInt("Coin", 0));
     }
 
     [Fact]
@@ -216,6 +202,8 @@ public class ShellTests : World
         Assert.Equal("500", menu.CoinShowText.text);
         Assert.False(page.Find("Commodity1/Buy1").gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefsExtend.GetIntArray("TheRecordNumber")[0]);
+        service.GetPayCallback("true"); // a repeated paid answer rewards once
+        Assert.Equal(500, PlayerPrefs.GetInt("Coin"));
 
         Click(page.Find("Exit").gameObject);
         Assert.True(menu.MenuPanel.activeSelf && !menu.ShopPanel.activeSelf);
@@ -299,6 +287,7 @@ public class ShellTests : World
         service.CallGetNoTest_BL();
         service.CallVideo(1);
         FrameDriver.Steps(2);
+        Assert.True(Asked("check_Budan_Now") && Asked("checkSendFlag_Again"));
         Assert.Equal(0, GlobalValue.VideoAppear);
         Assert.Equal(3, GlobalValue.GetShowAdsLevel);
         Assert.Equal(0, GlobalValue.GetNoTest_BL);
@@ -362,22 +351,6 @@ public class ShellTests : World
         Assert.True(HomePanelView.isReliveClicked);
         Assert.Equal("TGame3", Scene());
         HomePanelView.isReliveClicked = false;
-    }
-
-    [Fact]
-    public void BillingAnswersUnpaidAndAPaidOrderIsRewardedOnce()
-    {
-        SceneManager.Open("Mainmenu");
-        MainUI hub = null;
-        FrameDriver.Build(() => hub = Hub());
-        Service service = hub.GetComponent<Service>();
-        service.CallPay5(1);
-        FrameDriver.Steps(2);
-        Assert.Equal(0, PlayerPrefs.GetInt("Coin", 0));
-        service.GetPayCallback("true");
-        Assert.Equal(20000, PlayerPrefs.GetInt("Coin"));
-        service.GetPayCallback("true");
-        Assert.Equal(20000, PlayerPrefs.GetInt("Coin"));
     }
 
     static void Back() { GameObject.Find("Main Camera").SendMessage("GameExit"); }

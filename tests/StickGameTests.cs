@@ -410,16 +410,16 @@ public class StickGameTests : World
     [Fact]
     public void T6_BoughtHeroIsChosenAndWalks()
     {
-        PlayerPrefs.SetInt("apple", 150);
+        PlayerPrefs.SetInt("apple", 100);
         Open();
         home.OnSelectHero();
-        Assert.Equal(("Buy", "150"), (heroes.buy.text, heroes.appleLabel.text));
+        Assert.Equal(("Buy", "100"), (heroes.buy.text, heroes.appleLabel.text));
         Assert.Equal((false, false, true), (heroes.leftArrow.activeSelf, heroes.lockParent.activeSelf, heroModels[0].activeSelf));
         heroes.OnRightArrow();
         Assert.True(heroModels[1].activeSelf && !heroModels[0].activeSelf && heroes.lockParent.activeSelf && heroes.leftArrow.activeSelf);
         Assert.Equal("100", heroes.playerPriceLabel.text);
         heroes.OnBuyPlyer();
-        Assert.Equal(("50", 50, 0), (heroes.appleLabel.text, GlobalValue.Apple, PlayerPrefs.GetInt("Player1")));
+        Assert.Equal(("0", 0, 0), (heroes.appleLabel.text, GlobalValue.Apple, PlayerPrefs.GetInt("Player1")));
         Assert.False(heroes.lockParent.activeSelf);
         heroes.OnBack();
         Assert.Equal(1, PlayerPrefs.GetInt("Player"));
