@@ -21,8 +21,7 @@ namespace UnityEngine
         // Called on every fixed step after FixedUpdate (the physics stand-in moves bodies here).
         internal static event Action PhysicsStep;
 
-        // Called at the start of every frame and by Reset (stand-ins that keep per-frame state hook here).
-        internal static event Action FrameStart;
+        // Called by Reset (stand-ins that keep state hook here).
         internal static event Action WorldReset;
 
         class InvokeCall
@@ -84,7 +83,6 @@ namespace UnityEngine
         public static void Step()
         {
             Input.BeginFrame();
-            FrameStart?.Invoke();
             Time.unscaledDeltaTime = FrameTime;
             Time.realtimeSinceStartup += FrameTime;
             Time.unscaledTime += FrameTime;
@@ -101,7 +99,6 @@ namespace UnityEngine
                 // As in Unity, deltaTime inside the fixed step is the fixed timestep.
                 Time.deltaTime = Time.fixedDeltaTime;
                 fixedAccumulator -= Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 // As in Unity, a behaviour enabled since the last frame is started before its first FixedUpdate.
                 foreach (MonoBehaviour mb in Running())
                     if (!mb.started && Running(mb)) { mb.started = true; Messages.Send(mb, "Start", null); }
@@ -213,7 +210,6 @@ namespace UnityEngine
         public static float smoothDeltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get; internal set; }
-        public static float fixedTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
@@ -221,7 +217,7 @@ namespace UnityEngine
 
         internal static void ResetClock()
         {
-            deltaTime = unscaledDeltaTime = smoothDeltaTime = time = fixedTime = unscaledTime = realtimeSinceStartup = 0f;
+            deltaTime = unscaledDeltaTime = smoothDeltaTime = time = unscaledTime = realtimeSinceStartup = 0f;
             frameCount = 0;
             fixedDeltaTime = 0.02f;
             timeScale = 1f;

@@ -1,7 +1,6 @@
 // Stand-in for Unity's GameObject: components, activation, tags, Find and messages by name.
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -20,14 +19,7 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, false) { }
-
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         internal GameObject(string name, bool forClone)
         {
@@ -66,8 +58,6 @@ namespace UnityEngine
         [Obsolete("use activeSelf/SetActive")]
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
-        public Scene scene { get { return SceneManager.GetActiveScene(); } }
-
         public void SetActive(bool value)
         {
             if (activeSelfValue == value) return;
@@ -100,8 +90,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag) { return this.tag == tag; }
-
         // ---- components ----
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -132,7 +120,7 @@ namespace UnityEngine
             if (type == typeof(Transform)) return transformValue;
             if (requirements)
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                foreach (Type need in new[] { rc.m_Type0, rc.m_Type1 })
                     if (need != null && GetComponent(need) == null) AddComponentAsleep(need);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.Bind(this);
@@ -148,13 +136,6 @@ namespace UnityEngine
         {
             foreach (Component c in components)
                 if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                if (c.GetType().Name == type && !c.destroyed) return c;
             return null;
         }
 

@@ -158,7 +158,6 @@ namespace UnityEngine
                 }
                 object y = top.Current;
                 if (y is WaitForSecondsRealtime wr) { resumeAt = Time.realtimeSinceStartup + wr.seconds; waitingFor = y; return; }
-                if (y is CustomYieldInstruction) { waitingFor = y; return; }
                 if (y is IEnumerator nested) { stack.Push(nested); continue; }
                 if (y is Coroutine other && other.done) continue;
                 if (y is WaitForSeconds ws) resumeAt = Time.time + ws.seconds;
@@ -186,7 +185,6 @@ namespace UnityEngine
                     if (w is WaitForSeconds) return Time.time >= resumeAt - 1e-5f;
                     if (w is Coroutine c) return c.done;
                     if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= resumeAt - 1e-5f;
-                    if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
                     if (w is WaitForFixedUpdate || w is WaitForEndOfFrame) return false;
                     return true;
             }
@@ -201,22 +199,13 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
+    public class WaitForSecondsRealtime : YieldInstruction
     {
         internal readonly float seconds;
         public WaitForSecondsRealtime(float time) { seconds = time; }
-        public override bool keepWaiting { get { return false; } }
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void Log(object message, Object context) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
@@ -65,8 +64,7 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static int VibrateCount { get; private set; }
-        public static void Vibrate() { VibrateCount++; }
+        public static void Vibrate() { }
     }
 
     public static class Resources
@@ -79,10 +77,6 @@ namespace UnityEngine
         internal static void Clear() { assets.Clear(); }
 
         public static Object Load(string path) { return assets.TryGetValue(path, out Object o) ? o : null; }
-
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-
-        public static Object Load(string path, Type type) { Object o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
 
         public static T[] LoadAll<T>(string path) where T : Object
         {
@@ -103,9 +97,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0, m_Type1;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
         public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 }

@@ -4,7 +4,7 @@
 // axis-aligned rectangle in screen pixels (min = lower-left corner, max = upper-right, edges included) as
 // covered by that UI object. RaycastAll returns, topmost (last marked) first, every marked object that is
 // still alive and active in the hierarchy and whose rectangle holds the pointer position. FrameDriver.Reset
-// clears the marks; ClearUIMarks clears them at any time.
+// clears the marks.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -61,8 +61,5 @@ namespace UnityEngine.EventSystems
 
         // Stand-in only: marks a screen rectangle (pixels) as covered by a UI object, for RaycastAll.
         public static void MarkUI(GameObject gameObject, Vector2 min, Vector2 max) { marks.Add((gameObject, min, max)); }
-
-        // Stand-in only: removes every mark.
-        public static void ClearUIMarks() { marks.Clear(); }
     }
 }

@@ -19,17 +19,15 @@ namespace UnityEngine
 
     public class Collision
     {
-        // Stand-in only: a collision with the other object (its Collider, if any, is the one hit).
+        // Stand-in only: a collision with the other object.
         public Collision(GameObject other, params ContactPoint[] contacts)
         {
             gameObject = other;
-            collider = other.GetComponent<Collider>();
             this.contacts = contacts;
         }
 
         public GameObject gameObject { get; }
         public Transform transform { get { return gameObject.transform; } }
-        public Collider collider { get; }
         public ContactPoint[] contacts { get; }
     }
 

@@ -47,7 +47,7 @@ namespace UnityEngine
                 {
                     if (!box.enabled || !box.bounds.IntersectRay(ray, out float distance)) continue;
                     if (distance < 0f || distance > maxDistance || (found && distance >= hitInfo.distance)) continue;
-                    hitInfo = new RaycastHit(box, ray.GetPoint(distance), distance);
+                    hitInfo = new RaycastHit(box, distance);
                     found = true;
                 }
             }
@@ -58,19 +58,16 @@ namespace UnityEngine
     public struct RaycastHit
     {
         readonly Collider hitCollider;
-        readonly Vector3 hitPoint;
         readonly float hitDistance;
 
-        internal RaycastHit(Collider collider, Vector3 point, float distance)
+        internal RaycastHit(Collider collider, float distance)
         {
             hitCollider = collider;
-            hitPoint = point;
             hitDistance = distance;
         }
 
         public Collider collider { get { return hitCollider; } }
         public Transform transform { get { return hitCollider != null ? hitCollider.transform : null; } }
-        public Vector3 point { get { return hitPoint; } }
         public float distance { get { return hitDistance; } }
     }
 }

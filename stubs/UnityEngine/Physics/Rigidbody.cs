@@ -16,8 +16,6 @@ namespace UnityEngine
         public bool useGravity = true;
         public float mass = 1f;
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-
         public void AddForce(Vector3 force, ForceMode mode)
         {
             if (mode == ForceMode.Force) velocity += force / mass * Time.fixedDeltaTime;

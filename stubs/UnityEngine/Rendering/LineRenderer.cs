@@ -8,12 +8,6 @@ namespace UnityEngine
         public float startWidth = 1f;
         public Color startColor = Color.white;
 
-        public int positionCount
-        {
-            get { return positions.Length; }
-            set { System.Array.Resize(ref positions, value); }
-        }
-
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
 
         public Vector3 GetPosition(int index) { return positions[index]; }

@@ -5,21 +5,18 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public struct Scene
     {
-        internal Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+        internal Scene(string name) { this.name = name; }
         public string name { get; }
-        public int buildIndex { get; }
-        public bool IsValid() { return name != null; }
     }
 
     public static class SceneManager
     {
-        static Scene active = new Scene("", 0);
+        static Scene active = new Scene("");
         static string pending;
-        static int loads;
 
         // Raised after a scene load, when the old scene's objects are gone: the host lays out the new scene's objects.
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
@@ -27,8 +24,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return active; }
 
         public static void LoadScene(string sceneName) { pending = sceneName; }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { pending = sceneName; }
 
         // Stand-in only: the host opens its first scene at once (as the player does at launch).
         public static void Open(string sceneName)
@@ -44,13 +39,13 @@ namespace UnityEngine.SceneManagement
             pending = null;
             foreach (GameObject go in GameObject.Live())
                 if (go.transform.parent == null && !go.dontDestroyOnLoad && go) go.DestroyNow();
-            active = new Scene(name, ++loads);
+            active = new Scene(name);
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
 
         internal static void ResetScenes()
         {
-            active = new Scene("", 0);
+            active = new Scene("");
             pending = null;
             sceneLoaded = null;
         }
