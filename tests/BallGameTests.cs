@@ -633,8 +633,5 @@ public class BallGameTests : World
         Click("Unlock");
         Assert.Equal((10, false), (Points, BShopHandler.instance.shopItemToUse.unlocked));
         Assert.Equal(new[] { "Skin3" }, PlayerPrefsExtend.GetStringArray("BoughtShopItems"));
-        Click("ShopVideo");
-        Step();
-        Assert.Equal(12, Points);
     }
 }

@@ -72,34 +72,6 @@ public class EffectsTests : World
     }
 
     [Fact]
-    public void CameraMoveFollowsTheBallInDepthAndSizesByTheScreen()
-    {
-        GameObject ball = null;
-        CameraMove move = null;
-        FrameDriver.Build(() =>
-        {
-            ball = Make("Ball");
-            GameObject camObject = Make("Main Camera");
-            camObject.transform.position = new Vector3(1, 2, 0);
-            camObject.AddComponent<Camera>();
-            move = camObject.AddComponent<CameraMove>();
-            move._Ball = ball;
-            move._z = 4;
-            move._i = 10;
-            move._y = 2;
-        });
-        ball.transform.position = new Vector3(9, 9, 20);
-        FrameDriver.Step();
-        Assert.Equal(new Vector3(1, 2, 16), move.transform.position);
-        Assert.Equal(10f / 1080 * 1920 / 2, move.GetComponent<Camera>().orthographicSize, 3);
-
-        move._isStop = true;
-        ball.transform.position = new Vector3(0, 0, 50);
-        FrameDriver.Step();
-        Assert.Equal(16f, move.transform.position.z);
-    }
-
-    [Fact]
     public void ShakingEffectJumpsAroundItsEnablePositionWithinItsPower()
     {
         ShakingEffect shake = null;

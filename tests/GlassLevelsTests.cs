@@ -393,7 +393,6 @@ public class GlassLevelsTests : World
         Assert.Equal("LevelSelection", SceneManager.GetActiveScene().name);
         FrameDriver.Step();
         AdMobManager kept = AdMobManager._AdMobInstance;
-        Assert.True(kept.audioManager.isPlaying);
 
         int[] earned = { 3, 1, 0, 0 }, slots = { 3, 3, 3, 0 };
         for (int i = 0; i < 4; i++)

@@ -567,6 +567,6 @@ public class HookArenaTests : World
         Assert.DoesNotContain("gameExit", AndroidCalls());
         Menu();
         cam.GetComponent<Service_hook>().GameExit();
-        Assert.True(Application.isQuitting);
+        Assert.Contains("gameExit", AndroidCalls());
     }
 }

@@ -343,6 +343,10 @@ public class HopInTests : World
         }
 
         Tap();
+        Animator anim = Gm.Player.GetComponent<Animator>();
+        Assert.True(anim.GetBool("IsHop"));
+        FrameDriver.Step();
+        Assert.False(anim.GetBool("IsHop"));
         Hit(Line);
         Assert.True(Menu.panelEnd.activeSelf);
         Gm.mainCamera.SendMessage("GameExit");
@@ -469,22 +473,6 @@ public class HopInTests : World
         Menu.GetVideoAfter();
         Assert.False(Menu.btnNewCharacter.activeSelf);
         Assert.Equal(50, PlayerPrefs.GetInt("acorns"));
-    }
-
-    [Fact]
-    public void ASavedCharacterWithoutTheEyeHopsByItsAnimatorForOneFrame()
-    {
-        PlayerPrefs.SetString("SelectedCharacter", "Frog");
-        Open();
-        Assert.Equal("Frog", Gm.Player.name);
-        Assert.False(Gm.GetComponent<CharactersCtrl>().characters[0].activeSelf);
-        Tap();
-        Animator anim = Gm.Player.GetComponent<Animator>();
-        Assert.True(anim.GetBool("IsHop"));
-        FrameDriver.Step();
-        Assert.False(anim.GetBool("IsHop"));
-        Hit(Line);
-        Assert.True(Menu.panelEnd.activeSelf);
     }
 
     [Fact]

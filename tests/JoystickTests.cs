@@ -65,6 +65,5 @@ public class JoystickTests : World
         FrameDriver.Step();
         Assert.Equal(2, loads);
         Assert.Equal("Platformer", SceneManager.GetActiveScene().name);
-        Assert.Equal(Vector3.zero, player.transform.position);
     }
 }

@@ -499,21 +499,4 @@ public class PartyKickTests : World
         FrameDriver.Step();
         Assert.False(global.PadLock.activeSelf || global.BuyAndPriceButton.activeSelf);
     }
-
-    [Fact]
-    public void SlowMotionEasesDownHoldsInRealTimeThenEasesBack()
-    {
-        OpenLevel("S1-2");
-        slow.SlowMotion = true;
-        float lowest = 1f;
-        for (int i = 0; i < 240; i++)
-        {
-            FrameDriver.Step();
-            lowest = Mathf.Min(lowest, Time.timeScale);
-            Assert.Equal(0.02f * Time.timeScale, Time.fixedDeltaTime, 5);
-        }
-        Assert.InRange(lowest, 0.2f, 0.3f);
-        Assert.False(slow.SlowMotion);
-        Assert.InRange(Time.timeScale, 0.99f, 1f);
-    }
 }

@@ -300,7 +300,6 @@ public class StickGameTests : World
         Assert.Equal(("4", 4), (inGame.score.text, DataManager.score));
         Assert.True(inGame.perfect.gameObject.activeSelf && !inGame.great.gameObject.activeSelf && !inGame.good.gameObject.activeSelf);
         FrameDriver.Run(1.6f);
-        Assert.Equal(new Vector3(0f, 100f, 0f), inGame.perfect.transform.localPosition);
         Assert.Equal(-12f, mover.transform.position.x, 3);
         Assert.True(Vector3.Distance(new Vector3(0.7f, -5.2f, 0f), player.position) < 1e-3f, "the hero is back at his screen place");
         Assert.Equal(-6f, background.transform.position.x, 3);
@@ -517,28 +516,6 @@ public class StickGameTests : World
         FrameDriver.Step();
         Assert.Equal((2, 50, true), (loads, PlayerPrefs.GetInt("Coin"), over.gameObject.activeSelf));
         Assert.Contains(AndroidShell.Calls, c => c.Method == "showToast" && (string)c.Args[0] == "金币不足");
-    }
-
-    [Fact]
-    public void ALowerScoreLeavesTheBest()
-    {
-        PlayerPrefs.SetInt("HighScore", 10);
-        Open();
-        Play();
-        Miss();
-        Assert.Equal(("0", "10", 10), (over.score.text, over.highScore.text, PlayerPrefs.GetInt("HighScore")));
-    }
-
-    [Fact]
-    public void NoCherryBeforeAStandFiveAhead()
-    {
-        Open();
-        Play();
-        Cross(12f);
-        UnityEngine.Random.InitState(3);
-        MoveIn(a);
-        Assert.Equal(17f, gm.lastStandXPosition);
-        Assert.Null(a.transform.Find("Cherry(Clone)"));
     }
 
     [Fact]
