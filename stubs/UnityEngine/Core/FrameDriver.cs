@@ -195,7 +195,6 @@ namespace UnityEngine
             fixedAccumulator = 0f;
             FrameTime = 1f / 60f;
             Time.ResetClock();
-            Application.isQuitting = false;
             Input.ResetAll();
             Resources.Clear();
             SceneManager.ResetScenes();

@@ -33,14 +33,13 @@ namespace UnityEngine
     public static class Application
     {
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isQuitting { get; internal set; }
 
         // The URLs opened, for the host to read.
         public static readonly List<string> OpenedUrls = new List<string>();
 
         public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
 
-        public static void Quit() { isQuitting = true; Debug.Log("Application.Quit"); }
+        public static void Quit() { Debug.Log("Application.Quit"); }
 
         [Obsolete("Use SceneManager.LoadScene")]
         public static void LoadLevel(string name) { SceneManager.LoadScene(name); }
