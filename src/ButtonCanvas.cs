@@ -97,6 +97,11 @@ public class ButtonCanvas : MonoBehaviour
 		Time.timeScale = 1;
 	}
 
+	void OnDestroy()
+	{
+		Time.timeScale = 1;
+	}
+
 	public void WaitWin()
 	{
 		gm.audioManager.clip = gm.winsound;
@@ -197,7 +202,6 @@ public class ButtonCanvas : MonoBehaviour
 
 	void FirstStep()
     {
-		Time.timeScale = 1;
 		// The tutorial shows only for scenes below 1004.
 		if (int.Parse(SceneManager.GetActiveScene().name) < 1004)
 		{

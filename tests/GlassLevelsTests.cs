@@ -115,6 +115,7 @@ public class GlassLevelsTests : World
             Btn(l.btn, "Resume", l.pause.transform, c.ClosePausepanel);
             Btn(l.btn, "Sound", l.pause.transform, c.SoundOnandOff);
             Btn(l.btn, "Restart", l.pause.transform, c.Restart);
+            Btn(l.btn, "Menu", l.pause.transform, c.Menu);
             c.LevelCompletePanel = l.complete = Make("LevelCompletePanel", c.transform);
             Make<Text>("LevelTxt", l.complete.transform);
             Btn(l.btn, "Next", l.complete.transform, c.Next);
@@ -293,6 +294,12 @@ public class GlassLevelsTests : World
         FrameDriver.Run(0.6f);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(new Vector3(0, 3, 0), l.bm.balls[0].transform.position);
+
+        l.Click("Pause");
+        l.Click("Menu");
+        FrameDriver.Step();
+        Assert.Equal("LevelSelection", SceneManager.GetActiveScene().name);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
