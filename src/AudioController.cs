@@ -55,9 +55,9 @@ public class AudioController : MonoBehaviour {
 			Destroy (gameObject);
 		}
 		audioSource = GetComponent<AudioSource> ();
-		// Every Start sets this, a duplicate's included. Loading a scene that holds another
-		// AudioController therefore turns sound back on.
-		GlobalValue.AllSoundPlay = true;
+		// Only the kept instance turns sound on, so a duplicate from a reloaded scene leaves the
+		// player's mute alone.
+		if (instance == this) GlobalValue.AllSoundPlay = true;
 
 		// Only TGame3 reads the saved IsSound pref (default 1 = on). Other scenes keep the
 		// inspector value.

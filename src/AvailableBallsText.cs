@@ -68,7 +68,8 @@ public class AvailableBallsText : MonoBehaviour
         this.isHidden = true;
         // Only the height collapses. The width is kept.
         Vector2 targetScale = new Vector2(originalScale.x, 0f);
-        while ((Vector2)transform.localScale != targetScale)
+        // The collapse stops when ShowEffect clears isHidden, so the two never pull against each other.
+        while (isHidden && (Vector2)transform.localScale != targetScale)
         {
             transform.localScale = Vector2.MoveTowards(transform.localScale, targetScale, Time.deltaTime * animationVelocity);
             yield return new WaitForEndOfFrame();

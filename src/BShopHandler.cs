@@ -150,6 +150,7 @@ public class BShopHandler : MonoBehaviour
         // Makes the browsed item the active skin. Ball.Update picks it up through the name change.
         this.shopItemToUse = this.shopItems[selectedItemIndex];
         this.SaveSelectedItem();
+        this.UpdatePriceText();
     }
 
     public int GetSelectedBallIndex()

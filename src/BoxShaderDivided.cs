@@ -28,7 +28,9 @@ public class BoxShaderDivided : MonoBehaviour
         Mesh _mesh = new Mesh();
         _mesh = gameObject.GetComponent<MeshFilter>().mesh;
         _mesh.subMeshCount = 6;
-        gameObject.GetComponent<MeshRenderer>().materials = new Material[6];
+        // Every face starts from the block's own material.
+        Material face = gameObject.GetComponent<MeshRenderer>().sharedMaterial;
+        gameObject.GetComponent<MeshRenderer>().materials = new Material[] { face, face, face, face, face, face };
 
         int[] allTriangles = _mesh.triangles;
         // Each group of six indices is two triangles, one face; this assumes the mesh has at least

@@ -135,6 +135,7 @@ public class GameManager : MonoBehaviour
             currentEnvironment = Random.Range(0, environments.Count);
         }
         while (currentEnvironment == previousEnvironment && environments.Count > 1);
+        previousEnvironment = currentEnvironment;
 
         for(int i = 0; i < environments.Count; i++)
         {

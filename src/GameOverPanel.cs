@@ -26,6 +26,11 @@ public class GameOverPanel : MonoBehaviour
         ScreenshotManager.ScreenshotFinishedSaving += ScreenshotSaved;
     }
 
+    void OnDisable()
+    {
+        ScreenshotManager.ScreenshotFinishedSaving -= ScreenshotSaved;
+    }
+
     // Start is called before the first frame update
     void Start()
     {

@@ -27,6 +27,8 @@ public class GlassScript : MonoBehaviour
 
 	public void GlassBreak()
 	{
+		// A glass already removed is breaking this frame; a second contact breaks nothing more.
+		if (!gm.glasses.Contains(transform.parent.parent.gameObject)) return;
 		Instantiate(glassPieces, transform.position, transform.rotation);
 
 		// The grandparent is the object held in glasses. It is removed before the count check, so
@@ -34,8 +36,7 @@ public class GlassScript : MonoBehaviour
 		gm.glasses.Remove(transform.parent.parent.gameObject);
 
 		Destroy(transform.parent.parent.gameObject);
-		gm.audioManager.clip = gm.ballBounce;
-		gm.audioManager.Play();
+		gm.audioManager.PlayOneShot(gm.ballBounce);
 		gm.audioManager.clip = gm.glassbreak;
 		gm.audioManager.Play();
 		if (gm.glasses.Count <= 0)

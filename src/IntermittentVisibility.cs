@@ -45,6 +45,7 @@ public class IntermittentVisibility : MonoBehaviour {
 	/// Each enable restarts the cycle visible first.
 	/// </summary>
 	private void OnEnable(){
+		canvasRenderer.SetAlpha (originalAlpha);
 		StartCoroutine (StartEffect ());
 	}
 }

@@ -150,7 +150,7 @@ public class Movement : MonoBehaviour
         if (targetPosition.x - player.position.x > 0.1f && !gameManager.stopMovement)
         {
 
-            tempPosition.x += Time.fixedDeltaTime * playerMovementSpeed;
+            tempPosition.x += Time.deltaTime * playerMovementSpeed;
 
             player.position = tempPosition;
         }

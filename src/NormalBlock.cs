@@ -62,6 +62,7 @@ public class NormalBlock : MonoBehaviour
                 }
 
             }
+            pre_random = _randomNum;
         }
 
         switch (_randomNum)

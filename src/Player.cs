@@ -370,6 +370,8 @@ public class Player : MonoBehaviour {
                 MoveCamera();
                 _rigidbody.freezeRotation = true;
                 _enableInput = true;
+                // A press made in the air was ignored, so a hold through the landing counts from here.
+                _startTime = Time.time;
             }
             else
             {
@@ -388,6 +390,7 @@ public class Player : MonoBehaviour {
             {
                 _rigidbody.freezeRotation = true;
                 _enableInput = true;
+                _startTime = Time.time;
             }
             else
             {
@@ -553,9 +556,9 @@ public class Player : MonoBehaviour {
             PlayerPrefs.SetInt("Coin", curCoin);
         }
 
-        // The label shows the stored best from before this run is compared.
+        // The label shows the best including this run.
         TheBestScore = PlayerPrefs.GetInt("TheBestScore");
-        TotalRankScore.GetComponent<Text>().text = "历史最高得分: " + TheBestScore.ToString();
+        TotalRankScore.GetComponent<Text>().text = "历史最高得分: " + Mathf.Max(_score, TheBestScore).ToString();
         if (_score > TheBestScore)
         {
             TheBestScore = _score;

@@ -644,7 +644,7 @@ public class PlayerMovment : MonoBehaviour
             _Coin += Coin;
         }
 
-        _HighScoreTextOver.text = "历史最高分 : " + PlayerPrefs.GetInt("_HighScore", 0);
+        _HighScoreTextOver.text = "历史最高分 : " + Mathf.Max(_Score, PlayerPrefs.GetInt("_HighScore", 0));
         _GetCoin.text = "获得金币 : " + Coin;
         PlayerPrefs.SetInt("Coin", _Coin);
         // _UpdateCoin reloads _Coin from PlayerPrefs, so the save above must come first.

@@ -36,7 +36,7 @@ public class Pointer : MonoBehaviour
         }
         else
         {
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = Quaternion.identity;
         }
     }
 

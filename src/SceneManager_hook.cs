@@ -362,9 +362,9 @@ public class SceneManager_hook : MonoBehaviour
 			// 1, after the best score has already been displayed.
 			scores[Random.Range(1, scores.Length)] = scores[CrownLeader] - Random.Range(0, 2);
 		}
-		// For the local player only: place 1 pays 120 gold and progress 100; otherwise place is
-		// 2-5 and pays 120 - 10 × place, so place 3 gives 90 gold and progress 80. The gold is
-		// added to the saved total on every call.
+		// For the local player only: place 1 shows 120 gold and progress 100; otherwise place is
+		// 2-5 and shows 120 - 10 × place, so place 3 gives 90 gold and progress 80. LevelFinished
+		// pays the round's gold once.
 		if (!bot)
 		{
 			int num2 = 1;
@@ -384,7 +384,6 @@ public class SceneManager_hook : MonoBehaviour
 				PlayerPrefs.SetInt("progress", 110 - num3 * 10);
 			}
 			t_gold.GetComponent<Text>().text = num2 + string.Empty;
-			PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + num2);
 			// int.Parse throws unless t_yourScore holds an integer.
 			killCount = int.Parse(t_yourScore.GetComponent<Text>().text);
 			GameObject.Find("t_killsMax").GetComponent<Text>().text = killCount + string.Empty;
@@ -415,7 +414,6 @@ public class SceneManager_hook : MonoBehaviour
 				PlayerPrefs.SetInt("progress", 110 - num3 * 10);
 			}
 			t_gold.GetComponent<Text>().text = num2 + string.Empty;
-			PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + num2);
 			killCount = int.Parse(t_yourScore.GetComponent<Text>().text);
 			GameObject.Find("t_killsMax").GetComponent<Text>().text = killCount + string.Empty;
 		}
@@ -438,8 +436,7 @@ public class SceneManager_hook : MonoBehaviour
 		killCount = int.Parse(t_yourScore.GetComponent<Text>().text);
 		GameObject.Find("t_killsMax").GetComponent<Text>().text = killCount + string.Empty;
 		int num = 1;
-		// Only a win advances LevelIndex. Gold is only displayed here, not added to the saved
-		// total.
+		// Only a win advances LevelIndex. The gold shown here is added to the saved total.
 		if (CrownLeader == 0)
 		{
 			t_place.GetComponent<Text>().text = "1";
@@ -458,6 +455,7 @@ public class SceneManager_hook : MonoBehaviour
 		}
 		GameObject.Find("t_goldEarn").GetComponent<Text>().text = num + string.Empty;
 		t_gold.GetComponent<Text>().text = num + string.Empty;
+		PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + num);
 		Debug.Log("glod: " + num);
 		for (int i = 0; i < players.Length; i++)
 		{

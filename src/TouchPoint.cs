@@ -62,6 +62,7 @@ public class TouchPoint : MonoBehaviour {
 			// drag.
 			isShowing = false;
 			canSetNewTouchPoint = true;
+			StopAllCoroutines();
 			transform.localScale = Vector3.zero;
 		}
 	}

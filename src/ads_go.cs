@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// The hook game's "ADS" object, kept across the menu and game scenes (the menu's "more games"
 /// button destroys it on the way out). ShowRewarded pays a watched video's reward into the saved
 /// gold (PlayerPrefs "Gold"): "300coins" and "500coins" add that much; "X3coins" adds three times
-/// the gold the finished round shows in t_goldEarn, which LevelFinished only displays.
+/// the gold the finished round shows in t_goldEarn.
 /// </summary>
 public class ads_go : MonoBehaviour
 {

@@ -13,8 +13,8 @@ public class guiRankSystem : MonoBehaviour
     public GameObject[] unitsGUI;
     public GameObject[] units;
     /// <summary>
-    /// Players already placed, by rank: entry k holds the player shown at rank k+1. Later passes
-    /// exclude them by reference.
+    /// Rows already placed, by rank: entry k holds the row shown at rank k+1. Later passes
+    /// exclude them by reference, so each empty player slot keeps a row of its own.
     /// </summary>
     public GameObject[] unitsTemp;
     public int[] unitsScore;
@@ -38,10 +38,9 @@ public class guiRankSystem : MonoBehaviour
         for (int i = 0; i < 10; i++)
             foreach (Transform child in unitsGUI[i].transform)
             {
-                if (child.name == "t_playerName")
+                if (child.name == "t_playerName" && units[i])
                 {
-                    // Assumes every one of the ten players exists when names are first written;
-                    // the name comes from the Controll component.
+                    // An empty slot's row gets no name; the name comes from the Controll component.
                     string tempName = units[i].GetComponent<Controll>().names;
                     // Names longer than ten characters are cut to their first eleven, e.g. a
                     // 15-character name shows 11.
@@ -104,7 +103,7 @@ public class guiRankSystem : MonoBehaviour
         // picked.
         tempScore = -1;
         for (int i = 0; i < 10; i++)
-            if (tempScore < unitsScore[i]) { tempScore = unitsScore[i]; unitsTemp[0] = units[i]; tempUnit = i; }
+            if (tempScore < unitsScore[i]) { tempScore = unitsScore[i]; unitsTemp[0] = unitsGUI[i]; tempUnit = i; }
         
         // Each rank's row is updated, and the next rank searched for, only when the current row
         // object exists, so the chain of ten steps stops at the first missing row.
@@ -121,9 +120,9 @@ public class guiRankSystem : MonoBehaviour
             }
 
             tempScore = -1;
-            // unitsTemp[0] is excluded so the rank-1 player is not picked again.
+            // unitsTemp[0] is excluded so the rank-1 row is not picked again.
             for (int i = 0; i < 10; i++)
-                if (tempScore < unitsScore[i] && units[i] != unitsTemp[0]) { tempScore = unitsScore[i]; unitsTemp[1] = units[i]; tempUnit = i; }
+                if (tempScore < unitsScore[i] && unitsGUI[i] != unitsTemp[0]) { tempScore = unitsScore[i]; unitsTemp[1] = unitsGUI[i]; tempUnit = i; }
         }
 
         if (unitsGUI[tempUnit])
@@ -138,7 +137,7 @@ public class guiRankSystem : MonoBehaviour
 
             tempScore = -1;
             for (int i = 0; i < 10; i++)
-                if (tempScore < unitsScore[i] && units[i] != unitsTemp[0] && units[i] != unitsTemp[1]) { tempScore = unitsScore[i]; unitsTemp[2] = units[i]; tempUnit = i; }
+                if (tempScore < unitsScore[i] && unitsGUI[i] != unitsTemp[0] && unitsGUI[i] != unitsTemp[1]) { tempScore = unitsScore[i]; unitsTemp[2] = unitsGUI[i]; tempUnit = i; }
         }
 
         if (unitsGUI[tempUnit])
@@ -153,7 +152,7 @@ public class guiRankSystem : MonoBehaviour
 
             tempScore = -1;
             for (int i = 0; i < 10; i++)
-                if (tempScore < unitsScore[i] && units[i] != unitsTemp[0] && units[i] != unitsTemp[1] && units[i] != unitsTemp[2]) { tempScore = unitsScore[i]; unitsTemp[3] = units[i]; tempUnit = i; }
+                if (tempScore < unitsScore[i] && unitsGUI[i] != unitsTemp[0] && unitsGUI[i] != unitsTemp[1] && unitsGUI[i] != unitsTemp[2]) { tempScore = unitsScore[i]; unitsTemp[3] = unitsGUI[i]; tempUnit = i; }
         }
 
         if (unitsGUI[tempUnit])
@@ -168,7 +167,7 @@ public class guiRankSystem : MonoBehaviour
 
             tempScore = -1;
             for (int i = 0; i < 10; i++)
-                if (tempScore < unitsScore[i] && units[i] != unitsTemp[0] && units[i] != unitsTemp[1] && units[i] != unitsTemp[2] && units[i] != unitsTemp[3]) { tempScore = unitsScore[i]; unitsTemp[4] = units[i]; tempUnit = i; }
+                if (tempScore < unitsScore[i] && unitsGUI[i] != unitsTemp[0] && unitsGUI[i] != unitsTemp[1] && unitsGUI[i] != unitsTemp[2] && unitsGUI[i] != unitsTemp[3]) { tempScore = unitsScore[i]; unitsTemp[4] = unitsGUI[i]; tempUnit = i; }
         }
 
 
@@ -184,7 +183,7 @@ public class guiRankSystem : MonoBehaviour
 
             tempScore = -1;
             for (int i = 0; i < 10; i++)
-                if (tempScore < unitsScore[i] && units[i] != unitsTemp[0] && units[i] != unitsTemp[1] && units[i] != unitsTemp[2] && units[i] != unitsTemp[3] && units[i] != unitsTemp[4]) { tempScore = unitsScore[i]; unitsTemp[5] = units[i]; tempUnit = i; }
+                if (tempScore < unitsScore[i] && unitsGUI[i] != unitsTemp[0] && unitsGUI[i] != unitsTemp[1] && unitsGUI[i] != unitsTemp[2] && unitsGUI[i] != unitsTemp[3] && unitsGUI[i] != unitsTemp[4]) { tempScore = unitsScore[i]; unitsTemp[5] = unitsGUI[i]; tempUnit = i; }
         }
 
         if (unitsGUI[tempUnit])
@@ -199,7 +198,7 @@ public class guiRankSystem : MonoBehaviour
 
             tempScore = -1;
             for (int i = 0; i < 10; i++)
-                if (tempScore < unitsScore[i] && units[i] != unitsTemp[0] && units[i] != unitsTemp[1] && units[i] != unitsTemp[2] && units[i] != unitsTemp[3] && units[i] != unitsTemp[4] && units[i] != unitsTemp[5]) { tempScore = unitsScore[i]; unitsTemp[6] = units[i]; tempUnit = i; }
+                if (tempScore < unitsScore[i] && unitsGUI[i] != unitsTemp[0] && unitsGUI[i] != unitsTemp[1] && unitsGUI[i] != unitsTemp[2] && unitsGUI[i] != unitsTemp[3] && unitsGUI[i] != unitsTemp[4] && unitsGUI[i] != unitsTemp[5]) { tempScore = unitsScore[i]; unitsTemp[6] = unitsGUI[i]; tempUnit = i; }
         }
 
         if (unitsGUI[tempUnit])
@@ -214,7 +213,7 @@ public class guiRankSystem : MonoBehaviour
 
             tempScore = -1;
             for (int i = 0; i < 10; i++)
-                if (tempScore < unitsScore[i] && units[i] != unitsTemp[0] && units[i] != unitsTemp[1] && units[i] != unitsTemp[2] && units[i] != unitsTemp[3] && units[i] != unitsTemp[4] && units[i] != unitsTemp[5] && units[i] != unitsTemp[6]) { tempScore = unitsScore[i]; unitsTemp[7] = units[i]; tempUnit = i; }
+                if (tempScore < unitsScore[i] && unitsGUI[i] != unitsTemp[0] && unitsGUI[i] != unitsTemp[1] && unitsGUI[i] != unitsTemp[2] && unitsGUI[i] != unitsTemp[3] && unitsGUI[i] != unitsTemp[4] && unitsGUI[i] != unitsTemp[5] && unitsGUI[i] != unitsTemp[6]) { tempScore = unitsScore[i]; unitsTemp[7] = unitsGUI[i]; tempUnit = i; }
         }
 
         if (unitsGUI[tempUnit])
@@ -229,7 +228,7 @@ public class guiRankSystem : MonoBehaviour
 
             tempScore = -1;
             for (int i = 0; i < 10; i++)
-                if (tempScore < unitsScore[i] && units[i] != unitsTemp[0] && units[i] != unitsTemp[1] && units[i] != unitsTemp[2] && units[i] != unitsTemp[3] && units[i] != unitsTemp[4] && units[i] != unitsTemp[5] && units[i] != unitsTemp[6] && units[i] != unitsTemp[7]) { tempScore = unitsScore[i]; unitsTemp[8] = units[i]; tempUnit = i; }
+                if (tempScore < unitsScore[i] && unitsGUI[i] != unitsTemp[0] && unitsGUI[i] != unitsTemp[1] && unitsGUI[i] != unitsTemp[2] && unitsGUI[i] != unitsTemp[3] && unitsGUI[i] != unitsTemp[4] && unitsGUI[i] != unitsTemp[5] && unitsGUI[i] != unitsTemp[6] && unitsGUI[i] != unitsTemp[7]) { tempScore = unitsScore[i]; unitsTemp[8] = unitsGUI[i]; tempUnit = i; }
         }
 
 
@@ -245,7 +244,7 @@ public class guiRankSystem : MonoBehaviour
 
             tempScore = -1;
             for (int i = 0; i < 10; i++)
-                if (tempScore < unitsScore[i] && units[i] != unitsTemp[0] && units[i] != unitsTemp[1] && units[i] != unitsTemp[2] && units[i] != unitsTemp[3] && units[i] != unitsTemp[4] && units[i] != unitsTemp[5] && units[i] != unitsTemp[6] && units[i] != unitsTemp[7] && units[i] != unitsTemp[8]) { tempScore = unitsScore[i]; unitsTemp[9] = units[i]; tempUnit = i; }
+                if (tempScore < unitsScore[i] && unitsGUI[i] != unitsTemp[0] && unitsGUI[i] != unitsTemp[1] && unitsGUI[i] != unitsTemp[2] && unitsGUI[i] != unitsTemp[3] && unitsGUI[i] != unitsTemp[4] && unitsGUI[i] != unitsTemp[5] && unitsGUI[i] != unitsTemp[6] && unitsGUI[i] != unitsTemp[7] && unitsGUI[i] != unitsTemp[8]) { tempScore = unitsScore[i]; unitsTemp[9] = unitsGUI[i]; tempUnit = i; }
         }
 
         if (unitsGUI[tempUnit])

@@ -26,7 +26,7 @@ public class guiRankSystemIngame : MonoBehaviour {
 	void SetColor(){
 		for (int i = 0; i < 10; i++) {
 			foreach (Transform child in unitsGUI[i].transform) {
-				if (child.name == "t_playerName") {
+				if (child.name == "t_playerName" && units[i]) {
 					string con = units[i].GetComponent<Controll>().names;
 					// Names over ten characters are cut to their first eleven, so a name of
 					// exactly eleven characters is kept whole.
@@ -83,14 +83,14 @@ public class guiRankSystemIngame : MonoBehaviour {
 		}
 
 		tempScore = -1;
-		// Each rank is found by a full scan for the highest remaining score. Players already
+		// Each rank is found by a full scan for the highest remaining score. Rows already
 		// ranked are skipped by comparing GameObject references in unitsTemp. Because the test is
 		// strict "<", a tie goes to the lower index. Starting at -1 lets a score of 0 still be
 		// picked.
 		for (int u = 0; u < 10; u++) {
 			if (tempScore < unitsScore[u]){
 				tempScore = unitsScore[u];
-				unitsTemp[0] = units[u];
+				unitsTemp[0] = unitsGUI[u];
 				tempUnit = u;
 			}
 		}
@@ -116,9 +116,9 @@ public class guiRankSystemIngame : MonoBehaviour {
 
 			tempScore = -1;
 			for (int u = 0; u < 10; u++) {
-				if (tempScore < unitsScore[u] && units[u] != unitsTemp[0]){
+				if (tempScore < unitsScore[u] && unitsGUI[u] != unitsTemp[0]){
 					tempScore = unitsScore[u];
-					unitsTemp[1] = units[u];
+					unitsTemp[1] = unitsGUI[u];
 					tempUnit = u;
 				}
 			}
@@ -140,9 +140,9 @@ public class guiRankSystemIngame : MonoBehaviour {
 
 			tempScore = -1;
 			for (int u = 0; u < 10; u++) {
-				if (tempScore < unitsScore[u] && units[u] != unitsTemp[0] && units[u] != unitsTemp[1]){
+				if (tempScore < unitsScore[u] && unitsGUI[u] != unitsTemp[0] && unitsGUI[u] != unitsTemp[1]){
 					tempScore = unitsScore[u];
-					unitsTemp[2] = units[u];
+					unitsTemp[2] = unitsGUI[u];
 					tempUnit = u;
 				}
 			}
@@ -164,9 +164,9 @@ public class guiRankSystemIngame : MonoBehaviour {
 
 			tempScore = -1;
 			for (int u = 0; u < 10; u++) {
-				if (tempScore < unitsScore[u] && units[u] != unitsTemp[0] && units[u] != unitsTemp[1] && units[u] != unitsTemp[2]){
+				if (tempScore < unitsScore[u] && unitsGUI[u] != unitsTemp[0] && unitsGUI[u] != unitsTemp[1] && unitsGUI[u] != unitsTemp[2]){
 					tempScore = unitsScore[u];
-					unitsTemp[3] = units[u];
+					unitsTemp[3] = unitsGUI[u];
 					tempUnit = u;
 				}
 			}
@@ -189,9 +189,9 @@ public class guiRankSystemIngame : MonoBehaviour {
 
 			tempScore = -1;
 			for (int u = 0; u < 10; u++) {
-				if (tempScore < unitsScore[u] && units[u] != unitsTemp[0] && units[u] != unitsTemp[1] && units[u] != unitsTemp[2]  && units[u] != unitsTemp[3]){
+				if (tempScore < unitsScore[u] && unitsGUI[u] != unitsTemp[0] && unitsGUI[u] != unitsTemp[1] && unitsGUI[u] != unitsTemp[2]  && unitsGUI[u] != unitsTemp[3]){
 					tempScore = unitsScore[u];
-					unitsTemp[4] = units[u];
+					unitsTemp[4] = unitsGUI[u];
 					tempUnit = u;
 				}
 			}
@@ -213,9 +213,9 @@ public class guiRankSystemIngame : MonoBehaviour {
 
 			tempScore = -1;
 			for (int u = 0; u < 10; u++) {
-				if (tempScore < unitsScore[u] && units[u] != unitsTemp[0] && units[u] != unitsTemp[1] && units[u] != unitsTemp[2]  && units[u] != unitsTemp[3]  && units[u] != unitsTemp[4]){
+				if (tempScore < unitsScore[u] && unitsGUI[u] != unitsTemp[0] && unitsGUI[u] != unitsTemp[1] && unitsGUI[u] != unitsTemp[2]  && unitsGUI[u] != unitsTemp[3]  && unitsGUI[u] != unitsTemp[4]){
 					tempScore = unitsScore[u];
-					unitsTemp[5] = units[u];
+					unitsTemp[5] = unitsGUI[u];
 					tempUnit = u;
 				}
 			}
@@ -237,9 +237,9 @@ public class guiRankSystemIngame : MonoBehaviour {
 
 			tempScore = -1;
 			for (int u = 0; u < 10; u++) {
-				if (tempScore < unitsScore[u] && units[u] != unitsTemp[0] && units[u] != unitsTemp[1] && units[u] != unitsTemp[2]  && units[u] != unitsTemp[3]  && units[u] != unitsTemp[4]  && units[u] != unitsTemp[5]){
+				if (tempScore < unitsScore[u] && unitsGUI[u] != unitsTemp[0] && unitsGUI[u] != unitsTemp[1] && unitsGUI[u] != unitsTemp[2]  && unitsGUI[u] != unitsTemp[3]  && unitsGUI[u] != unitsTemp[4]  && unitsGUI[u] != unitsTemp[5]){
 					tempScore = unitsScore[u];
-					unitsTemp[6] = units[u];
+					unitsTemp[6] = unitsGUI[u];
 					tempUnit = u;
 				}
 			}
@@ -261,9 +261,9 @@ public class guiRankSystemIngame : MonoBehaviour {
 
 			tempScore = -1;
 			for (int u = 0; u < 10; u++) {
-				if (tempScore < unitsScore[u] && units[u] != unitsTemp[0] && units[u] != unitsTemp[1] && units[u] != unitsTemp[2]  && units[u] != unitsTemp[3]  && units[u] != unitsTemp[4]  && units[u] != unitsTemp[5]  && units[u] != unitsTemp[6]){
+				if (tempScore < unitsScore[u] && unitsGUI[u] != unitsTemp[0] && unitsGUI[u] != unitsTemp[1] && unitsGUI[u] != unitsTemp[2]  && unitsGUI[u] != unitsTemp[3]  && unitsGUI[u] != unitsTemp[4]  && unitsGUI[u] != unitsTemp[5]  && unitsGUI[u] != unitsTemp[6]){
 					tempScore = unitsScore[u];
-					unitsTemp[7] = units[u];
+					unitsTemp[7] = unitsGUI[u];
 					tempUnit = u;
 				}
 			}
@@ -285,9 +285,9 @@ public class guiRankSystemIngame : MonoBehaviour {
 
 			tempScore = -1;
 			for (int u = 0; u < 10; u++) {
-				if (tempScore < unitsScore[u] && units[u] != unitsTemp[0] && units[u] != unitsTemp[1] && units[u] != unitsTemp[2]  && units[u] != unitsTemp[3]  && units[u] != unitsTemp[4]  && units[u] != unitsTemp[5]  && units[u] != unitsTemp[6]  && units[u] != unitsTemp[7]){
+				if (tempScore < unitsScore[u] && unitsGUI[u] != unitsTemp[0] && unitsGUI[u] != unitsTemp[1] && unitsGUI[u] != unitsTemp[2]  && unitsGUI[u] != unitsTemp[3]  && unitsGUI[u] != unitsTemp[4]  && unitsGUI[u] != unitsTemp[5]  && unitsGUI[u] != unitsTemp[6]  && unitsGUI[u] != unitsTemp[7]){
 					tempScore = unitsScore[u];
-					unitsTemp[8] = units[u];
+					unitsTemp[8] = unitsGUI[u];
 					tempUnit = u;
 				}
 			}
@@ -309,9 +309,9 @@ public class guiRankSystemIngame : MonoBehaviour {
 
 			tempScore = -1;
 			for (int u = 0; u < 10; u++) {
-				if (tempScore < unitsScore[u] && units[u] != unitsTemp[0] && units[u] != unitsTemp[1] && units[u] != unitsTemp[2]  && units[u] != unitsTemp[3]  && units[u] != unitsTemp[4]  && units[u] != unitsTemp[5]  && units[u] != unitsTemp[6]  && units[u] != unitsTemp[7]  && units[u] != unitsTemp[8]){
+				if (tempScore < unitsScore[u] && unitsGUI[u] != unitsTemp[0] && unitsGUI[u] != unitsTemp[1] && unitsGUI[u] != unitsTemp[2]  && unitsGUI[u] != unitsTemp[3]  && unitsGUI[u] != unitsTemp[4]  && unitsGUI[u] != unitsTemp[5]  && unitsGUI[u] != unitsTemp[6]  && unitsGUI[u] != unitsTemp[7]  && unitsGUI[u] != unitsTemp[8]){
 					tempScore = unitsScore[u];
-					unitsTemp[9] = units[u];
+					unitsTemp[9] = unitsGUI[u];
 					tempUnit = u;
 				}
 			}

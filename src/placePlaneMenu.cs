@@ -32,9 +32,8 @@ public class placePlaneMenu : MonoBehaviour {
         // int.Parse throws if the label text is not a whole number.
         int kills = int.Parse(k);
 
-        // The array is sorted in place, so the shared scores are left in descending order for
-        // every reader.
-        int[] arrayPlayers = SceneManager_hook._instance.scores;
+        // A copy is sorted, so the shared per-player scores keep their order for every reader.
+        int[] arrayPlayers = (int[])SceneManager_hook._instance.scores.Clone();
 
         for (int write = 1; write < arrayPlayers.Length; write++)
         {
@@ -53,9 +52,10 @@ public class placePlaneMenu : MonoBehaviour {
         {
             if (kills > arrayPlayers[i])
             {
-                // Each slot is 40 units lower; slot 3 gives y = 120. The last matching slot
+                // Each slot is 40 units lower; slot 3 gives y = 120. The first matching slot
                 // decides the position.
                 transform.localPosition = new Vector3(0, 240 - (i * 40), 0);
+                break;
             }
         }
     }

@@ -10,7 +10,7 @@ public class textRespawn : MonoBehaviour
             transform.localPosition = Vector3.Lerp(transform.localPosition, Vector3.up * 9999,Time.deltaTime * 2);
         }
         // Hidden text drifts toward y 9999 at factor 2. Shown text snaps back faster at factor 11.
-        if (!show)
+        else if (!show)
         {
             transform.localPosition =  Vector3.Lerp(transform.localPosition, Vector3.up * 9999, Time.deltaTime * 2);
         }else

@@ -323,6 +323,12 @@ public class BallGameTests : World
         Assert.All(Flying(), b => Assert.True(Vector2.Distance(aim, b.rigidBody.velocity) < 1e-3f));
         Run(0.1f);
         Assert.False(MainBall.instance.gameObject.activeSelf || ShootHandler.instance.isShooting);
+
+        // Back while the label is still collapsing: it grows back whole and shows the ammo again.
+        foreach (Ball b in Flying()) Bounce(b, upperWall, Vector2.down);
+        Run(2);
+        Assert.Equal((0, "x3"), (Flying().Length, ballsText.text));
+        Assert.Equal(Vector2.one, (Vector2)ballsText.transform.localScale);
     }
 
     [Fact]

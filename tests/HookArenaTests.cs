@@ -304,7 +304,7 @@ public class HookArenaTests : World
         Assert.True(victim == null);
         Assert.Equal("1", labels["t_yourScore"].text);
         Assert.Equal("1", labels["t_place"].text);
-        Assert.Equal(220, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(100, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(me.transform.position, GameObject.Find("Crown(Clone)").transform.position);
         RunUntil(() => sm.players[6], 3.5f);
         Assert.Equal(40f, sm.players[6].transform.position.z);
@@ -331,6 +331,7 @@ public class HookArenaTests : World
         Assert.False(sm.finished2.activeSelf);
         Assert.Equal("1", labels["t_place"].text);
         Assert.Equal("120", labels["t_goldEarn"].text);
+        Assert.Equal(220, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(4, PlayerPrefs.GetInt("LevelIndex"));
         Assert.Equal("win", PlayerPrefs.GetString("winlose"));
         Assert.Contains("show_Inter_Ad", AndroidCalls());
@@ -361,15 +362,15 @@ public class HookArenaTests : World
         Assert.InRange(place, 2, 5);
         Assert.Equal(120 - 10 * place, earned);
         Assert.Equal(1, PlayerPrefs.GetInt("LevelIndex"));
-        Assert.Equal(50, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(50 + earned, PlayerPrefs.GetInt("Gold"));
 
         Click("Restart");
         FrameDriver.Step();
-        Assert.Equal(50 + 3 * earned, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(50 + 4 * earned, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(0, Service_hook.reviveCount);
         Click("Reward");
         FrameDriver.Step();
-        Assert.Equal(350 + 3 * earned, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(350 + 4 * earned, PlayerPrefs.GetInt("Gold"));
         Service_hook.reviveCount = 7;
         Click("ToMenu");
         Assert.Equal(0, Service_hook.reviveCount);
@@ -400,6 +401,31 @@ public class HookArenaTests : World
         FrameDriver.Step();
         Assert.Equal(120, PlayerPrefs.GetInt("RewardHook"));
         Assert.Equal("game", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void BothLeaderboardsGiveEachEmptySlotItsOwnRowAndAPlaceRowRanksOnACopyOfTheScores()
+    {
+        Game();
+        Object.DestroyImmediate(sm.players[3]);
+        Object.DestroyImmediate(sm.players[8]);
+        sm.scores[1] = 2;
+        sm.scores[6] = 1;
+        FrameDriver.Run(1.1f);
+        foreach (GameObject[] rows in new[] { inRows, endRows })
+        {
+            Assert.Equal(10, rows.Select(r => r.transform.localPosition).Distinct().Count());
+            Assert.Equal(new[] { "2", "1" }, new[] { Cell(rows[1], "t_playerKills"), Cell(rows[6], "t_playerKills") });
+            Assert.Equal(("0", "0", ""), (Cell(rows[3], "t_playerKills"), Cell(rows[8], "t_playerKills"), Cell(rows[3], "t_playerName")));
+            Assert.NotEqual("", Cell(rows[4], "t_playerName"));
+        }
+
+        placePlaneMenu place = inRows[0].AddComponent<placePlaneMenu>();
+        place.SetPlayerText(1, "Me", 2, false);
+        int[] scores = (int[])sm.scores.Clone();
+        place.ReFresh();
+        Assert.Equal(scores, sm.scores);
+        Assert.Equal(new Vector3(0, 200, 0), inRows[0].transform.localPosition);
     }
 
     [Fact]
@@ -547,7 +573,7 @@ public class HookArenaTests : World
         RunUntil(() => sm.scores[0] == 1, 2f);
         FrameDriver.Step();
         Assert.Equal(me.transform.position, GameObject.Find("Crown(Clone)").transform.position);
-        Assert.Equal(130, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(("1", 10), (labels["t_place"].text, PlayerPrefs.GetInt("Gold")));
     }
 
     [Fact]

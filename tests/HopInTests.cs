@@ -298,6 +298,10 @@ public class HopInTests : World
         Assert.True(PlayerPrefsExtend.GetBool("IsEarnedCat"));
         Assert.Equal(0, PlayerPrefs.GetInt("acorns"));
         Assert.Equal("Cat", panel.GetChild(2).GetComponent<Image>().sprite.name);
+        Menu.AfterVideoAd();
+        int added = PlayerPrefs.GetInt("acorns");
+        Assert.Contains(added, new[] { 20, 25, 30, 35, 40, 45 });
+        Assert.Equal("+" + added, Text(Menu.addedAcorns));
 
         Menu.BtnInCharacterPanel(panel.GetChild(0).gameObject);
         Assert.True(Menu.panelEnd.activeSelf);

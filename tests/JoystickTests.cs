@@ -57,6 +57,10 @@ public class JoystickTests : World
         FrameDriver.Run(0.25f);
         Assert.Equal(1f, player.transform.localScale.x);
         Assert.Equal(x + 0.25f, walker.transform.position.x, 4);
+        Camera.main.transform.rotation = Quaternion.Euler(0, 90, 0); // the view turned right: its right is world back
+        FrameDriver.Run(0.25f);
+        Assert.Equal(x + 0.25f, walker.transform.position.x, 4);
+        Assert.Equal(-0.25f, walker.transform.position.z, 4);
 
         restarter.SendMessage("OnTriggerEnter2D", ground.GetComponent<Collider2D>());
         FrameDriver.Step();

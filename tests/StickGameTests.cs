@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using SmartLocalization;
 using UnityEngine;
@@ -234,7 +236,7 @@ public class StickGameTests : World
     void Cross(float tipX)
     {
         Hold(tipX);
-        FrameDriver.Run(2f);
+        FrameDriver.Run(2.3f);
     }
 
     // The physics engine's part: the stand that scrolled off meets the LeftSide trigger; then it slides in.
@@ -299,7 +301,7 @@ public class StickGameTests : World
         Assert.Equal(90f, stick.eulerAngles.z, 2);
         Assert.Equal(("4", 4), (inGame.score.text, DataManager.score));
         Assert.True(inGame.perfect.gameObject.activeSelf && !inGame.great.gameObject.activeSelf && !inGame.good.gameObject.activeSelf);
-        FrameDriver.Run(1.6f);
+        FrameDriver.Run(1.9f);
         Assert.Equal(-12f, mover.transform.position.x, 3);
         Assert.True(Vector3.Distance(new Vector3(0.7f, -5.2f, 0f), player.position) < 1e-3f, "the hero is back at his screen place");
         Assert.Equal(-6f, background.transform.position.x, 3);
@@ -319,6 +321,13 @@ public class StickGameTests : World
         Assert.True(over.gameObject.activeSelf && !inGame.gameObject.activeSelf);
         Assert.Equal(4, PlayerPrefs.GetInt("lastSavedScore"));
         Assert.Contains(AndroidShell.Calls, c => c.Method == "show_Inter_Ad");
+
+        // Each environment draw differs from the one before, and every environment comes up.
+        gm.environments = new List<GameObject> { Make("Env0"), Make("Env1"), Make("Env2") };
+        int[] shown = new int[12];
+        for (int i = 0; i < shown.Length; i++) { gm.SetRandomEnvironment(); shown[i] = gm.environments.FindIndex(e => e.activeSelf); }
+        Assert.Equal(new[] { 0, 1, 2 }, shown.Distinct().OrderBy(n => n));
+        for (int i = 1; i < shown.Length; i++) Assert.NotEqual(shown[i - 1], shown[i]);
     }
 
     [Fact]

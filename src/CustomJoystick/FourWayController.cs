@@ -49,7 +49,7 @@ namespace CustomJoystick
                 }
             }
             
-            Vector3 dirVector = _mainCameraTransform.InverseTransformDirection(closestDirection);
+            Vector3 dirVector = _mainCameraTransform.TransformDirection(closestDirection);
             dirVector.y = 0;
             // Flattening then normalizing gives a speed of 1 unit per second whatever the stick's
             // tilt. If the flattened vector is near zero, Normalize leaves it zero and nothing

@@ -53,8 +53,7 @@ namespace HopIn
             CanMoveAway = false;
 
             lineVerticalDown.localPosition = new Vector3(0, lineDownPosY, lineVerticalDown.localPosition.z);
-            // The z value is taken from the Down bar for both bars.
-            lineVerticalUp.localPosition = new Vector3(0, lineUpPosY, lineVerticalDown.localPosition.z);
+            lineVerticalUp.localPosition = new Vector3(0, lineUpPosY, lineVerticalUp.localPosition.z);
         }
     }
 }

@@ -175,8 +175,9 @@ namespace HopIn
 
         public void AfterVideoAd()
         {
-            // The price shown here comes from priceForOneCharacter, while the game-over text is a
-            // fixed "/100".
+            // The video pays one of the acornsAfterVideoAd amounts, shown in the "+acorns" label.
+            AccornsToAdd = acornsAfterVideoAd[Random.Range(0, acornsAfterVideoAd.Count)];
+            PlayerPrefs.SetInt(gameManager.strAcorn, PlayerPrefs.GetInt(gameManager.strAcorn) + AccornsToAdd);
             txtAcornQtyEnd.text = PlayerPrefs.GetInt(gameManager.strAcorn) + "/" + priceForOneCharacter;
             Check4NewCharacter();
             // The "+acorns" label appears only when no new character was unlocked by this award.
@@ -312,7 +313,7 @@ namespace HopIn
                 txtBestScoreEnd.text = "最高分: " + PlayerPrefs.GetInt(gameManager.strBestScore);
             }
 
-            txtAcornQtyEnd.text = PlayerPrefs.GetInt(gameManager.strAcorn) + "/100";
+            txtAcornQtyEnd.text = PlayerPrefs.GetInt(gameManager.strAcorn) + "/" + priceForOneCharacter;
 
             // lastBestScore is the best at scene start or last game over; being beaten triggers
             // the new-best animation, otherwise the animator is turned off and the static color
@@ -334,7 +335,7 @@ namespace HopIn
 
         /// <summary>
         /// Index 0 is skipped as the starting character. While acorns reach the price, each
-        /// unearned character is unlocked in sprite order and 100 is deducted per unlock, so one
+        /// unearned character is unlocked in sprite order and the price is deducted per unlock, so one
         /// call can unlock several.
         /// </summary>
         private void Check4NewCharacter()
@@ -349,7 +350,7 @@ namespace HopIn
                     PlayerPrefsExtend.SetBool(gameManager.strIsEarned + characterSprites[i].name, true);
                     btnNewCharacter.SetActive(true);
                     imgNewCharacter.sprite = characterSprites[i];
-                    PlayerPrefs.SetInt(gameManager.strAcorn, PlayerPrefs.GetInt(gameManager.strAcorn) - 100);
+                    PlayerPrefs.SetInt(gameManager.strAcorn, PlayerPrefs.GetInt(gameManager.strAcorn) - priceForOneCharacter);
 
                 }
             }

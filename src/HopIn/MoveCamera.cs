@@ -21,6 +21,7 @@ namespace HopIn
             if (this.gameManager.Player == null)
             {
                 GetComponent<MoveCamera>().enabled = false;
+                return;
             }
             orgPos = this.transform.position;
             lastX = GameManager.instance.Player.transform.position.x;

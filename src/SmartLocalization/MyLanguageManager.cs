@@ -30,6 +30,9 @@ namespace SmartLocalization
         }
         void OnEnable()
         {
+            // Re-adds the handler that OnDisable removed; removing first keeps Awake's one.
+            LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
+            LanguageManager.Instance.OnChangeLanguage += OnChangeLanguage;
         }
         void OnDisable()
         {

@@ -142,8 +142,6 @@ namespace UnityEngine
 
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
         // ---- moves ----
         public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 

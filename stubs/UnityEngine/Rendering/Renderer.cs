@@ -22,7 +22,7 @@ namespace UnityEngine
             set { sharedMaterial = value; }
         }
 
-        // This renderer's own copies of all its materials (an empty slot gets a plain one).
+        // This renderer's own copies of all its materials (an empty slot stays empty, as in Unity).
         public Material[] materials
         {
             get
@@ -37,8 +37,8 @@ namespace UnityEngine
         Material Own(int slot)
         {
             Material m = shared[slot];
-            if (m != null && m.owner == this) return m;
-            Material copy = m != null ? new Material(m) { name = m.name + " (Instance)" } : Material.Create("Default-Material (Instance)");
+            if (m == null || m.owner == this) return m;
+            Material copy = new Material(m) { name = m.name + " (Instance)" };
             copy.owner = this;
             shared[slot] = copy;
             return copy;
