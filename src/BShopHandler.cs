@@ -47,7 +47,6 @@ public class BShopHandler : MonoBehaviour
 
         if (PlayerPrefs.HasKey("IsBought"))
         {
-            int itemBought = PlayerPrefs.GetInt("IsBought");
             OnApplyBought(selectedItemIndex);
         }
     }
@@ -146,7 +145,6 @@ public class BShopHandler : MonoBehaviour
 
     public void selcetCurrentShopBall()
     {
-        this.selectedItemIndex = selectedItemIndex;
         // Makes the browsed item the active skin. Ball.Update picks it up through the name change.
         this.shopItemToUse = this.shopItems[selectedItemIndex];
         this.SaveSelectedItem();

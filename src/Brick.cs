@@ -112,7 +112,7 @@ public class Brick : MonoBehaviour
 
     void InstantiateDestroyParticle()
     {
-        GameObject particle = (GameObject)Instantiate(Resources.Load("hitParticle"), transform.position, Quaternion.identity);
+        Instantiate(Resources.Load("hitParticle"), transform.position, Quaternion.identity);
     }
 
     void UpdateLifeText()

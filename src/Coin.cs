@@ -34,7 +34,7 @@ public class Coin : MonoBehaviour
     {
         // Needs a "CoinPlus1" prefab in a Resources folder. The instance reparents itself under
         // GraphicEffectsContainer.
-        GameObject plusOneTextInstance = (GameObject)Instantiate(Resources.Load("CoinPlus1"), transform.position, Quaternion.identity);
+        Instantiate(Resources.Load("CoinPlus1"), transform.position, Quaternion.identity);
     }
 
 }

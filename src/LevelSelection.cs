@@ -16,12 +16,10 @@ public class LevelSelection : MonoBehaviour {
 	public void LevelButtonClick()
 	{
 		string value;
-		int count;
 
 		// The clicked button's name must parse as an int; the scene name is that number plus 1000,
 		// so button "3" loads scene "1003".
 		value = ((int.Parse (EventSystem.current.currentSelectedGameObject.name)) + 1000).ToString ();
-		count = int.Parse (value) - 1;
 
 		SceneManager.LoadScene (value);
 	}

@@ -22,6 +22,6 @@ public class PlusBonus : MonoBehaviour {
     }
     void InstantiatePlusOneText()
     {
-        GameObject plusOneText = (GameObject)Instantiate(Resources.Load("BallPlus1"), transform.position, Quaternion.identity);
+        Instantiate(Resources.Load("BallPlus1"), transform.position, Quaternion.identity);
     }
 }
