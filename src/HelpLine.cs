@@ -22,7 +22,7 @@ public class HelpLine : MonoBehaviour
     {
         // The line fades as the score rises. For example, a score of 5 with a threshold of 10
         // gives half alpha. Color.Lerp clamps at 1, so the line stays hidden past the threshold.
-        float lerper = (float)ScoreHandler.instance.score / (float)BGameManager.instance.hideHelpLineAfterXScore;
+        float lerper = (float)ScoreHandler.instance.score / BGameManager.instance.hideHelpLineAfterXScore;
         return Color.Lerp(helpLineBaseColor, helpLineHiddenAlphaColor, lerper);
     }
     void Update()

@@ -75,7 +75,7 @@ public class RowsGenerator : MonoBehaviour {
             // the grid.
             if (objectToSpawn != null)
             {
-                objectToSpawn = Instantiate(objectToSpawn) as GameObject;
+                objectToSpawn = Instantiate(objectToSpawn);
                 RowObject rowObject = objectToSpawn.GetComponent<RowObject>();
                 Vector2 objectPosition = new Vector2();
                 objectToSpawn.transform.localScale = calculatedBrickScale;
@@ -104,7 +104,7 @@ public class RowsGenerator : MonoBehaviour {
     Vector2 CalculateBrickScaleBasedOnNumberOfBricksPerRow()
     {
         GameObject brick = (GameObject)Resources.Load("Brick");
-        brick = Instantiate(brick) as GameObject;
+        brick = Instantiate(brick);
         // The measuring brick is placed far off-screen and destroyed right after measuring.
         brick.transform.position = new Vector3(10000,10000,10000);
         Brick brickComponent = brick.GetComponent<Brick>();
@@ -164,7 +164,7 @@ public class RowsGenerator : MonoBehaviour {
         Row row = rowGameObject.GetComponent<Row>();
         row.transform.SetParent(transform);
         GameObject bounceBonusGameObject = (GameObject)Resources.Load("BounceBonus");
-        bounceBonusGameObject = Instantiate(bounceBonusGameObject) as GameObject;
+        bounceBonusGameObject = Instantiate(bounceBonusGameObject);
         RowObject bounceBonusRowObject = bounceBonusGameObject.GetComponent<RowObject>();
         Vector2 objectPosition = new Vector2();
         bounceBonusGameObject.transform.localScale = calculatedBrickScale;
