@@ -30,9 +30,7 @@ public class BGameBounds : MonoBehaviour
     {
         // The inner corner: the inner face of the left wall (centre plus half width) and the lower
         // face of the upper wall.
-        Vector2 returnVector = new Vector2(this.leftBound.transform.position.x + (this.leftBoundSize().size.x / 2), this.uppderBound.transform.position.y - this.upperBoundSize().size.y / 2);
-
-        return returnVector;
+        return new Vector2(this.leftBound.transform.position.x + (this.leftBoundSize().size.x / 2), this.uppderBound.transform.position.y - this.upperBoundSize().size.y / 2);
     }
 
     public float GetWidth()
@@ -41,9 +39,7 @@ public class BGameBounds : MonoBehaviour
         float rightBoundWidth = this.rightBoundSize().size.x;
         // Distance between the inner faces of the side walls. For example, walls centred at -3 and
         // 3, each 0.5 wide, give |(-3 + 0.25) - (3 - 0.25)| = 5.5.
-        float width = Mathf.Abs(this.leftBound.transform.position.x + (leftBoundWidth / 2) - (this.rightBound.transform.position.x - (rightBoundWidth / 2)));
-
-        return width;
+        return Mathf.Abs(this.leftBound.transform.position.x + (leftBoundWidth / 2) - (this.rightBound.transform.position.x - (rightBoundWidth / 2)));
     }
 
     /// <summary>

@@ -164,9 +164,7 @@ public class BShopHandler : MonoBehaviour
 
     public List<string> GetBoughtItemsNames()
     {
-        List<string> boughtItems = PlayerPrefsExtend.GetStringArray("BoughtShopItems").ToList();
-
-        return boughtItems;
+        return PlayerPrefsExtend.GetStringArray("BoughtShopItems").ToList();
     }
 
     private void AddBoughtItemName(BShopItem shopItem)

@@ -78,8 +78,7 @@ public class Brick : MonoBehaviour
         // rises.
         float factor = ((float)(life) / maxLife);
         factor -= (1f / maxLife);
-        Color targetColor = Color.Lerp(to, from, factor);
-        return targetColor;
+        return Color.Lerp(to, from, factor);
     }
 
     IEnumerator DamageColorEffect()

@@ -15,8 +15,7 @@ public class ButtonText : MonoBehaviour
     /// </summary>
     void GivingLevelNumberToText()
     {
-        Text butonText = transform.GetChild(0).GetComponent<Text>();
-        butonText.text = name;
+        transform.GetChild(0).GetComponent<Text>().text = name;
     }
 
 }

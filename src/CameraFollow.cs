@@ -35,8 +35,7 @@ public class CameraFollow : MonoBehaviour
         // With FollowSmoothness at 0 the camera never moves, and at 1 it snaps straight to the
         // target. It runs in FixedUpdate, so the catch-up rate depends on the fixed step, not the
         // frame rate.
-        Vector3 smoothedPos = Vector3.Lerp(transform.position, wantedPos, FollowSmoothness);
-        transform.position = smoothedPos;
+        transform.position = Vector3.Lerp(transform.position, wantedPos, FollowSmoothness);
 
         if (Camera.main.orthographicSize != CameraSize)
         {

@@ -36,8 +36,7 @@ public class HelpLine : MonoBehaviour
             {
                 // The size grows linearly with drag length: a ratio of 0.1 and a distance of 20
                 // give scale 2. Dragging upward keeps the last scale.
-                Vector2 newScale = new Vector2(pointerScaleRatio * distanceBetweenStartTouchPointAndCurrentTouchPoint, pointerScaleRatio * distanceBetweenStartTouchPointAndCurrentTouchPoint);
-                transform.localScale = newScale;
+                transform.localScale = new Vector2(pointerScaleRatio * distanceBetweenStartTouchPointAndCurrentTouchPoint, pointerScaleRatio * distanceBetweenStartTouchPointAndCurrentTouchPoint);
             }
         }
         else

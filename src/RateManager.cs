@@ -13,10 +13,7 @@ public class RateManager : MonoBehaviour
 
     public void rateGame()
     {
-        string url = string.Empty;
-
-        url = androidAppStoreUrl;
         // Application.OpenURL passes the link to the operating system to open.
-        Application.OpenURL(url);
+        Application.OpenURL(androidAppStoreUrl);
     }
 }

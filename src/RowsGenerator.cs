@@ -98,8 +98,7 @@ public class RowsGenerator : MonoBehaviour {
         // N bricks need N+1 gaps, counting both edges. A width of 5 with a 0.05 gap gives (5 -
         // 0.4) / 7 ≈ 0.657.
         int horizontalLineSpaceNumberOfSpaces = numberOfBrickPerRow + 1;
-        float value = (BGameBounds.instance.GetWidth() - spaceBetweenEachBrick * horizontalLineSpaceNumberOfSpaces) / numberOfBrickPerRow;
-        return value;
+        return (BGameBounds.instance.GetWidth() - spaceBetweenEachBrick * horizontalLineSpaceNumberOfSpaces) / numberOfBrickPerRow;
     }
     Vector2 CalculateBrickScaleBasedOnNumberOfBricksPerRow()
     {

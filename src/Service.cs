@@ -498,22 +498,19 @@ public class Service : MonoBehaviour
 	public void GetValueOfVideoCallback(string str)
 	{
 		//"1表示视频按钮有 0表示没有
-		int Num = int.Parse(str);
-		GlobalValue.VideoAppear = Num;
+		GlobalValue.VideoAppear = int.Parse(str);
 	}
 
 	public void GetValueOfCommentCallback(string str)
 	{
 		//"1表示评论按钮有 0表示没有
-		int Num = int.Parse(str);
-		GlobalValue.CommentAppear = Num;
+		GlobalValue.CommentAppear = int.Parse(str);
 	}
 
 	public void GetUIType(string str)
 	{
 		//"1表示TwoTypeUI 0表示OneTypeUI"
-		int Num = int.Parse(str);
-		GlobalValue.UITpyeAppear = Num;
+		GlobalValue.UITpyeAppear = int.Parse(str);
 	}
 
 	public void GetEx_ID(string str)
@@ -607,8 +604,7 @@ public class Service : MonoBehaviour
 
 	public void GetShowAdsLevel(string str)
 	{
-		int showAdsLevel = int.Parse(str);
-		GlobalValue.GetShowAdsLevel = showAdsLevel;
+		GlobalValue.GetShowAdsLevel = int.Parse(str);
 	}
 
 	public void CallShowAds()
