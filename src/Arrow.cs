@@ -33,11 +33,11 @@ public class Arrow : MonoBehaviour
     void Update()
     {
         if (DragHandler.instance.isDragging) {
-            float distanceForMouseHandler = DragHandler.instance.DistanceBetweenStartTouchPointAndCurrentTouchPoint();
+            float dragDistance = DragHandler.instance.DistanceBetweenStartTouchPointAndCurrentTouchPoint();
             bool isDraggingDown = DragHandler.instance.isDraggingDown();
             // The distance is measured in screen pixels from Input.mousePosition, so
             // dragSensibility is a pixel threshold.
-            if (distanceForMouseHandler > dragSensibility && isDraggingDown)
+            if (dragDistance > dragSensibility && isDraggingDown)
                 Show();
             else
                 Hide();

@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public class GeneralFunction : MonoBehaviour
 {
-    public static GeneralFunction intance;
+    public static GeneralFunction instance;
 
     public UILabel appleLbl;
 
     void Awake()
     {
-        intance = this;
+        instance = this;
     }
 
     void Start()

@@ -30,9 +30,9 @@ public class GlobalValue : MonoBehaviour {
             PlayerPrefs.SetInt(apple, value);
             // Updates the on-screen apple label only when that object exists, so setting Apple in
             // other scenes just saves the value.
-            if (GeneralFunction.intance != null)
+            if (GeneralFunction.instance != null)
             {
-                GeneralFunction.intance.appleLbl.text = Apple + string.Empty;
+                GeneralFunction.instance.appleLbl.text = Apple + string.Empty;
             }
         }
     }

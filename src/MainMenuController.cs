@@ -73,12 +73,12 @@ public class MainMenuController : MonoBehaviour
 			MusicClick();
 		});
 		
-		GameObject gameobject = GameObject.Instantiate(this.MainMenuShop);
+		GameObject shopPage = GameObject.Instantiate(this.MainMenuShop);
 		// Setting parent keeps the world position. The next two lines reset local position and
 		// scale to fit the panel.
-		gameobject.transform.parent = this.ShopPanel.transform;
-		gameobject.transform.localPosition = Vector3.zero;
-		gameobject.transform.localScale = Vector3.one;
+		shopPage.transform.parent = this.ShopPanel.transform;
+		shopPage.transform.localPosition = Vector3.zero;
+		shopPage.transform.localScale = Vector3.one;
 		this.ShopPanel.SetActive(false);
 		_Coin = PlayerPrefs.GetInt("Coin", 0);
 		CoinShowText.text = _Coin.ToString();

@@ -19,11 +19,10 @@ public class MainMenuShop : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Service and MainMenuController must both sit on the object named Main Camera. The local
-        // named gameObject hides the inherited property in this method.
-        GameObject gameObject = GameObject.Find("Main Camera");
-        service = gameObject.GetComponent<Service>();
-        MenuController = gameObject.GetComponent<MainMenuController>();
+        // Service and MainMenuController must both sit on the object named Main Camera.
+        GameObject mainCamera = GameObject.Find("Main Camera");
+        service = mainCamera.GetComponent<Service>();
+        MenuController = mainCamera.GetComponent<MainMenuController>();
         Buy1Btn.onClick.AddListener(() =>
         {
             BuyShop1();

@@ -91,8 +91,8 @@ public class Service : MonoBehaviour
 	//-----------------------moregame-----------\\
 	GameObject MainMenubackground;
 	GameObject Buttongather;
-	GameObject moregame11;
-	GameObject backmoreButton11;
+	GameObject toMore;
+	GameObject backMainMenu;
 
 	private Player player;
 	private GameObject Home;
@@ -108,8 +108,8 @@ public class Service : MonoBehaviour
 			GameObject canvas = GameObject.Find("Canvas");
 			MainMenubackground = canvas.transform.Find("MainMenuBackground").gameObject;
 			Buttongather = MainMenubackground.transform.Find("Buttongather").gameObject;
-			moregame11 = Buttongather.transform.Find("toMore").gameObject;
-			backmoreButton11 = Buttongather.transform.Find("backMainMenu").gameObject;
+			toMore = Buttongather.transform.Find("toMore").gameObject;
+			backMainMenu = Buttongather.transform.Find("backMainMenu").gameObject;
 
 
 		}
