@@ -180,7 +180,7 @@ public class RowsGenerator : MonoBehaviour {
     {
         // A plain 35% chance (0..34), using brickSpawnProbability directly rather than as a
         // cumulative threshold.
-        int random = Random.Range(0, 100);
+        int random = Random.Range(0, totalprob);
         if (random < brickSpawnProbability)
         {
             return true;
