@@ -13,7 +13,7 @@ public class CameraMovement : MonoBehaviour
 
 	private void LateUpdate()
 	{
-		if ((bool)hero)
+		if (hero)
 		{
 			base.transform.position = hero.transform.position + offset;
 		}

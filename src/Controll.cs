@@ -67,7 +67,7 @@ public class Controll : MonoBehaviour
 		GM = GameObject.Find("GameManager").GetComponent<GameManager_hook>();
 		if (!Bot)
 		{
-			HookAim = (GameObject)Object.Instantiate(GM.HookAim, base.transform.position, base.transform.rotation);
+			HookAim = Object.Instantiate(GM.HookAim, base.transform.position, base.transform.rotation);
 			rb.mass = 100f;
 			botRotate = 1f;
 		}
@@ -167,7 +167,7 @@ public class Controll : MonoBehaviour
 			return;
 		}
 		onceHook = true;
-		HookCur = (GameObject)Object.Instantiate(Hook, base.transform.position, HookAim.transform.rotation);
+		HookCur = Object.Instantiate(Hook, base.transform.position, HookAim.transform.rotation);
 		HookCur.GetComponent<OnHook>().speed = hookSpeed;
 		HookCur.GetComponent<OnHook>().StartHook(team);
 		HookCur.GetComponent<OnHook>().Player = base.gameObject;
@@ -219,7 +219,7 @@ public class Controll : MonoBehaviour
 		float y2 = Mathf.LerpAngle(base.transform.eulerAngles.y, y, Time.deltaTime * 10f);
 		base.transform.eulerAngles = new Vector3(0f, y2, 0f);
 		base.transform.Translate(Vector3.forward * speed * Time.deltaTime);
-		if ((bool)HookAim && !doHook)
+		if (HookAim && !doHook)
 		{
 			HookAim.transform.position = base.transform.position;
 		}
@@ -242,14 +242,14 @@ public class Controll : MonoBehaviour
 			Object.Instantiate(GM.DeathPlayerPoint, base.transform.position, base.transform.rotation).GetComponent<DeathPlayerPoint>().num = num;
 		}
 		col.gameObject.transform.parent.GetComponent<OnHook>().HookCatch(base.gameObject);
-		if ((bool)HookCur)
+		if (HookCur)
 		{
 			HookCur.GetComponent<OnHook>().ClearHook();
 		}
-		if ((bool)HookAim)
+		if (HookAim)
 		{
 			Object.Destroy(HookAim);
 		}
-		((GameObject)Object.Instantiate(GM.Effects[1], base.transform)).transform.localPosition += Vector3.up;
+		Object.Instantiate(GM.Effects[1], base.transform).transform.localPosition += Vector3.up;
 	}
 }

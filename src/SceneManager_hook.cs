@@ -98,7 +98,7 @@ public class SceneManager_hook : MonoBehaviour
 		}
 		GetComponent<AudioSource>().Play();
 		GetComponent<AudioSource>().loop = true;
-		if ((bool)GameObject.Find("AppMetrica"))
+		if (GameObject.Find("AppMetrica"))
 		{
 			GameObject.Find("AppMetrica").GetComponent<Metrica>().level_start(1, "01_summer", PlayerPrefs.GetInt("level_count"));
 		}
@@ -244,16 +244,16 @@ public class SceneManager_hook : MonoBehaviour
 
 	private void Update()
 	{
-		// (bool) is false once the leader's object is destroyed, so the crown hides until that
-		// slot's respawned object is picked up again.
-		if ((bool)CrownLeaderObj)
+		// CrownLeaderObj tests false once the leader's object is destroyed, so the crown hides
+		// until that slot's respawned object is picked up again.
+		if (CrownLeaderObj)
 		{
 			Crown.transform.position = CrownLeaderObj.transform.position;
 		}
 		else
 		{
 			Crown.transform.position = new Vector3(0f, 999f, 0f);
-			if (CrownLeader > -1 && (bool)players[CrownLeader])
+			if (CrownLeader > -1 && players[CrownLeader])
 			{
 				CrownLeaderObj = players[CrownLeader];
 			}
@@ -422,12 +422,12 @@ public class SceneManager_hook : MonoBehaviour
 	private void LevelFinished()
 	{
 		Camera.main.GetComponent<Service_hook>().CallShowAds();
-		if ((bool)GameObject.Find("extraTime"))
+		if (GameObject.Find("extraTime"))
 		{
 			Object.Destroy(GameObject.Find("extraTime"));
 		}
 		// Both capitalisations are looked up and removed.
-		if ((bool)GameObject.Find("ExtraTime"))
+		if (GameObject.Find("ExtraTime"))
 		{
 			Object.Destroy(GameObject.Find("ExtraTime"));
 		}
@@ -461,7 +461,7 @@ public class SceneManager_hook : MonoBehaviour
 		{
 			// Slots can hold destroyed objects. Removing Controll and the tag freezes the
 			// survivors.
-			if ((bool)players[i])
+			if (players[i])
 			{
 				players[i].tag = "Untagged";
 				Object.Destroy(players[i].GetComponent<Controll>());

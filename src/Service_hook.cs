@@ -147,7 +147,7 @@ public class Service_hook : MonoBehaviour
 	public void GetOpenCallback(string str)
 	{
 		bool flag = bool.Parse(str);
-		if (flag && (bool)GameObject.Find("ADS"))
+		if (flag && GameObject.Find("ADS"))
 		{
 			GameObject.Find("ADS").SendMessage("ShowRewarded", "500coins");
 		}
@@ -160,14 +160,14 @@ public class Service_hook : MonoBehaviour
 		{
 			if (Service_hook.order_num1 == 31)
 			{
-				if ((bool)GameObject.Find("ADS"))
+				if (GameObject.Find("ADS"))
 				{
 					GameObject.Find("ADS").GetComponent<ads_go>().ShowRewarded("300coins");
 				}
 			}
 			else if (Service_hook.order_num1 == 32)
 			{
-				if ((bool)GameObject.Find("ADS"))
+				if (GameObject.Find("ADS"))
 				{
 					GameObject.Find("ADS").GetComponent<ads_go>().ShowRewarded("X3coins");
 				}

@@ -14,7 +14,7 @@ public class ads_go : MonoBehaviour
 	private void Awake()
 	{
 		// A copy arriving with a reloaded menu is destroyed at once, so one object answers.
-		if ((bool)kept)
+		if (kept)
 		{
 			Object.DestroyImmediate(base.gameObject);
 		}
@@ -39,14 +39,14 @@ public class ads_go : MonoBehaviour
 		else if (reward == "X3coins")
 		{
 			GameObject goldEarn = GameObject.Find("t_goldEarn");
-			if ((bool)goldEarn)
+			if (goldEarn)
 			{
 				gold = int.Parse(goldEarn.GetComponent<Text>().text) * 3;
 			}
 		}
 		// In the menu SetGold also refreshes the gold label.
 		MenuManager_hook menu = Object.FindObjectOfType<MenuManager_hook>();
-		if ((bool)menu)
+		if (menu)
 		{
 			menu.SetGold(gold);
 		}
