@@ -14,7 +14,6 @@ public class FixRotation : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 localPos = transform.InverseTransformPoint(transform.position);
         
     }
 }

@@ -24,7 +24,7 @@ public class GameOverDetect : MonoBehaviour {
 					Done = true;
 						Global.GameStart = false;
 					// Particles spawn at the first contact point, at z 0.
-					GameObject ParticleO = Instantiate(Ps,new Vector3(Col.contacts[0].point.x, Col.contacts[0].point.y, 0), transform.rotation);
+					Instantiate(Ps,new Vector3(Col.contacts[0].point.x, Col.contacts[0].point.y, 0), transform.rotation);
 					Camera.main.GetComponent<ScoringSystem>().PlayerTwoWinRound();
 						                                    Camera.main.GetComponent<SlowTimeHandler>().done = false;
 						                                    Camera.main.GetComponent<SlowTimeHandler>().SlowMotion = true;
@@ -39,7 +39,7 @@ public class GameOverDetect : MonoBehaviour {
 			   	{
 					Done = true;
 						Global.GameStart = false;
-					GameObject ParticleO = Instantiate(Ps,new Vector3(Col.contacts[0].point.x, Col.contacts[0].point.y, 0), transform.rotation);
+					Instantiate(Ps,new Vector3(Col.contacts[0].point.x, Col.contacts[0].point.y, 0), transform.rotation);
 					Camera.main.GetComponent<ScoringSystem>().PlayerOneWinRound();
 						                                    Camera.main.GetComponent<SlowTimeHandler>().done = false;
 						                                    Camera.main.GetComponent<SlowTimeHandler>().SlowMotion = true;

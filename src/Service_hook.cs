@@ -146,8 +146,7 @@ public class Service_hook : MonoBehaviour
 
 	public void GetOpenCallback(string str)
 	{
-		bool flag = bool.Parse(str);
-		if (flag && GameObject.Find("ADS"))
+		if (bool.Parse(str) && GameObject.Find("ADS"))
 		{
 			GameObject.Find("ADS").SendMessage("ShowRewarded", "500coins");
 		}
@@ -155,8 +154,7 @@ public class Service_hook : MonoBehaviour
 
 	public void GetVideoCallback(string str)
 	{
-		bool flag = bool.Parse(str);
-		if (flag)
+		if (bool.Parse(str))
 		{
 			if (Service_hook.order_num1 == 31)
 			{
@@ -191,8 +189,7 @@ public class Service_hook : MonoBehaviour
 
 	public void GetCmCallback(string str)
 	{
-		bool flag = bool.Parse(str);
-		if (flag)
+		if (bool.Parse(str))
 		{
 			if (Service_hook.order_num2 == 1)
 			{
@@ -226,8 +223,7 @@ public class Service_hook : MonoBehaviour
 
 	public void GetValueOfVideoCallback(string str)
 	{
-		int videoAppear = int.Parse(str);
-		GlobalValue.VideoAppear = videoAppear;
+		GlobalValue.VideoAppear = int.Parse(str);
 	}
 
 	public void CallCommentAppeared()
@@ -239,8 +235,7 @@ public class Service_hook : MonoBehaviour
 
 	public void GetValueOfCommentCallback(string str)
 	{
-		int commentAppear = int.Parse(str);
-		GlobalValue.CommentAppear = commentAppear;
+		GlobalValue.CommentAppear = int.Parse(str);
 	}
 
 	public void CallCdkey()
@@ -335,8 +330,7 @@ public class Service_hook : MonoBehaviour
 
 	public void GetShowAdsLevel(string str)
 	{
-		int getShowAdsLevel = int.Parse(str);
-		GlobalValue.GetShowAdsLevel = getShowAdsLevel;
+		GlobalValue.GetShowAdsLevel = int.Parse(str);
 	}
 
 	public void CallShowAds()
@@ -387,17 +381,15 @@ public class Service_hook : MonoBehaviour
 
 	public void GetUIType(string str)
 	{
-		int uITpyeAppear = int.Parse(str);
-		GlobalValue.UITpyeAppear = uITpyeAppear;
+		GlobalValue.UITpyeAppear = int.Parse(str);
 	}
 
 	public void OpenInfo()
 	{
-		GameObject gameObject = GameObject.Find("Canvas");
-		GameObject gameObject2 = gameObject.transform.Find("Information").gameObject;
-		if (gameObject2 != null)
+		GameObject information = GameObject.Find("Canvas").transform.Find("Information").gameObject;
+		if (information != null)
 		{
-			gameObject2.SetActive(true);
+			information.SetActive(true);
 		}
 	}
 }

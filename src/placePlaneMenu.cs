@@ -27,10 +27,8 @@ public class placePlaneMenu : MonoBehaviour {
 
     public void ReFresh()
     {
-        string k = string.Empty;
-        k = transform.Find("t_playerKills").GetComponent<Text>().text;
         // int.Parse throws if the label text is not a whole number.
-        int kills = int.Parse(k);
+        int kills = int.Parse(transform.Find("t_playerKills").GetComponent<Text>().text);
 
         // A copy is sorted, so the shared per-player scores keep their order for every reader.
         int[] arrayPlayers = (int[])SceneManager_hook._instance.scores.Clone();
