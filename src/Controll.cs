@@ -201,20 +201,20 @@ public class Controll : MonoBehaviour
 	public void MovePlayer(Vector2 move)
 	{
 		float x = move.x;
-		float num = move.y;
-		float num2 = 1f / x;
+		float z = move.y;
+		float scale = 1f / x;
 		if (x > 1f || x < -1f)
 		{
-			x *= Mathf.Abs(num2);
-			num *= Mathf.Abs(num2);
+			x *= Mathf.Abs(scale);
+			z *= Mathf.Abs(scale);
 		}
-		if (num > 1f || num < -1f)
+		if (z > 1f || z < -1f)
 		{
-			num2 = 1f / num;
-			x *= Mathf.Abs(num2);
-			num *= Mathf.Abs(num2);
+			scale = 1f / z;
+			x *= Mathf.Abs(scale);
+			z *= Mathf.Abs(scale);
 		}
-		move = new Vector2(x, num);
+		move = new Vector2(x, z);
 		float y = Mathf.Atan2(move.x, move.y) * 57.29578f;
 		float y2 = Mathf.LerpAngle(base.transform.eulerAngles.y, y, Time.deltaTime * 10f);
 		base.transform.eulerAngles = new Vector3(0f, y2, 0f);

@@ -124,57 +124,57 @@ public class SceneManager_hook : MonoBehaviour
 		// leader yet.
 		Crown = Object.Instantiate(GM.Crown, new Vector3(0f, 999f, 0f), base.transform.rotation);
 		CrownLeader = -1;
-		int num = 0;
+		int slot = 0;
 		pivots1 = GameObject.FindGameObjectsWithTag("Pivot1");
 		pivots2 = GameObject.FindGameObjectsWithTag("Pivot2");
-		GameObject gameObject = null;
-		int num2 = 1;
-		string text = string.Empty;
-		for (; num < totalPlayers; num++)
+		GameObject player = null;
+		int skinIndex = 1;
+		string nickname = string.Empty;
+		for (; slot < totalPlayers; slot++)
 		{
-			text = GenerateNickname();
+			nickname = GenerateNickname();
 			// The first half of the slots is team 1 and the rest team 2; with 7 players, 7 / 2 =
 			// 3, so slots 0-2 are team 1 and 3-6 team 2.
-			if (num < totalPlayers / 2)
+			if (slot < totalPlayers / 2)
 			{
-				team[num] = 1;
+				team[slot] = 1;
 				// Team 1 spawns only at the first half of pivots1, team 2 only at the second half
 				// of pivots2; the int Random.Range excludes its upper bound.
-				int num3 = Random.Range(0, pivots1.Length / 2);
-				if (num == 0)
+				int pivot = Random.Range(0, pivots1.Length / 2);
+				if (slot == 0)
 				{
 					// Slot 0 uses the saved skin and nickname, gets the camera and the marker
 					// circle, and is never flagged as a bot.
-					num2 = PlayerPrefs.GetInt("CurSkin");
-					gameObject = Object.Instantiate(GM.Skins[num2], pivots1[num3].transform.position, base.transform.rotation);
-					Camera.main.GetComponent<CameraMovement>().hero = gameObject;
-					text = PlayerPrefs.GetString("Nickname");
-					Object.Instantiate(GM.playerCircle, gameObject.transform);
+					skinIndex = PlayerPrefs.GetInt("CurSkin");
+					player = Object.Instantiate(GM.Skins[skinIndex], pivots1[pivot].transform.position, base.transform.rotation);
+					Camera.main.GetComponent<CameraMovement>().hero = player;
+					nickname = PlayerPrefs.GetString("Nickname");
+					Object.Instantiate(GM.playerCircle, player.transform);
 				}
 				else
 				{
-					num2 = Random.Range(0, GM.Skins.Length);
-					gameObject = Object.Instantiate(GM.Skins[num2], pivots1[num3].transform.position, base.transform.rotation);
-					gameObject.GetComponent<Controll>().Bot = true;
-					gameObject.GetComponent<Controll>().team = 1;
+					skinIndex = Random.Range(0, GM.Skins.Length);
+					player = Object.Instantiate(GM.Skins[skinIndex], pivots1[pivot].transform.position, base.transform.rotation);
+					player.GetComponent<Controll>().Bot = true;
+					player.GetComponent<Controll>().team = 1;
 				}
 			}
 			else
 			{
-				team[num] = 2;
-				num2 = Random.Range(0, GM.Skins.Length);
-				int num3 = Random.Range(pivots2.Length / 2, pivots2.Length);
-				gameObject = Object.Instantiate(GM.Skins[num2], pivots2[num3].transform.position, base.transform.rotation);
-				gameObject.GetComponent<Controll>().Bot = true;
-				gameObject.GetComponent<Controll>().team = 2;
+				team[slot] = 2;
+				skinIndex = Random.Range(0, GM.Skins.Length);
+				int pivot = Random.Range(pivots2.Length / 2, pivots2.Length);
+				player = Object.Instantiate(GM.Skins[skinIndex], pivots2[pivot].transform.position, base.transform.rotation);
+				player.GetComponent<Controll>().Bot = true;
+				player.GetComponent<Controll>().team = 2;
 			}
-			gameObject.GetComponent<Controll>().num = num;
-			gameObject.GetComponent<Controll>().names = text;
+			player.GetComponent<Controll>().num = slot;
+			player.GetComponent<Controll>().names = nickname;
 			// num and names are assigned first so StartSettings can read them.
-			gameObject.GetComponent<Controll>().StartSettings();
-			skin[num] = num2;
-			players[num] = gameObject;
-			names[num] = text;
+			player.GetComponent<Controll>().StartSettings();
+			skin[slot] = skinIndex;
+			players[slot] = player;
+			names[slot] = nickname;
 		}
 	}
 
@@ -197,34 +197,34 @@ public class SceneManager_hook : MonoBehaviour
 		// Does nothing once the round has finished.
 		if (!finished)
 		{
-			GameObject gameObject = Object.Instantiate(GM.Skins[skin[vNum]], base.transform.position, base.transform.rotation);
+			GameObject player = Object.Instantiate(GM.Skins[skin[vNum]], base.transform.position, base.transform.rotation);
 			if (team[vNum] == 1)
 			{
-				int num = Random.Range(0, pivots1.Length / 2);
+				int pivot = Random.Range(0, pivots1.Length / 2);
 				// Only the pivot's x is used; the team fixes z, with -18 for team 1 and 40 for
 				// team 2.
-				gameObject.transform.position = new Vector3(pivots1[num].transform.position.x, 0f, -18f);
+				player.transform.position = new Vector3(pivots1[pivot].transform.position.x, 0f, -18f);
 			}
 			if (team[vNum] == 2)
 			{
-				int num2 = Random.Range(pivots2.Length / 2, pivots2.Length);
-				gameObject.transform.position = new Vector3(pivots2[num2].transform.position.x, 0f, 40f);
+				int pivot = Random.Range(pivots2.Length / 2, pivots2.Length);
+				player.transform.position = new Vector3(pivots2[pivot].transform.position.x, 0f, 40f);
 			}
-			players[vNum] = gameObject;
+			players[vNum] = player;
 			if (vNum == 0)
 			{
-				Object.Instantiate(GM.playerCircle, gameObject.transform);
+				Object.Instantiate(GM.playerCircle, player.transform);
 				GameObject.Find("textRespawn").GetComponent<textRespawn>().show = false;
-				Camera.main.GetComponent<CameraMovement>().hero = gameObject;
+				Camera.main.GetComponent<CameraMovement>().hero = player;
 			}
 			else
 			{
-				gameObject.GetComponent<Controll>().Bot = true;
-				gameObject.GetComponent<Controll>().team = team[vNum];
+				player.GetComponent<Controll>().Bot = true;
+				player.GetComponent<Controll>().team = team[vNum];
 			}
-			gameObject.GetComponent<Controll>().names = names[vNum];
-			gameObject.GetComponent<Controll>().num = vNum;
-			gameObject.GetComponent<Controll>().StartSettings();
+			player.GetComponent<Controll>().names = names[vNum];
+			player.GetComponent<Controll>().num = vNum;
+			player.GetComponent<Controll>().StartSettings();
 		}
 	}
 
@@ -297,8 +297,8 @@ public class SceneManager_hook : MonoBehaviour
 
 	public string GenerateNickname()
 	{
-		string text = string.Empty;
-		string[] array = new string[]
+		string nickname = string.Empty;
+		string[] nicknames = new string[]
 		{
 			"不想长大", "春田花花", "我自豪", "笨蛋", "天使之翼", "小猪猪", "彩虹独角兽", "秀秀", "该死的温柔", "吴一饭",
 			"强迫症患者", "小怪兽", "初夏听雪", "皮皮虾我们走", "雪花姐姐", "果酱吖", "张紫妍", "天使的初吻", "新手上路", "柠檬少女",
@@ -320,33 +320,33 @@ public class SceneManager_hook : MonoBehaviour
 			"小肥宅", "长的省流量", "美少女壮士", "拯救胡萝卜", "飞吧皮卡丘", "猩猩点灯", "越王够贱", "我胸小随我爸", "萌得无药可救", "心已空梦已醒",
 			"帅的不敢出门", "囧囧有神", "清白路人", "软嘟嘟", "神经侠侣", "无情的泡面", "标准衰哥"
 		};
-		text = array[Random.Range(0, array.Length)];
+		nickname = nicknames[Random.Range(0, nicknames.Length)];
 		// Only one redraw, so a bot can still share the player's name, and bots can share names
 		// with each other.
-		if (text == PlayerPrefs.GetString("Nickname"))
+		if (nickname == PlayerPrefs.GetString("Nickname"))
 		{
-			text = array[Random.Range(0, array.Length)];
+			nickname = nicknames[Random.Range(0, nicknames.Length)];
 		}
-		return text;
+		return nickname;
 	}
 
 	public void SetNewScore(int n, GameObject pl, bool bot)
 	{
 		scores[n]++;
 		string text = pl.GetComponent<Controll>().nameText.transform.Find("nam2").GetComponent<TextMesh>().text;
-		int num = 0;
+		int best = 0;
 		// The strict > gives a tie to the earliest slot, except that the local player wins any tie
 		// for the top score.
 		for (int i = 0; i < scores.Length; i++)
 		{
-			if (scores[i] > num)
+			if (scores[i] > best)
 			{
-				num = scores[i];
+				best = scores[i];
 				CrownLeader = i;
 				CrownLeaderObj = players[CrownLeader];
 			}
 		}
-		if (scores[0] == num && num > 0)
+		if (scores[0] == best && best > 0)
 		{
 			CrownLeader = 0;
 			CrownLeaderObj = players[0];
@@ -355,7 +355,7 @@ public class SceneManager_hook : MonoBehaviour
 		{
 			t_yourScore.GetComponent<Text>().text = scores[0] + string.Empty;
 		}
-		t_bestScore.GetComponent<Text>().text = num + string.Empty;
+		t_bestScore.GetComponent<Text>().text = best + string.Empty;
 		if (CrownLeader == 0)
 		{
 			// While the player leads, a random other slot is set to the leader's score minus 0 or
@@ -367,23 +367,23 @@ public class SceneManager_hook : MonoBehaviour
 		// pays the round's gold once.
 		if (!bot)
 		{
-			int num2 = 1;
+			int gold = 1;
 			if (CrownLeader == 0)
 			{
 				t_place.GetComponent<Text>().text = "1";
-				num2 = 120;
+				gold = 120;
 				PlayerPrefs.SetString("winlose", "win");
 				PlayerPrefs.SetInt("progress", 100);
 			}
 			else
 			{
-				int num3 = Random.Range(2, 6);
-				t_place.GetComponent<Text>().text = num3 + string.Empty;
-				num2 = 120 - num3 * 10;
+				int place = Random.Range(2, 6);
+				t_place.GetComponent<Text>().text = place + string.Empty;
+				gold = 120 - place * 10;
 				PlayerPrefs.SetString("winlose", "lose");
-				PlayerPrefs.SetInt("progress", 110 - num3 * 10);
+				PlayerPrefs.SetInt("progress", 110 - place * 10);
 			}
-			t_gold.GetComponent<Text>().text = num2 + string.Empty;
+			t_gold.GetComponent<Text>().text = gold + string.Empty;
 			// int.Parse throws unless t_yourScore holds an integer.
 			killCount = int.Parse(t_yourScore.GetComponent<Text>().text);
 			GameObject.Find("t_killsMax").GetComponent<Text>().text = killCount + string.Empty;
@@ -397,23 +397,23 @@ public class SceneManager_hook : MonoBehaviour
 	{
 		if (!bot)
 		{
-			int num2 = 1;
+			int gold = 1;
 			if (CrownLeader == 0)
 			{
 				t_place.GetComponent<Text>().text = "1";
-				num2 = 120;
+				gold = 120;
 				PlayerPrefs.SetString("winlose", "win");
 				PlayerPrefs.SetInt("progress", 100);
 			}
 			else
 			{
-				int num3 = Random.Range(2, 6);
-				t_place.GetComponent<Text>().text = num3 + string.Empty;
-				num2 = 120 - num3 * 10;
+				int place = Random.Range(2, 6);
+				t_place.GetComponent<Text>().text = place + string.Empty;
+				gold = 120 - place * 10;
 				PlayerPrefs.SetString("winlose", "lose");
-				PlayerPrefs.SetInt("progress", 110 - num3 * 10);
+				PlayerPrefs.SetInt("progress", 110 - place * 10);
 			}
-			t_gold.GetComponent<Text>().text = num2 + string.Empty;
+			t_gold.GetComponent<Text>().text = gold + string.Empty;
 			killCount = int.Parse(t_yourScore.GetComponent<Text>().text);
 			GameObject.Find("t_killsMax").GetComponent<Text>().text = killCount + string.Empty;
 		}
@@ -435,28 +435,28 @@ public class SceneManager_hook : MonoBehaviour
 		finished2.SetActive(false);
 		killCount = int.Parse(t_yourScore.GetComponent<Text>().text);
 		GameObject.Find("t_killsMax").GetComponent<Text>().text = killCount + string.Empty;
-		int num = 1;
+		int gold = 1;
 		// Only a win advances LevelIndex. The gold shown here is added to the saved total.
 		if (CrownLeader == 0)
 		{
 			t_place.GetComponent<Text>().text = "1";
-			num = 120;
+			gold = 120;
 			PlayerPrefs.SetInt("LevelIndex", PlayerPrefs.GetInt("LevelIndex") + 1);
 			PlayerPrefs.SetString("winlose", "win");
 			PlayerPrefs.SetInt("progress", 100);
 		}
 		else
 		{
-			int num2 = Random.Range(2, 6);
-			t_place.GetComponent<Text>().text = num2 + string.Empty;
-			num = 120 - num2 * 10;
+			int place = Random.Range(2, 6);
+			t_place.GetComponent<Text>().text = place + string.Empty;
+			gold = 120 - place * 10;
 			PlayerPrefs.SetString("winlose", "lose");
-			PlayerPrefs.SetInt("progress", 110 - num2 * 10);
+			PlayerPrefs.SetInt("progress", 110 - place * 10);
 		}
-		GameObject.Find("t_goldEarn").GetComponent<Text>().text = num + string.Empty;
-		t_gold.GetComponent<Text>().text = num + string.Empty;
-		PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + num);
-		Debug.Log("glod: " + num);
+		GameObject.Find("t_goldEarn").GetComponent<Text>().text = gold + string.Empty;
+		t_gold.GetComponent<Text>().text = gold + string.Empty;
+		PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") + gold);
+		Debug.Log("glod: " + gold);
 		for (int i = 0; i < players.Length; i++)
 		{
 			// Slots can hold destroyed objects. Removing Controll and the tag freezes the

@@ -27,13 +27,13 @@ public class guiRankSystemIngame : MonoBehaviour {
 		for (int i = 0; i < 10; i++) {
 			foreach (Transform child in unitsGUI[i].transform) {
 				if (child.name == "t_playerName" && units[i]) {
-					string con = units[i].GetComponent<Controll>().names;
+					string playerName = units[i].GetComponent<Controll>().names;
 					// Names over ten characters are cut to their first eleven, so a name of
 					// exactly eleven characters is kept whole.
-					if (con.Length > 10) {
-						con = con.Substring(0,11);
+					if (playerName.Length > 10) {
+						playerName = playerName.Substring(0,11);
 					}
-					child.gameObject.GetComponent<Text>().text = con;
+					child.gameObject.GetComponent<Text>().text = playerName;
 				}
 			}
 		}
