@@ -208,7 +208,7 @@ public class GameManager : MonoBehaviour
             }
             Debug.Log(value);
 
-            GameObject newCherry = Instantiate(cherry, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject newCherry = Instantiate(cherry, Vector3.zero, Quaternion.identity);
 
             if (isPilarOne)
             {

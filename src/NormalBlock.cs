@@ -135,10 +135,10 @@ public class NormalBlock : MonoBehaviour
 
         // This first value is overwritten on the next line, so the fade depends only on _MaxCount,
         // not on the remaining count.
-        float progress = (float)_Count / (float)maxCount;
+        float progress = (float)_Count / maxCount;
         // Example: _MaxCount 4 gives 0.75, so the new colour is three quarters of the way from
         // white to the current colour.
-        progress = (float)((float)(maxCount - 1) / (float)maxCount);
+        progress = (float)(maxCount - 1) / maxCount;
 
         // colorMedium is read back from the material on each hit, so every hit lightens further
         // from the previous colour.
