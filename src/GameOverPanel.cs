@@ -82,8 +82,7 @@ public class GameOverPanel : MonoBehaviour
         AndroidJavaClass fileClass = new AndroidJavaClass("java.io.File");
         AndroidJavaObject fileObject = new AndroidJavaObject("java.io.File", ScreenshotManager.savedImagePath);
         AndroidJavaObject fileURl = urlObject.CallStatic<AndroidJavaObject>("fromFile", fileObject);
-        bool ifExists = (fileObject.Call<bool>("exists"));
-        Debug.Log("File exist : " + ifExists);
+        Debug.Log("File exist : " + fileObject.Call<bool>("exists"));
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"),fileURl);
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

@@ -142,9 +142,7 @@ public class NormalBlock : MonoBehaviour
 
         // colorMedium is read back from the material on each hit, so every hit lightens further
         // from the previous colour.
-        Color resultColor = Color.Lerp(lightColor, darkColor, progress);
-
-        return resultColor;
+        return Color.Lerp(lightColor, darkColor, progress);
     }
 
 
@@ -234,9 +232,8 @@ public class NormalBlock : MonoBehaviour
                 // Lets the camera move again once the block is broken.
                 GameObject.Find("Main Camera").GetComponent<CameraMove>()._isStop = false;
 
-                GameObject DesyncEffect = Instantiate(_Effect, gameObject.transform.position, _Effect.transform.rotation);
                 // The break effect instance is removed after 0.3 seconds.
-                Destroy(DesyncEffect, 0.3f);
+                Destroy(Instantiate(_Effect, gameObject.transform.position, _Effect.transform.rotation), 0.3f);
                 GameObject.Find("PlayerManager").GetComponent<PlayerMovment>()._PlaythisSound(1);
             }
         }

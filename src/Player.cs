@@ -219,8 +219,7 @@ public class Player : MonoBehaviour {
             }
             if (Input.GetMouseButtonUp(0))
             {
-                var elapse = Time.time - _startTime;
-                OnJump(elapse);
+                OnJump(Time.time - _startTime);
                 Particle.SetActive(false);
                 Body.transform.DOScale(0.2f, 0.2f);
                 Head.transform.DOLocalMoveY(0.55f, 0.2f);
@@ -419,8 +418,7 @@ public class Player : MonoBehaviour {
             if (distance < 0.1)
             {
                 _lastReward *= 2;
-                var go = Instantiate(PerfectEffect);
-                go.transform.localPosition = contactsPoint;
+                Instantiate(PerfectEffect).transform.localPosition = contactsPoint;
             }
             else
             {
@@ -488,8 +486,7 @@ public class Player : MonoBehaviour {
 
 	void RandomDirection()
 	{
-		var rdm = UnityEngine.Random.Range(0, 2);
-		_direction = rdm == 0 ? new Vector3(1f, 0, 0) : new Vector3(0, 0, 1f);
+		_direction = UnityEngine.Random.Range(0, 2) == 0 ? new Vector3(1f, 0, 0) : new Vector3(0, 0, 1f);
 		transform.right = _direction;
 	}
 

@@ -276,8 +276,7 @@ public class PlayerMovment : MonoBehaviour
         // kept.
         if(_Touch)
         {
-            var mousen = new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z);
-            var curScreenPose = (Camera.main.ScreenToWorldPoint(mousen) + offset);
+            var curScreenPose = (Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z)) + offset);
             BodyPart[0].transform.position = Vector3.Lerp(BodyPart[0].transform.position, new Vector3(curScreenPose.x, BodyPart[0].transform.position.y, BodyPart[0].transform.position.z), 0.9f);
         }
     }
@@ -354,8 +353,7 @@ public class PlayerMovment : MonoBehaviour
         if (BodyPart.Count > 1)
         {
             _TempHead = BodyPart[0].gameObject;
-            GameObject _Temp = Instantiate(_Effect, BodyPart[0].transform.position, _Effect.transform.rotation);
-            Destroy(_Temp,0.3f);
+            Destroy(Instantiate(_Effect, BodyPart[0].transform.position, _Effect.transform.rotation),0.3f);
             BodyPart.RemoveAt(0);
             Destroy(_TempHead);
             _Camera.GetComponent<CameraMove>()._Ball = BodyPart[0].gameObject;
