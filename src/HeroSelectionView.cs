@@ -153,9 +153,9 @@ public class HeroSelectionView : MonoBehaviour
         }
         else
         {
-            var a = PlayerPrefs.GetInt("Player");
-            UIManager1.instance.parentObject.playerAnimation = players[a].GetComponent<Animator>();
-            players[a].SetActive(true);
+            var savedPlayer = PlayerPrefs.GetInt("Player");
+            UIManager1.instance.parentObject.playerAnimation = players[savedPlayer].GetComponent<Animator>();
+            players[savedPlayer].SetActive(true);
             players[currentPlayer].SetActive(false);
         }
     }

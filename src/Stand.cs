@@ -15,7 +15,7 @@ public class Stand : MonoBehaviour
     public Movement parentObject;
 
     public float time;
-    bool isAllisWell;
+    bool isRepositioning;
     GameManager gameManager;
 
     // Start is called before the first frame update
@@ -38,7 +38,7 @@ public class Stand : MonoBehaviour
             else
             {
                 canMove = false;
-                isAllisWell = false;
+                isRepositioning = false;
             }
         }
     }
@@ -47,11 +47,11 @@ public class Stand : MonoBehaviour
     {
         if (Other.CompareTag("LeftSide"))
         {
-            if (Time.time - time >= 0.5f && !isAllisWell)
+            if (Time.time - time >= 0.5f && !isRepositioning)
             {
-                isAllisWell = true;
+                isRepositioning = true;
                 time = Time.time;
-                float temp = gameManager.lastStandXPosition;
+                float previousStandX = gameManager.lastStandXPosition;
                 float randomLength;
 
                 if (!UIManager1.instance.isTutorial)
@@ -73,9 +73,9 @@ public class Stand : MonoBehaviour
                     targetScale = new Vector3(Random.Range(3, 5), 10, 1);
                     transform.localScale = targetScale;
                 }
-                if (!canMove && gameManager.lastStandXPosition - temp > 5)
+                if (!canMove && gameManager.lastStandXPosition - previousStandX > 5)
                 {
-                    gameManager.GenrateCherry(gameManager.lastStandXPosition - temp);
+                    gameManager.GenrateCherry(gameManager.lastStandXPosition - previousStandX);
                 }
 
                 StartCoroutine(StandMovement());
@@ -91,15 +91,15 @@ public class Stand : MonoBehaviour
     IEnumerator StandMovement()
     {
         targetPosition = gameObject.transform.localPosition;
-        float temp = 0f;
-        while (temp < 1)
+        float elapsed = 0f;
+        while (elapsed < 1)
         {
-            temp += Time.deltaTime;
-            targetPosition.x = Mathf.Lerp(targetPosition.x, gameManager.lastStandXPosition, temp);
+            elapsed += Time.deltaTime;
+            targetPosition.x = Mathf.Lerp(targetPosition.x, gameManager.lastStandXPosition, elapsed);
             transform.localPosition = targetPosition;
             yield return 0;
         }
 
-        isAllisWell = false;
+        isRepositioning = false;
     }
 }

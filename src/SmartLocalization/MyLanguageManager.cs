@@ -46,11 +46,11 @@ namespace SmartLocalization
         /// Uses the static langManager, so it works only after Awake has run. The choice is also
         /// saved through DataManager.
         /// </summary>
-        public static void ChangeLangue(string langauge)
+        public static void ChangeLangue(string language)
         {
-            global::DataManager.currentLanguage = langauge;
+            global::DataManager.currentLanguage = language;
             
-            langManager.ChangeLanguage(langauge);
+            langManager.ChangeLanguage(language);
            
         }
             void OnChangeLanguage(LanguageManager thisLangManager)
