@@ -49,13 +49,13 @@ public class NormalBlock : MonoBehaviour
             }
             else
             {
-                int tmp2 = Random.Range(0, 2);
+                int side = Random.Range(0, 2);
 
-                if (tmp2 == 0)
+                if (side == 0)
                 {
                     _randomNum = Random.Range(0, pre_random);
                 }
-                else if (tmp2 == 1)
+                else if (side == 1)
                 {
                     _randomNum = Random.Range(pre_random + 1, 10);
 

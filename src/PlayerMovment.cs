@@ -492,9 +492,9 @@ public class PlayerMovment : MonoBehaviour
     {
         _Coin = PlayerPrefs.GetInt("Coin", 0);
 
-        foreach (Text TE in _CoinText)
+        foreach (Text coinText in _CoinText)
         {
-            TE.text = "金币 : " + _Coin;
+            coinText.text = "金币 : " + _Coin;
         }
     }
     public void _LoadData()

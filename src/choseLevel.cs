@@ -10,7 +10,7 @@ public class choseLevel : MonoBehaviour {
 
 	public GameObject[] level;
 	public List<GameObject> levels=new List<GameObject>();
-	private List<string> randomrcolor=new List<string>();
+	private List<string> paletteNames=new List<string>();
 	public Color32[] mainColor;
 	public Material textureMaterial;
 	public Material splashMaterial;
@@ -24,12 +24,12 @@ public class choseLevel : MonoBehaviour {
 	private string color;
 	// Use this for initialization
 	void Start () {
-		randomrcolor.Add ("color0");
-		randomrcolor.Add ("color1");
-		randomrcolor.Add ("color2");
-		randomrcolor.Add ("color3");
+		paletteNames.Add ("color0");
+		paletteNames.Add ("color1");
+		paletteNames.Add ("color2");
+		paletteNames.Add ("color3");
 		// Random.Range with int bounds excludes the upper bound, so number is 0..3 and always
-		// indexes randomrcolor.
+		// indexes paletteNames.
 		int number=Random.Range (0,4);
 		// An unset key reads as an empty string, so this seeds "color0" on first run; the palette
 		// below ignores this key and uses the random pick.
@@ -38,7 +38,7 @@ public class choseLevel : MonoBehaviour {
 			PlayerPrefs.SetString("color","color0");
 			PlayerPrefs.Save ();
 		}
-		color = randomrcolor [number];
+		color = paletteNames [number];
 		if (color == "color0") 
 		{
 			mainColor = gameManager.color0;
@@ -128,9 +128,9 @@ public class choseLevel : MonoBehaviour {
 	public void checkLevelList()
 	{
 		levels.Clear ();
-		foreach(GameObject levelss in level)
+		foreach(GameObject tile in level)
 		{
-			levels.Add (levelss);
+			levels.Add (tile);
 		}
 
 	}
