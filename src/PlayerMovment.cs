@@ -276,7 +276,7 @@ public class PlayerMovment : MonoBehaviour
         // kept.
         if(_Touch)
         {
-            var curScreenPose = (Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z)) + offset);
+            var curScreenPose = (Camera.main.ScreenToWorldPoint(Input.mousePosition) + offset);
             BodyPart[0].transform.position = Vector3.Lerp(BodyPart[0].transform.position, new Vector3(curScreenPose.x, BodyPart[0].transform.position.y, BodyPart[0].transform.position.z), 0.9f);
         }
     }
@@ -334,7 +334,7 @@ public class PlayerMovment : MonoBehaviour
             screenPoint = Camera.main.WorldToScreenPoint(this.BodyPart[0].transform.position);
             // Offset between the head and the pointer's world point at press time. Adding it back
             // during the drag keeps the head from jumping to the finger.
-            offset = BodyPart[0].transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z));
+            offset = BodyPart[0].transform.position - Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
             _Touch = true;
         }
